@@ -1,0 +1,818 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace PL
+{
+    /// <summary>
+    /// Managed owner of one native GLMesh. Each member forwards to a NativeMethods call on that
+    /// pointer, and the instance must be disposed to release the native mesh.
+    /// </summary>
+    public class PLMesh : IDisposable
+    {
+        // Pointer to an external unmanaged resource.
+        private unsafe GLMesh* glMesh;
+
+        /// <summary>
+        /// The wrapper takes ownership of mesh. Dispose runs GLMesh_Destruct and then
+        /// OperatorDelete with 384 bytes, so the pointer must be a 384-byte OperatorNew block built
+        /// with GLMesh_Construct. It must not also be freed anywhere else.
+        /// </summary>
+        public unsafe PLMesh(GLMesh *mesh)
+
+        {
+            glMesh = mesh;
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe PLMesh()
+        {
+            glMesh = (GLMesh*)0;
+            // The 384-byte size must match the size given to OperatorDelete here and in
+            // DestroyGLMesh. Change all three together, or a block is freed with the wrong size.
+            GLMesh* ptr = (GLMesh*)NativeMethods.OperatorNew(384UL);
+            // Stays false only if GLMesh_Construct throws. In that case the finally block returns
+            // the raw 384 bytes, so a failed construction does not leak. On success the block
+            // belongs to glMesh from then on.
+            bool flag = false;
+            try
+            {
+                if ((IntPtr) ptr != IntPtr.Zero)
+                {
+                    glMesh = NativeMethods.GLMesh_Construct(ptr);
+                    flag = true;
+                }
+                else
+                {
+                    // A null allocation leaves glMesh null without throwing, and every later
+                    // member then passes a null mesh pointer to the native side.
+                    glMesh = (GLMesh*)0;
+                    flag = true;
+                }
+            }
+            finally
+            {
+                if (!flag)
+                    NativeMethods.OperatorDelete((void*)ptr, 384UL);
+            }
+
+            GC.KeepAlive((object)this);
+        }
+
+        /// <summary>
+        /// The destructor runs before the memory is returned, because the object must be torn down
+        /// while its storage is still valid. The null check lets a mesh whose allocation failed be
+        /// disposed.
+        /// </summary>
+        private unsafe void DestroyGLMesh()
+        {
+            GLMesh* ptr1 = glMesh;
+            if ((IntPtr)ptr1 != IntPtr.Zero)
+            {
+                GLMesh* ptr2 = ptr1;
+                NativeMethods.GLMesh_Destruct(ptr2);
+                NativeMethods.OperatorDelete((void*)ptr2, 384UL);
+            }
+
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe int GetMeshID()
+        {
+            // GLMesh_MeshID hands back a pointer into the native mesh. It is dereferenced at once,
+            // so only the copied int leaves this method.
+            int num = *NativeMethods.GLMesh_MeshID(glMesh);
+            // Keeps the wrapper reachable until the native call has returned.
+            GC.KeepAlive((object)this);
+            return num;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool SetMeshID(int id)
+        {
+            int num1 = NativeMethods.GLMesh_SetMeshID(glMesh, id) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ExportMesh(string filePath)
+        {
+            // StringToHGlobalAnsi converts through the system ANSI code page, so characters it
+            // cannot represent do not reach the native exporter intact. A null path becomes a null
+            // pointer. The buffer is freed as soon as the native call returns.
+            sbyte *ptr = (sbyte*)Marshal.StringToHGlobalAnsi(filePath).ToPointer();
+            int num1 = NativeMethods.GLMesh_Export(glMesh, ptr, true) ? 1 : 0;
+            Marshal.FreeHGlobal((IntPtr)(void*)ptr);
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ExportCompareMesh(string filePath)
+        {
+            sbyte *ptr = (sbyte*)Marshal.StringToHGlobalAnsi(filePath).ToPointer();
+            int num1 = NativeMethods.GLMesh_ExportCompare(glMesh, ptr) ? 1 : 0;
+            Marshal.FreeHGlobal((IntPtr)(void*)ptr);
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        public unsafe int NumFaces()
+        {
+            int num = NativeMethods.GLMesh_NumFaces(glMesh);
+            GC.KeepAlive((object)this);
+            return num;
+        }
+
+        public unsafe int NumVertices()
+        {
+            int num = (int)NativeMethods.GLMesh_NumVertices(glMesh);
+            GC.KeepAlive((object)this);
+            return num;
+        }
+
+        public unsafe int NumNormals()
+        {
+            int num = NativeMethods.GLMesh_NumNormals(glMesh);
+            GC.KeepAlive((object)this);
+            return num;
+        }
+
+        /// <summary>
+        /// Same native call as GetMeshColor, so both return the same value.
+        /// </summary>
+        public unsafe int MeshColor()
+        {
+            int num = NativeMethods.GLMesh_GetMeshColor(glMesh);
+            GC.KeepAlive((object)this);
+            return num;
+        }
+
+        public unsafe void SetMeshSelect([MarshalAs(UnmanagedType.U1)] bool aValue)
+        {
+            NativeMethods.GLMesh_SetMeshSelect(glMesh, aValue);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool DeleteSelectedFaces()
+        {
+            int num1 = NativeMethods.GLMesh_DeleteSelectedFaces(glMesh) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool DeleteSelectedPoints()
+        {
+            int num1 = NativeMethods.GLMesh_DeleteSelectedPoints(glMesh) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        public unsafe void DoNormalEstimation()
+        {
+            NativeMethods.GLMesh_DoNormalEstimation(glMesh);
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe void Decimate(float aPercent)
+        {
+            NativeMethods.GLMesh_Decimate(glMesh, aPercent);
+        }
+
+        public unsafe void TransformApply()
+        {
+            NativeMethods.GLMesh_TransformApply(glMesh);
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe void TransformReset()
+        {
+            NativeMethods.GLMesh_TransformReset(glMesh);
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe void TransformCenterMesh()
+        {
+            NativeMethods.GLMesh_TransformCenterMesh(glMesh);
+        }
+
+        public unsafe void TransformScale(float aScale)
+        {
+            NativeMethods.GLMesh_TransformScale(glMesh, aScale);
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe void TransformRotate(Axis aAxis, float aValue)
+        {
+            // The cast keeps the numeric value, so Axis must give its members the same values as
+            // eAxis. The same holds for MeshScale, SelectMode and SegmentType against their native
+            // counterparts.
+            NativeMethods.GLMesh_TransformRotate(glMesh, (eAxis) aAxis, aValue);
+        }
+
+        public unsafe void TransformTranslate(Axis aAxis, float aValue)
+        {
+            NativeMethods.GLMesh_TransformTranslate(glMesh, (eAxis) aAxis, aValue);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool IsPointCloud()
+        {
+            int num1 = NativeMethods.GLMesh_IsPointCloud(glMesh) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        public unsafe void SetDisplayPointCloudNormal([MarshalAs(UnmanagedType.U1)] bool aValue)
+        {
+            NativeMethods.GLMesh_SetDisplayPointCloudNormal(glMesh, aValue);
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe int GetMeshColor()
+        {
+            int num = NativeMethods.GLMesh_GetMeshColor(glMesh);
+            GC.KeepAlive((object)this);
+            return num;
+        }
+
+        public unsafe void SetMeshColor(int c)
+        {
+            NativeMethods.GLMesh_SetMeshColor(glMesh, c);
+        }
+
+        public unsafe void ClearCompareModel()
+        {
+            NativeMethods.GLMesh_ClearCompareModel(glMesh);
+        }
+
+        public unsafe void SetColorMinMax(
+            float aInnerMin,
+            float aInnerMax,
+            float aMin,
+            float aMax)
+        {
+            NativeMethods.GLMesh_SetColorMinMax(glMesh, aInnerMin, aInnerMax, aMin, aMax);
+            GC.KeepAlive((object)this);
+        }
+
+        /// <summary>
+        /// Static: the standalone bar is bound to the given window handle, not to any mesh.
+        /// </summary>
+        public static unsafe void ShowStandaloneProgressBar(IntPtr wnd)
+        {
+            NativeMethods.ShowStandaloneProgressBar((HWND__*)wnd.ToPointer());
+        }
+
+        public static void HideStandaloneProgressBar()
+        {
+            NativeMethods.HideStandaloneProgressBar();
+        }
+
+        public static void UpdateStandaloneProgressBar(int pos)
+        {
+            NativeMethods.UpdateStandaloneProgressBar(pos);
+        }
+
+        /// <summary>
+        /// The returned pointer stays owned by this wrapper and must not be used after Dispose.
+        /// </summary>
+        public unsafe GLMesh* GetGLMesh()
+        {
+            return this.glMesh;
+        }
+
+        /// <summary>
+        /// This class declares no finalizer, so the native mesh is released only through Dispose();
+        /// Dispose(false) releases nothing.
+        /// </summary>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+                this.DestroyGLMesh();
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize((object)this);
+        }
+    }
+
+    public partial class PLRender : IDisposable
+    {
+        private OnPickingCallback pickingCallbackHandler;
+        private OnPickingCallback pickingCallback;
+        private unsafe GLRender* glRender;
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static bool Init()
+        {
+            return NativeMethods.GLRender_Init();
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static bool ShutDown()
+        {
+            return NativeMethods.GLRender_ShutDown();
+        }
+
+        public static int NextMeshColor()
+        {
+            return NativeMethods.GLRender_NextMeshColor();
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool AddMesh(PLMesh mesh)
+        {
+            // A null mesh throws NullReferenceException before any native call is made.
+            int num1 = NativeMethods.GLRender_AddMesh(this.glRender, mesh.GetGLMesh()) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        public unsafe void DeleteAllMeshes()
+        {
+            NativeMethods.GLRender_DeleteAllMeshes(this.glRender);
+        }
+
+        public unsafe void SetImportMeshScale(MeshScale meshScale, float customScale)
+        {
+            NativeMethods.GLRender_SetImportMeshScale(this.glRender, (eMeshScale) meshScale, customScale);
+        }
+
+        public unsafe float GetImportMeshScale()
+        {
+            float num = NativeMethods.GLRender_GetImportMeshScale(this.glRender);
+            GC.KeepAlive((object)this);
+            return num;
+        }
+
+        public unsafe void SetSystemMeshScale(MeshScale meshScale)
+        {
+            NativeMethods.GLRender_SetSystemMeshScale(this.glRender, (eMeshScale) meshScale);
+        }
+
+        public unsafe float GetScaleValue(MeshScale meshScale)
+        {
+            float num = NativeMethods.GLRender_GetScaleValue(this.glRender, (eMeshScale) meshScale);
+            GC.KeepAlive((object)this);
+            return num;
+        }
+
+        public unsafe void ResetNextMeshId()
+        {
+            // Restarts mesh numbering at 0.
+            NativeMethods.GLRender_SetNextMeshId(this.glRender, 0);
+        }
+
+        public unsafe void SetNextMeshId(int aValue)
+        {
+            NativeMethods.GLRender_SetNextMeshId(this.glRender, aValue);
+        }
+
+        public unsafe int NumMeshes()
+        {
+            int num = NativeMethods.GLRender_NumMeshes(this.glRender);
+            GC.KeepAlive((object)this);
+            return num;
+        }
+
+        public unsafe void HideMeshes([MarshalAs(UnmanagedType.U1)] bool aHide)
+        {
+            NativeMethods.GLRender_HideMeshes(this.glRender, aHide);
+        }
+
+        public unsafe void SetMeshSelect([MarshalAs(UnmanagedType.U1)] bool aValue)
+        {
+            NativeMethods.GLRender_SetMeshSelect(this.glRender, aValue);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool InitGLWindow(IntPtr wnd)
+        {
+            // The render pointer is reinterpreted as a GLRenderSystem pointer. This relies on the
+            // native render object being usable as a GLRenderSystem at the same address, and
+            // AttachGLWindow and CleanupGL make the same cast.
+            int num1 = NativeMethods.GLRenderSystem_InitGLWindow((GLRenderSystem *)this.glRender, (HWND__*)wnd.ToPointer()) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool AttachGLWindow(IntPtr wnd)
+        {
+            int num1 = NativeMethods.GLRenderSystem_AttachGLWindow((GLRenderSystem *)this.glRender, (HWND__*)wnd.ToPointer()) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool CleanupGL()
+        {
+            int num1 = NativeMethods.GLRenderSystem_CleanupGL((GLRenderSystem*)this.glRender) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        public unsafe int Draw()
+        {
+            int num = NativeMethods.GLRender_Draw(this.glRender);
+            GC.KeepAlive((object)this);
+            return num;
+        }
+
+        public unsafe void ForceGLMeshRenderUpdates()
+        {
+            NativeMethods.GLRender_ForceGLMeshRenderUpdates(this.glRender);
+            GC.KeepAlive((object)this);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool IsDisableTextureColor()
+        {
+            int num1 = NativeMethods.GLRender_IsDisableTextureColor(this.glRender) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool DisableTextureColor([MarshalAs(UnmanagedType.U1)] bool disable)
+        {
+            int num1 = NativeMethods.GLRender_DisableTextureColor(this.glRender, disable) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool SetRenderFastMode([MarshalAs(UnmanagedType.U1)] bool enable)
+        {
+            int num1 = NativeMethods.GLRender_SetRenderFastMode(this.glRender, enable) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool MouseWheel(float delta)
+        {
+            int num1 = NativeMethods.GLRender_MouseWheel(this.glRender, delta) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool MouseMove(int x, int y, int button)
+        {
+            int num1 = NativeMethods.GLRender_MouseMove(this.glRender, x, y, button) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool MouseMDown(
+            int x,
+            int y,
+            int button,
+            [MarshalAs(UnmanagedType.U1)] bool useFastRendering)
+        {
+            // Fast mode is switched on only when asked. Otherwise nothing reaches the native side
+            // and true is returned, and the coordinates and button are not used in either case.
+            if (useFastRendering)
+            {
+                int num = NativeMethods.GLRender_SetRenderFastMode(this.glRender, true) ? 1 : 0;
+                GC.KeepAlive((object)this);
+                return num != 0;
+            }
+
+            return true;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool MouseMUp(int x, int y, int button)
+        {
+            // Always turns fast mode off, whether or not the matching MouseMDown turned it on.
+            int num1 = NativeMethods.GLRender_SetRenderFastMode(this.glRender, false) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool MouseUp(int x, int y, int button)
+        {
+            int num1 = NativeMethods.GLRender_MouseUp(this.glRender, x, y, button) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool MouseDown(int x, int y, int button)
+        {
+            int num1 = NativeMethods.GLRender_MouseDown(this.glRender, x, y, button) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ButtonUp(int button)
+        {
+            int num1 = NativeMethods.GLRender_ButtonUp(this.glRender, button) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ButtonDown(int button)
+        {
+            int num1 = NativeMethods.GLRender_ButtonDown(this.glRender, button) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool SetSelectMode(SelectMode selectMode)
+        {
+            int num1 = NativeMethods.GLRender_SetSelectMode(this.glRender, (eSelectMode) selectMode) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool SelectPlanePreview(
+            [MarshalAs(UnmanagedType.U1)] bool planePreview)
+        {
+            int num1 = NativeMethods.GLRender_SelectPlanePreview(this.glRender, planePreview) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        public unsafe void SelectPlaneOffset(float aOffset)
+        {
+            NativeMethods.GLRender_SelectPlaneOffset(this.glRender, aOffset);
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe void SelectPlaneRotate(Axis aAxis, float aValue)
+        {
+            NativeMethods.GLRender_SelectPlaneRotate(this.glRender, (eAxis) aAxis, aValue);
+            GC.KeepAlive((object)this);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ClearSelect()
+        {
+            int num1 = NativeMethods.GLRender_ClearSelect(this.glRender) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool DeleteLast()
+        {
+            int num1 = NativeMethods.GLRender_DeleteLast(this.glRender) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        public List<GLSegment> Slice(GLPlane aPlane)
+        {
+            return this.SliceSegments(aPlane);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ClipVolume(
+            float radius,
+            float x,
+            float y,
+            float z,
+            [MarshalAs(UnmanagedType.U1)] bool center)
+        {
+            int num1 = NativeMethods.GLRender_ClipVolume(this.glRender, radius, x, y, z, center) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        public unsafe void ResetClipVolumes()
+        {
+            NativeMethods.GLRender_ResetClipVolumes(this.glRender);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ClipCube()
+        {
+            int num1 = NativeMethods.GLRender_ClipCube(this.glRender) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        public unsafe void EraseClippedPoints(
+            [MarshalAs(UnmanagedType.U1)] bool recenterAfterDeletion)
+        {
+            NativeMethods.GLRender_EraseClippedPoints(this.glRender, recenterAfterDeletion);
+        }
+
+        public unsafe void ShowProgressBar()
+        {
+            NativeMethods.GLRender_ShowProgressBar(this.glRender);
+            GC.KeepAlive((object)this);
+        }
+
+        /// <summary>
+        /// No render pointer is passed, so hiding and updating act on a native bar shared by all
+        /// instances rather than on this instance's own.
+        /// </summary>
+        public void HideProgressBar()
+        {
+            NativeMethods.GLRender_HideProgressBar();
+            GC.KeepAlive((object)this);
+        }
+
+        public void UpdateProgressBar(int tick)
+        {
+            NativeMethods.GLRender_UpdateProgressBar(tick);
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe void AddMemorySegments()
+        {
+            NativeMethods.GLRender_AddMemorySegments(this.glRender);
+        }
+
+        public unsafe void DeleteSegments(SegmentType aSegmentType)
+        {
+            NativeMethods.GLRender_DeleteSegments(this.glRender, (eSegmentType) aSegmentType);
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe void ResetClipCube()
+        {
+            NativeMethods.GLRender_ResetClipCube(this.glRender);
+        }
+
+        public unsafe void MoveClipCubeBottomPlane(float dist)
+        {
+            NativeMethods.GLRender_MoveClipCubeBottomPlane(this.glRender, dist);
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe void MoveClipCubeTopPlane(float dist)
+        {
+            NativeMethods.GLRender_MoveClipCubeTopPlane(this.glRender, dist);
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe void MoveClipCubeFrontPlane(float dist)
+        {
+            NativeMethods.GLRender_MoveClipCubeFrontPlane(this.glRender, dist);
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe void MoveClipCubeBackPlane(float dist)
+        {
+            NativeMethods.GLRender_MoveClipCubeBackPlane(this.glRender, dist);
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe void MoveClipCubeLeftPlane(float dist)
+        {
+            NativeMethods.GLRender_MoveClipCubeLeftPlane(this.glRender, dist);
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe void MoveClipCubeRightPlane(float dist)
+        {
+            NativeMethods.GLRender_MoveClipCubeRightPlane(this.glRender, dist);
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe void BuildPointSearchTree()
+        {
+            NativeMethods.GLRender_BuildPointSearchTree(this.glRender);
+        }
+
+        public unsafe void SetUsePreviousRendering([MarshalAs(UnmanagedType.U1)] bool enable)
+        {
+            NativeMethods.GLRender_SetUsePreviousRendering(this.glRender, enable);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool GetUsePreviousRendering()
+        {
+            int num1 = NativeMethods.GLRender_GetUsePreviousRendering(this.glRender) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool IsPointCloudLoaded()
+        {
+            int num1 = NativeMethods.GLRender_IsPointCloudLoaded(this.glRender) ? 1 : 0;
+            GC.KeepAlive((object)this);
+            return num1 != 0;
+        }
+
+        public unsafe void ClearTempRenderPoints()
+        {
+            NativeMethods.GLRender_ClearTempRenderPoints(this.glRender);
+            GC.KeepAlive((object)this);
+        }
+
+        public unsafe void SetSlicePointWidth(float aPointSnap)
+        {
+            NativeMethods.GLRender_SetSlicePointWidth(this.glRender, aPointSnap);
+        }
+
+        public unsafe float GetSlicePointWidth()
+        {
+            float num = NativeMethods.GLRender_GetSlicePointWidth(this.glRender);
+            GC.KeepAlive((object)this);
+            return num;
+        }
+
+        public unsafe void SetClipRadius(float aRadius)
+        {
+            NativeMethods.GLRender_SetClipRadius(this.glRender, aRadius);
+        }
+
+        public unsafe float GetClipRadius()
+        {
+            float num = NativeMethods.GLRender_GetClipRadius(this.glRender);
+            GC.KeepAlive((object)this);
+            return num;
+        }
+
+        public unsafe void SetSelectedPointSize(float aPointSize)
+        {
+            NativeMethods.GLRender_SetSelectedPointSize(this.glRender, aPointSize);
+        }
+
+        public unsafe float GetSelectedPointSize()
+        {
+            float num = NativeMethods.GLRender_GetSelectedPointSize(this.glRender);
+            GC.KeepAlive((object)this);
+            return num;
+        }
+
+        public unsafe void SetLineWidth(float aLineWidth)
+        {
+            NativeMethods.GLRender_SetLineWidth(this.glRender, aLineWidth);
+        }
+
+        public unsafe float GetLineWidth()
+        {
+            float num = NativeMethods.GLRender_GetLineWidth(this.glRender);
+            GC.KeepAlive((object)this);
+            return num;
+        }
+
+        public unsafe void SetPointRenderSize(float aPointSize)
+        {
+            NativeMethods.GLRender_SetPointRenderSize(this.glRender, aPointSize);
+        }
+
+        public unsafe float GetPointRenderSize()
+        {
+            float num = NativeMethods.GLRender_GetPointRenderSize(this.glRender);
+            GC.KeepAlive((object)this);
+            return num;
+        }
+
+        /// <summary>
+        /// Does nothing when no handler is set. Otherwise the handler runs synchronously on the
+        /// calling thread with the given index.
+        /// </summary>
+        public void OnPicking(int i)
+        {
+            if (this.pickingCallbackHandler == null)
+                return;
+            this.pickingCallbackHandler(i);
+        }
+
+        public void SetPickingHandler(OnPickingCallback cb)
+        {
+            // Replaces any earlier handler; only one is held at a time.
+            this.pickingCallbackHandler = cb;
+        }
+
+        public void RemovePickingHandler()
+        {
+            this.pickingCallbackHandler = (OnPickingCallback) null;
+        }
+
+        /// <summary>
+        /// Releases the native renderer only when called through Dispose().
+        /// </summary>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+                this.DeleteGLRender();
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize((object)this);
+        }
+    }
+}
