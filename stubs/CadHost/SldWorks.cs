@@ -100,21 +100,25 @@ namespace SolidWorks.Interop.sldworks
 			return d;
 		}
 
-		/// <summary>Host action: File, Open (FileOpenPreNotify, FileOpenNotify2, DocumentLoadNotify2, LoadFromStorageNotify, FileOpenPostNotify, ActiveDocChangeNotify). A document open already is only activated.</summary>
+		/// <summary>
+		/// Host action: File, Open (FileOpenPreNotify, FileOpenNotify2, DocumentLoadNotify2, LoadFromStorageNotify,
+		/// FileOpenPostNotify, ActiveDocChangeNotify). A document open already is activated; one loaded only as a
+		/// component is shown with the same notices, except LoadFromStorageNotify, as nothing is read again.
+		/// </summary>
 		public ModelDoc2 OpenDoc(string file)
 		{
 			file = Path.GetFullPath(file);
 			var d = docs.FirstOrDefault(x => x.path == file);
-			if (d != null) { d.Hidden = false; ActivateDoc(d); return d; }
-			if (!File.Exists(file)) return null;
+			if (d != null && !d.Hidden) { ActivateDoc(d); return d; }
+			bool load = d == null;
+			if (load && (!File.Exists(file) || (d = ModelDoc2.ReadFile(this, file)) == null)) return null;
 			Raise(this, nameof(FileOpenPreNotify), file);
-			d = ModelDoc2.ReadFile(this, file);
-			if (d == null) return null;
-			docs.Add(d);
+			if (load) docs.Add(d);
+			d.Hidden = false;
 			Raise(this, nameof(FileOpenNotify2), file);
 			active = d;
 			Raise(this, nameof(DocumentLoadNotify2), d.GetTitle(), file);
-			d.Raise(nameof(PartDoc.LoadFromStorageNotify));
+			if (load) d.Raise(nameof(PartDoc.LoadFromStorageNotify));
 			Raise(this, nameof(FileOpenPostNotify), file);
 			RaiseActiveChanged();
 			return d;
