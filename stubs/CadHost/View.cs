@@ -35,8 +35,8 @@ namespace SolidWorks.Interop.sldworks
 		{
 			if (doc.app.OnHostThread)
 				Repaint();
-			else
-				doc.app.ViewWindow?.BeginInvoke((Action)Repaint);
+			else if (doc.app.ViewWindow?.IsHandleCreated == true)
+				doc.app.ViewWindow.BeginInvoke((Action)Repaint);
 		}
 		public dynamic GetMouse() => Mouse;
 		public object GetModelDoc() => doc;
