@@ -8,7 +8,7 @@ namespace PL
     /// Managed owner of one native GLMesh. Each member forwards to a NativeMethods call on that
     /// pointer, and the instance must be disposed to release the native mesh.
     /// </summary>
-    public class PLMesh : IDisposable
+    public partial class PLMesh : IDisposable
     {
         // Pointer to an external unmanaged resource.
         private unsafe GLMesh* glMesh;

@@ -1,0 +1,225 @@
+// Replaces PL's native core (not in this repository): the native handle structs, the managed mesh
+// and render data a handle finds, and the matrix helpers.
+using System;
+using System.Collections.Generic;
+
+namespace PL
+{
+    /// <summary>Native mesh block (OperatorNew, 384 bytes); Handle finds its MeshData.</summary>
+    public struct GLMesh
+    {
+        public int Handle;
+        public int MeshId;
+    }
+
+    /// <summary>Native render; a GLRender* is also used as a GLRenderSystem*, so both start with Handle.</summary>
+    public struct GLRender
+    {
+        public int Handle;
+    }
+
+    public struct GLRenderSystem
+    {
+        public int Handle;
+    }
+
+    public struct HWND__
+    {
+        public int Unused;
+    }
+
+    /// <summary>Finds the managed data behind a native handle.</summary>
+    internal static class Handles
+    {
+        private static readonly Dictionary<int, object> map = new Dictionary<int, object>();
+        private static int next = 1;
+
+        public static int Add(object o)
+        {
+            lock (map) { map[next] = o; return next++; }
+        }
+
+        public static object Get(int h)
+        {
+            lock (map) { return map.TryGetValue(h, out object o) ? o : null; }
+        }
+
+        public static List<object> All()
+        {
+            lock (map) { return new List<object>(map.Values); }
+        }
+
+        public static void Remove(int h)
+        {
+            lock (map) { map.Remove(h); }
+        }
+    }
+
+    internal partial class MeshData
+    {
+        public int Id;
+        public string Guid = "";
+        public int Color;
+        public RenderMode Render = RenderMode.Normal;
+        public ColorMode ColorMode = ColorMode.PerMesh;
+        public bool ShowNormals;
+        public bool Selected;
+        public List<GLPoint3> Vertices = new List<GLPoint3>();
+        public List<GLPoint3> Normals = new List<GLPoint3>();     // empty or one per vertex
+        public List<int> Colors = new List<int>();               // empty or one per vertex, 0xRRGGBB
+        public List<int> Triangles = new List<int>();            // 3 vertex indices per face
+        public bool IsPointCloud => Triangles.Count == 0;
+        public double[] Pending = Mat.Identity();                // row-major 4x4, shown until applied
+        public bool PendingShown = true;
+        public List<int> SelectedFaces = new List<int>();
+        public List<int> SelectedPoints = new List<int>();
+        public float[] Deviation;                                // signed distance per vertex, or null
+        public float[] ColorRange = new float[4];                // inner min, inner max, min, max
+
+        public static unsafe MeshData Of(GLMesh* m) => (MeshData)Handles.Get(m->Handle);
+
+        /// <summary>Vertices as displayed: with the pending transform when PendingShown.</summary>
+        public GLPoint3[] Displayed()
+        {
+            GLPoint3[] r = Vertices.ToArray();
+            if (PendingShown)
+                for (int i = 0; i < r.Length; i++)
+                    r[i] = Mat.Apply(Pending, r[i]);
+            return r;
+        }
+    }
+
+    internal partial class RenderData
+    {
+        public List<MeshData> Meshes = new List<MeshData>();     // added without a document id: every id
+        public Dictionary<(int DocId, string Guid, int MeshId), GLTransform> Placements =
+            new Dictionary<(int DocId, string Guid, int MeshId), GLTransform>();
+        public bool MeshesHidden;
+        public float PointSize = 1.0f, LineWidth = 1.0f, SlicePointWidth = 1.0f, ClipRadius = 1.0f, SelectedPointSize = 5.0f;
+        public bool TextureDisabled, FastMode, UsePreviousRendering, PointCloudUseMeshColor;
+        public MeshScale ImportScale = MeshScale.Millimeter, SystemScale = MeshScale.Meter;
+        public float CustomScale = 1.0f;
+        public int NextMeshId;
+        public SelectMode Mode = SelectMode.None;
+        public FilterMode Filter = FilterMode.None;
+        public IntPtr Window;
+        public int ClickedMeshId = -1;
+        public OnPickingCallback Picking;
+
+        public static unsafe RenderData Of(GLRender* r) => (RenderData)Handles.Get(r->Handle);
+
+        /// <summary>Every drawn mesh (all meshes when all) with its vertices in world space, once per placement.</summary>
+        public List<(MeshData Mesh, GLPoint3[] World)> Shown(bool all = false)
+        {
+            var r = new List<(MeshData Mesh, GLPoint3[] World)>();
+            if (MeshesHidden && !all)
+                return r;
+            foreach (MeshData m in Meshes)
+            {
+                if (m.Render == RenderMode.Hidden && !all)
+                    continue;
+                GLPoint3[] local = m.Displayed();
+                bool placed = false;
+                foreach (var p in Placements)
+                {
+                    if (p.Key.Guid != m.Guid || p.Key.MeshId != m.Id)
+                        continue;
+                    double[] t = Mat.FromTransform(p.Value);
+                    GLPoint3[] w = new GLPoint3[local.Length];
+                    for (int i = 0; i < w.Length; i++)
+                        w[i] = Mat.Apply(t, local[i]);
+                    r.Add((m, w));
+                    placed = true;
+                }
+                if (!placed)
+                    r.Add((m, local));
+            }
+            return r;
+        }
+    }
+
+    /// <summary>Row-major 4x4 affine matrices as double[16].</summary>
+    internal static class Mat
+    {
+        public static double[] Identity() => new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
+
+        public static double[] Mul(double[] a, double[] b)
+        {
+            double[] r = new double[16];
+            for (int i = 0; i < 4; i++)
+                for (int j = 0; j < 4; j++)
+                    for (int k = 0; k < 4; k++)
+                        r[i * 4 + j] += a[i * 4 + k] * b[k * 4 + j];
+            return r;
+        }
+
+        public static GLPoint3 Apply(double[] m, GLPoint3 p) => new GLPoint3(
+            m[0] * p.x + m[1] * p.y + m[2] * p.z + m[3],
+            m[4] * p.x + m[5] * p.y + m[6] * p.z + m[7],
+            m[8] * p.x + m[9] * p.y + m[10] * p.z + m[11]);
+
+        /// <summary>A direction through the linear part, normalised (rigid or uniformly scaled matrices).</summary>
+        public static GLPoint3 ApplyDir(double[] m, GLPoint3 n)
+        {
+            double x = m[0] * n.x + m[1] * n.y + m[2] * n.z, y = m[4] * n.x + m[5] * n.y + m[6] * n.z, z = m[8] * n.x + m[9] * n.y + m[10] * n.z;
+            double l = Math.Sqrt(x * x + y * y + z * z);
+            return l > 0 ? new GLPoint3(x / l, y / l, z / l) : n;
+        }
+
+        public static double[] Translation(double x, double y, double z) => new double[] { 1, 0, 0, x, 0, 1, 0, y, 0, 0, 1, z, 0, 0, 0, 1 };
+
+        public static double[] Scale(double s) => new double[] { s, 0, 0, 0, 0, s, 0, 0, 0, 0, s, 0, 0, 0, 0, 1 };
+
+        public static double[] Rotation(int axis, double degrees)
+        {
+            double c = Math.Cos(degrees * Math.PI / 180.0), s = Math.Sin(degrees * Math.PI / 180.0);
+            if (axis == 0)
+                return new double[] { 1, 0, 0, 0, 0, c, -s, 0, 0, s, c, 0, 0, 0, 0, 1 };
+            if (axis == 1)
+                return new double[] { c, 0, s, 0, 0, 1, 0, 0, -s, 0, c, 0, 0, 0, 0, 1 };
+            return new double[] { c, -s, 0, 0, s, c, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
+        }
+
+        /// <summary>Rotation taking unit direction a onto unit direction b.</summary>
+        public static double[] RotationBetween(Vec3 a, Vec3 b)
+        {
+            a = a.Normalized();
+            b = b.Normalized();
+            Vec3 k = Vec3.Cross(a, b);
+            double s = k.Length, c = Vec3.Dot(a, b);
+            if (s < 1e-12)
+            {
+                if (c > 0)
+                    return Identity();
+                k = Vec3.Cross(a, Math.Abs(a.x) < 0.9 ? new Vec3(1, 0, 0) : new Vec3(0, 1, 0));
+                s = 0;
+            }
+            k = k.Normalized();
+            double t = 1 - c;
+            return new double[] {
+                c + k.x * k.x * t, k.x * k.y * t - k.z * s, k.x * k.z * t + k.y * s, 0,
+                k.y * k.x * t + k.z * s, c + k.y * k.y * t, k.y * k.z * t - k.x * s, 0,
+                k.z * k.x * t - k.y * s, k.z * k.y * t + k.x * s, c + k.z * k.z * t, 0,
+                0, 0, 0, 1 };
+        }
+
+        /// <summary>Origin and unit normal of a plane in any PlaneFormat.</summary>
+        public static void PlaneOriginNormal(GLPlane p, out Vec3 origin, out Vec3 normal)
+        {
+            origin = new Vec3(p.x0, p.y0, p.z0);
+            Vec3 b = new Vec3(p.x1, p.y1, p.z1);
+            normal = p.format == PlaneFormat.ThreePoints ? Vec3.Cross(b - origin, new Vec3(p.x2, p.y2, p.z2) - origin).Normalized() : b.Normalized();
+        }
+
+        /// <summary>p -> scale * (r0·p, r1·p, r2·p) + trans; a zero scale counts as 1.</summary>
+        public static double[] FromTransform(GLTransform t)
+        {
+            double s = t.scale == 0.0f ? 1.0 : t.scale;
+            return new double[] {
+                s * t.r0.x, s * t.r0.y, s * t.r0.z, t.trans.x,
+                s * t.r1.x, s * t.r1.y, s * t.r1.z, t.trans.y,
+                s * t.r2.x, s * t.r2.y, s * t.r2.z, t.trans.z,
+                0, 0, 0, 1 };
+        }
+    }
+}
