@@ -299,6 +299,12 @@ namespace PL
             this.Dispose(true);
             GC.SuppressFinalize((object)this);
         }
+
+        public unsafe void FineAlignment(ref List<GLPoint3> solidPoints)
+        {
+            NativeMethods.GLMesh_FineAlignment(glMesh, solidPoints);
+            GC.KeepAlive((object)this);
+        }
     }
 
     public partial class PLRender : IDisposable

@@ -1,0 +1,564 @@
+// Replaces PL's native core (not in this repository): the render's geometry state and work —
+// picks, face selection, selection plane, slice previews and stored slices, snap/fit/project,
+// point-cloud clipping and alignment. The pick view is described at the top of Geometry.cs.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace PL
+{
+    internal partial class MeshData
+    {
+        // The points as they were before the first clip; null when nothing is clipped.
+        public List<GLPoint3> ClipVertices, ClipNormals;
+        public List<int> ClipColors;
+
+        public List<V3> World() => Vertices.Select(v => new V3(Mat.Apply(Pending, v))).ToList();
+    }
+
+    internal partial class RenderData
+    {
+        public List<GLPoint3> Picks = new List<GLPoint3>();
+        public List<GLPoint3> TempPoints = new List<GLPoint3>();
+        HashSet<(MeshData, int)> tempFrom = new HashSet<(MeshData, int)>();
+        bool pressed;
+        int pressX, pressY;
+
+        public Pln? SelectPlane;
+        public bool SelectPlaneShown;
+        public float SelectOffset, SelectRotX, SelectRotY, SelectRotZ;
+
+        public bool Preview, SliceUsePointColor, ShowClipPreview, ShowClipCubePreview;
+        public int PreviewDirection;
+        public Pln? ClipPln;
+        public List<Pln> PreviewPlanes = new List<Pln>();
+        public List<(V3 a, V3 b)> RenderSegs = new List<(V3 a, V3 b)>(), MemorySegs = new List<(V3 a, V3 b)>();
+        public List<V3> RenderPts = new List<V3>(), MemoryPts = new List<V3>();
+
+        public GLPoint3 CubeP1, CubeP2, CubeLength, CubeDepth;
+        public double[] CubeMove = new double[6];   // bottom, top, front, back, left, right
+
+        // "Near" for snapping a point: within this share of the meshes' bounding-box diagonal.
+        const double PointSnapShare = 0.05;
+        // "Near" for fitting: within this share of the entity's size (segment length, radius).
+        const double FitShare = 0.2;
+
+        List<(MeshData m, V3[] w)> World() => Shown().Select(s => (s.Mesh, s.World.Select(p => new V3(p)).ToArray())).ToList();
+
+        double Diagonal()
+        {
+            var all = World().SelectMany(s => s.w).ToList();
+            if (all.Count == 0) return 0;
+            var (mn, mx) = Geo.Bounds(all);
+            return (mx - mn).Len;
+        }
+
+        // ---- picking ----
+        (MeshData m, V3 p)? Nearest(int x, int y)
+        {
+            var shown = World();
+            var view = Geo.View(shown.SelectMany(s => s.w));
+            (MeshData m, V3 p)? best = null;
+            double bestD = 0;
+            foreach (var (m, w) in shown)
+                foreach (var p in w)
+                {
+                    double d = Geo.PixelDist(view, p, x, y);
+                    if (d > Geo.PickRadius) continue;
+                    if (best == null || d < bestD - 1e-9 || (Math.Abs(d - bestD) <= 1e-9 && p.z > best.Value.p.z))
+                    {
+                        best = (m, p);
+                        bestD = d;
+                    }
+                }
+            return best;
+        }
+
+        bool SelectFaces(int x, int y)
+        {
+            var shown = World();
+            var view = Geo.View(shown.SelectMany(s => s.w));
+            bool any = false;
+            foreach (var (m, w) in shown)
+            {
+                var picked = new HashSet<int>(m.IsPointCloud ? m.SelectedPoints : m.SelectedFaces);
+                int n = m.IsPointCloud ? w.Length : m.Triangles.Count / 3;
+                for (int i = 0; i < n; i++)
+                {
+                    var c = m.IsPointCloud ? w[i] : (w[m.Triangles[3 * i]] + w[m.Triangles[3 * i + 1]] + w[m.Triangles[3 * i + 2]]) * (1.0 / 3);
+                    if (picked.Contains(i) || Geo.PixelDist(view, c, x, y) > Geo.PickRadius) continue;
+                    picked.Add(i);
+                    (m.IsPointCloud ? m.SelectedPoints : m.SelectedFaces).Add(i);
+                    any = true;
+                    for (int k = 0; k < (m.IsPointCloud ? 1 : 3); k++)
+                    {
+                        int v = m.IsPointCloud ? i : m.Triangles[3 * i + k];
+                        if (tempFrom.Add((m, v))) TempPoints.Add(w[v].G);
+                    }
+                }
+            }
+            return any;
+        }
+
+        public bool MouseDown(int x, int y, int button)
+        {
+            if (button != 1) return false;
+            pressed = true; pressX = x; pressY = y;
+            return Mode == SelectMode.Face && SelectFaces(x, y);
+        }
+
+        // button carries the host's key state while moving; 1 = left button held (a drag).
+        public bool MouseMove(int x, int y, int button) => (button & 1) != 0 && pressed && Mode == SelectMode.Face && SelectFaces(x, y);
+
+        /// <summary>A click is a left press and release within 3 px of each other.</summary>
+        public bool MouseUp(int x, int y, int button)
+        {
+            bool click = button == 1 && pressed && Math.Abs(x - pressX) <= 3 && Math.Abs(y - pressY) <= 3;
+            pressed = false;
+            if (!click || Mode == SelectMode.Face) return false;
+            var hit = Nearest(x, y);
+            if (hit == null) return false;
+            if (Mode == SelectMode.None)
+            {
+                ClickedMeshId = hit.Value.m.Id;
+                return true;
+            }
+            if (Mode == SelectMode.SinglePoint) Picks.Clear();
+            Picks.Add(hit.Value.p.G);
+            Picking?.Invoke(Picks.Count);
+            return true;
+        }
+
+        public bool ClearSelect()
+        {
+            Picks.Clear();
+            foreach (var m in Meshes) { m.SelectedFaces.Clear(); m.SelectedPoints.Clear(); }
+            return true;
+        }
+
+        public bool DeleteLast()
+        {
+            if (Picks.Count == 0) return false;
+            Picks.RemoveAt(Picks.Count - 1);
+            return true;
+        }
+
+        public void ClearTempRenderPoints() { TempPoints.Clear(); tempFrom.Clear(); }
+
+        // ---- planes ----
+        public bool PlaneFromSelection(GLPlane g)
+        {
+            Pln? pl = null;
+            var picks = Picks.Select(p => new V3(p)).ToList();
+            if (picks.Count >= 3)
+            {
+                var f = Geo.FitPlane(picks);
+                var turn = V3.Cross(picks[1] - picks[0], picks[2] - picks[0]);
+                pl = new Pln(f.o, V3.Dot(f.n, turn) < 0 ? -f.n : f.n, picks[1] - picks[0]);
+            }
+            else if (Mode == SelectMode.SinglePoint && picks.Count == 1)
+            {
+                V3 best = new V3(), n = new V3();
+                double bestD = double.MaxValue;
+                foreach (var (m, w) in World())
+                    for (int t = 0; t + 2 < m.Triangles.Count; t += 3)
+                    {
+                        V3 a = w[m.Triangles[t]], b = w[m.Triangles[t + 1]], c = w[m.Triangles[t + 2]];
+                        double d = (Geo.ClosestOnTriangle(picks[0], a, b, c) - picks[0]).Len;
+                        if (d < bestD) { bestD = d; n = V3.Cross(b - a, c - a); }
+                    }
+                if (bestD < double.MaxValue) pl = new Pln(picks[0], n);
+            }
+            if (pl == null)
+            {
+                var pts = new List<V3>();
+                var turn = new V3();
+                foreach (var (m, w) in World())
+                    foreach (int f in m.SelectedFaces)
+                    {
+                        V3 a = w[m.Triangles[3 * f]], b = w[m.Triangles[3 * f + 1]], c = w[m.Triangles[3 * f + 2]];
+                        pts.Add(a); pts.Add(b); pts.Add(c);
+                        turn = turn + V3.Cross(b - a, c - a);
+                    }
+                if (pts.Count >= 3)
+                {
+                    var f = Geo.FitPlane(pts);
+                    pl = new Pln(f.o, V3.Dot(f.n, turn) < 0 ? -f.n : f.n, f.u);
+                }
+            }
+            if (pl == null) pl = SelectPlane;
+            if (pl == null) return false;
+            var p0 = pl.Value;
+            // Offset along the normal, then turns about the plane's own X (u), Y (v) and normal.
+            var o = p0.o + p0.n * SelectOffset;
+            V3 n1 = Geo.Rotate(p0.n, p0.u, SelectRotX), v1 = Geo.Rotate(p0.v, p0.u, SelectRotX);
+            V3 n2 = Geo.Rotate(n1, v1, SelectRotY), u2 = Geo.Rotate(p0.u, v1, SelectRotY);
+            var r = new Pln(o, n2, Geo.Rotate(u2, n2, SelectRotZ));
+            double size = Diagonal() / 4;
+            Geo.ToThreePoints(r, size > 0 ? size : 1, g);
+            return true;
+        }
+
+        public void SelectPlaneRotate(eAxis axis, float degrees)
+        {
+            if (axis == eAxis.X) SelectRotX = degrees;
+            else if (axis == eAxis.Y) SelectRotY = degrees;
+            else SelectRotZ = degrees;
+        }
+
+        public static void PlaneFromPoints(List<GLPoint3> points, GLPlane g)
+        {
+            var pts = points.Select(p => new V3(p)).ToList();
+            var (mn, mx) = Geo.Bounds(pts);
+            Geo.ToThreePoints(Geo.FitPlane(pts), Math.Max((mx - mn).Len / 2, 1e-6), g);
+        }
+
+        public static GLPoint3 CenterOnPlaneAndPoints(GLPlane g, List<GLPoint3> points)
+        {
+            var pl = Geo.FromGL(g);
+            return Geo.Centroid(points.Select(p => pl.Project(new V3(p))).ToList()).G;
+        }
+
+        /// <summary>Centre of the meshes' cut by the plane: length-weighted segment midpoints, else cloud points, else the plane origin.</summary>
+        public GLPoint3 CenterOnPlane(GLPlane g)
+        {
+            var pl = Geo.FromGL(g);
+            var segs = Cut(pl);
+            double len = segs.Sum(s => (s.b - s.a).Len);
+            if (len > 0)
+                return (segs.Aggregate(new V3(), (c, s) => c + (s.a + s.b) * (0.5 * (s.b - s.a).Len)) * (1 / len)).G;
+            var pts = CloudSlice(pl);
+            return (pts.Count > 0 ? Geo.Centroid(pts) : pl.o).G;
+        }
+
+        public static GLPoint3 ProjectPointToPlane(GLPoint3 normal, GLPoint3 planePoint, GLPoint3 point)
+            => new Pln(new V3(planePoint), new V3(normal)).Project(new V3(point)).G;
+
+        // ---- slicing ----
+        List<(V3 a, V3 b)> Cut(Pln pl)
+        {
+            var r = new List<(V3 a, V3 b)>();
+            foreach (var (m, w) in World())
+                if (!m.IsPointCloud) r.AddRange(Geo.Cut(pl, w, m.Triangles));
+            return r;
+        }
+
+        /// <summary>Cloud points within SlicePointWidth x the bounding-box diagonal of the plane, projected onto it.</summary>
+        List<V3> CloudSlice(Pln pl)
+        {
+            double width = SlicePointWidth * Diagonal();
+            return World().Where(s => s.m.IsPointCloud).SelectMany(s => s.w).Where(p => Math.Abs(pl.Dist(p)) <= width).Select(pl.Project).ToList();
+        }
+
+        public List<GLSegment> SliceSegments(GLPlane g) => Cut(Geo.FromGL(g)).Select(s => new GLSegment { p0 = s.a.G, p1 = s.b.G }).ToList();
+
+        public List<GLPoint3> SlicePoints(GLPlane g) => CloudSlice(Geo.FromGL(g)).Select(p => p.G).ToList();
+
+        /// <summary>Shows the slices of these planes; merge also stores them with the stored slices.</summary>
+        public void SetPreviewPlanes(IEnumerable<Pln> planes, bool merge)
+        {
+            PreviewPlanes = planes.ToList();
+            ClipPln = null;
+            RenderSegs = PreviewPlanes.SelectMany(Cut).ToList();
+            RenderPts = PreviewPlanes.SelectMany(CloudSlice).ToList();
+            if (merge) AddMemorySegments();
+        }
+
+        public void SliceLinear(GLPlane g, int count, float distance, bool merge)
+        {
+            var p = Geo.FromGL(g);
+            SetPreviewPlanes(Enumerable.Range(0, count).Select(i => new Pln(p.o + p.n * (distance * i), p.n, p.u)), merge);
+        }
+
+        public void SliceRotate(GLPlane g, int count, float degrees, GLPoint3 axis, bool merge)
+        {
+            var p = Geo.FromGL(g);
+            var k = new V3(axis);
+            SetPreviewPlanes(Enumerable.Range(0, count).Select(i => new Pln(p.o, Geo.Rotate(p.n, k, degrees * i), Geo.Rotate(p.u, k, degrees * i))), merge);
+        }
+
+        public void AddMemorySegments() { MemorySegs.AddRange(RenderSegs); MemoryPts.AddRange(RenderPts); }
+
+        public void DeleteSegments(eSegmentType type)
+        {
+            if (type == eSegmentType.SLICE_MEMORY) { MemorySegs.Clear(); MemoryPts.Clear(); return; }
+            RenderSegs.Clear(); RenderPts.Clear(); PreviewPlanes.Clear();
+        }
+
+        /// <summary>The plane's extent on the meshes: centre on the plane, width along u, height along v.</summary>
+        (Pln p, double w, double h) Extent(Pln pl)
+        {
+            var uv = World().SelectMany(s => s.w).Select(pl.UV).ToList();
+            if (uv.Count == 0) return (pl, 1, 1);
+            double u0 = uv.Min(t => t.Item1), u1 = uv.Max(t => t.Item1), v0 = uv.Min(t => t.Item2), v1 = uv.Max(t => t.Item2);
+            return (new Pln(pl.At((u0 + u1) / 2, (v0 + v1) / 2), pl.n, pl.u), u1 - u0, v1 - v0);
+        }
+
+        public bool PlaneFromPreview(ref GLPlane g)
+        {
+            if (!Preview || PreviewPlanes.Count == 0) return false;
+            if (g == null) g = new GLPlane();
+            var e = Extent(PreviewPlanes[0]);
+            Geo.ToOriginNormal(PreviewPlanes[0], e.w, e.h, PlaneFormat.Origin_Normal, g);
+            return true;
+        }
+
+        public void PlaneToPointNormal(GLPlane g)
+        {
+            var e = Extent(Geo.FromGL(g));
+            Geo.ToOriginNormal(e.p, e.w, e.h, PlaneFormat.WithDimensions, g);
+        }
+
+        // ---- snap / fit / project ----
+        List<V3> SlicePts3D() => RenderSegs.Concat(MemorySegs).SelectMany(s => new[] { s.a, s.b }).Concat(RenderPts).Concat(MemoryPts).ToList();
+
+        static V3 ToSketch(GLTransform t, V3 p)
+        {
+            var q = new V3(Mat.Apply(Mat.FromTransform(t), p.G));
+            return new V3(q.x, q.y, 0);
+        }
+
+        List<V3> SlicePts2D(GLTransform t) => SlicePts3D().Select(p => ToSketch(t, p)).ToList();
+
+        bool SnapPoints(List<GLPoint3> points, GLTransform? t)
+        {
+            var segs = RenderSegs.Concat(MemorySegs).Select(s => t == null ? s : (ToSketch(t.Value, s.a), ToSketch(t.Value, s.b))).ToList();
+            var pts = RenderPts.Concat(MemoryPts).Select(p => t == null ? p : ToSketch(t.Value, p)).ToList();
+            double tol = PointSnapShare * Diagonal() * (t == null || t.Value.scale == 0 ? 1 : Math.Abs(t.Value.scale));
+            bool any = false;
+            for (int i = 0; points != null && i < points.Count; i++)
+            {
+                var p = new V3(points[i]);
+                var q = t == null ? p : new V3(p.x, p.y, 0);
+                V3 best = q; double bestD = tol;
+                foreach (var s in segs) { var c = Geo.ClosestOnSegment(q, s.Item1, s.Item2); if ((c - q).Len <= bestD) { bestD = (c - q).Len; best = c; any = true; } }
+                foreach (var c in pts) if ((c - q).Len <= bestD) { bestD = (c - q).Len; best = c; any = true; }
+                points[i] = t == null ? best.G : new GLPoint3(best.x, best.y, p.z);
+            }
+            return any;
+        }
+
+        public bool SnapPoints3D(List<GLPoint3> points) => SnapPoints(points, null);
+
+        public bool SnapPoints2D(GLTransform t, List<GLPoint3> points) => SnapPoints(points, t);
+
+        public bool ProjectPoints3D(List<GLPoint3> points)
+        {
+            var shown = World();
+            bool any = false;
+            for (int i = 0; points != null && i < points.Count; i++)
+            {
+                var p = new V3(points[i]);
+                V3 best = p; double bestD = double.MaxValue;
+                foreach (var (m, w) in shown) any |= Geo.ClosestOnMesh(p, w, m.Triangles, ref best, ref bestD);
+                points[i] = best.G;
+            }
+            return any;
+        }
+
+        public bool FitSegment2D(GLTransform t, ref GLSegment seg)
+        {
+            V3 a = new V3(seg.p0.x, seg.p0.y, 0), b = new V3(seg.p1.x, seg.p1.y, 0);
+            double tol = FitShare * (b - a).Len;
+            var near = SlicePts2D(t).Where(p => (Geo.ClosestOnSegment(p, a, b) - p).Len <= tol).Select(p => (p.x, p.y)).ToList();
+            if (!Geo.FitLine(near, out var c, out var d)) return false;
+            Func<GLPoint3, GLPoint3> onLine = p =>
+            {
+                double s = (p.x - c.x) * d.x + (p.y - c.y) * d.y;
+                return new GLPoint3(c.x + d.x * s, c.y + d.y * s, p.z);
+            };
+            seg.p0 = onLine(seg.p0); seg.p1 = onLine(seg.p1);
+            return true;
+        }
+
+        /// <summary>
+        /// Fits a circle to the slice points within FitShare x radius of the given circle (and,
+        /// for an arc, within its sweep from start to end: counter-clockwise in the sketch, the
+        /// shorter way round in 3D). In 3D the circle's plane is fitted to those points.
+        /// </summary>
+        bool FitCircle(GLTransform? t, ref GLPoint3 center, ref float radius, GLPoint3? start, GLPoint3? end, out Pln pl)
+        {
+            pl = new Pln();
+            var c0 = t == null ? new V3(center) : new V3(center.x, center.y, 0);
+            double r0 = radius, tol = FitShare * r0;
+            var near = (t == null ? SlicePts3D() : SlicePts2D(t.Value)).Where(p => Math.Abs((p - c0).Len - r0) <= tol).ToList();
+            if (near.Count < 3) return false;
+            pl = t == null ? Geo.FitPlane(near) : new Pln(new V3(), new V3(0, 0, 1), new V3(1, 0, 0));
+            pl = new Pln(pl.Project(c0), pl.n, pl.u);
+            if (start != null)
+            {
+                var (sa, sb) = pl.UV(t == null ? new V3(start.Value) : new V3(start.Value.x, start.Value.y, 0));
+                var (ea, eb) = pl.UV(t == null ? new V3(end.Value) : new V3(end.Value.x, end.Value.y, 0));
+                double a0 = Math.Atan2(sb, sa), sweep = Wrap(Math.Atan2(eb, ea) - a0);
+                if (t == null && sweep > Math.PI) { a0 += sweep; sweep = 2 * Math.PI - sweep; }
+                var q = pl;
+                near = near.Where(p => { var (u, v) = q.UV(p); return Wrap(Math.Atan2(v, u) - a0) <= sweep; }).ToList();
+            }
+            var fit = pl;
+            if (!Geo.FitCircle(near.Select(fit.UV).ToList(), out double cx, out double cy, out double r)) return false;
+            pl = new Pln(pl.At(cx, cy), pl.n, pl.u);
+            var c = pl.o;
+            center = t == null ? c.G : new GLPoint3(c.x, c.y, center.z);
+            radius = (float)r;
+            return true;
+        }
+
+        static double Wrap(double a) { a %= 2 * Math.PI; return a < 0 ? a + 2 * Math.PI : a; }
+
+        public bool FitCircle(GLTransform? t, ref GLCircle circle) => FitCircle(t, ref circle.center, ref circle.radius, null, null, out _);
+
+        public bool FitArc(GLTransform? t, ref GLArc arc)
+        {
+            if (!FitCircle(t, ref arc.center, ref arc.radius, arc.start, arc.end, out var pl)) return false;
+            double r = arc.radius;
+            Func<GLPoint3, GLPoint3> onCircle = p =>
+            {
+                var q = pl.o + (pl.Project(t == null ? new V3(p) : new V3(p.x, p.y, 0)) - pl.o).Unit * r;
+                return new GLPoint3(q.x, q.y, t == null ? q.z : p.z);
+            };
+            arc.start = onCircle(arc.start); arc.end = onCircle(arc.end);
+            return true;
+        }
+
+        // ---- clipping (point clouds) ----
+        IEnumerable<(MeshData m, V3[] w)> Clouds() => World().Where(s => s.m.IsPointCloud).GroupBy(s => s.m).Select(g => g.First());
+
+        static void Keep(MeshData m, bool[] keep, bool center)
+        {
+            if (m.ClipVertices == null)
+            {
+                m.ClipVertices = new List<GLPoint3>(m.Vertices);
+                m.ClipNormals = new List<GLPoint3>(m.Normals);
+                m.ClipColors = new List<int>(m.Colors);
+            }
+            Func<int, bool> k = i => keep[i];
+            if (m.Normals.Count == m.Vertices.Count) m.Normals = m.Normals.Where((p, i) => k(i)).ToList();
+            if (m.Colors.Count == m.Vertices.Count) m.Colors = m.Colors.Where((p, i) => k(i)).ToList();
+            m.Vertices = m.Vertices.Where((p, i) => k(i)).ToList();
+            m.SelectedPoints.Clear();
+            if (center) Recenter(m);
+        }
+
+        static void Recenter(MeshData m)
+        {
+            var c = Geo.Centroid(m.Vertices.Select(p => new V3(p)).ToList());
+            m.Vertices = m.Vertices.Select(p => (new V3(p) - c).G).ToList();
+        }
+
+        public bool ClipVolume(float radius, float x, float y, float z, bool center)
+        {
+            var c = new V3(x, y, z);
+            bool any = false;
+            foreach (var (m, w) in Clouds())
+            {
+                Keep(m, w.Select(p => (p - c).Len <= radius).ToArray(), center);
+                any = true;
+            }
+            return any;
+        }
+
+        public void ResetClipVolumes()
+        {
+            foreach (var m in Meshes.Where(m => m.ClipVertices != null))
+            {
+                m.Vertices = m.ClipVertices; m.Normals = m.ClipNormals; m.Colors = m.ClipColors;
+                m.ClipVertices = m.ClipNormals = null; m.ClipColors = null;
+                m.SelectedPoints.Clear();
+            }
+        }
+
+        public bool IsClipped() => Meshes.Any(m => m.ClipVertices != null);
+
+        public void EraseClippedPoints(bool recenter)
+        {
+            foreach (var m in Meshes.Where(m => m.ClipVertices != null))
+            {
+                m.ClipVertices = m.ClipNormals = null; m.ClipColors = null;
+                if (recenter) Recenter(m);
+            }
+        }
+
+        /// <summary>
+        /// The cube: base line p1 -> p2 gives the width axis u; the length point's offset from the
+        /// base line (across u) gives the length axis v; the depth point's height over that base
+        /// plane gives the depth axis w. Each face moves along its own axis by MoveClipCube*.
+        /// </summary>
+        public bool ClipCube()
+        {
+            if ((CubeP1.isZero() && CubeP2.isZero()) || CubeLength.isZero() || CubeDepth.isZero()) return false;
+            V3 o = new V3(CubeP1), u = new V3(CubeP2) - o;
+            double W = u.Len; u = u.Unit;
+            var lv = new V3(CubeLength) - o; lv = lv - u * V3.Dot(lv, u);
+            double L = lv.Len; var v = lv.Unit;
+            var wv = V3.Cross(u, v);
+            double D = V3.Dot(new V3(CubeDepth) - o, wv);
+            if (D < 0) { wv = -wv; D = -D; }
+            double[] lo = { CubeMove[4], CubeMove[2], CubeMove[0] }, hi = { W + CubeMove[5], L + CubeMove[3], D + CubeMove[1] };
+            bool any = false;
+            foreach (var (m, w) in Clouds())
+            {
+                Keep(m, w.Select(p =>
+                {
+                    var d = p - o;
+                    double[] c = { V3.Dot(d, u), V3.Dot(d, v), V3.Dot(d, wv) };
+                    return Enumerable.Range(0, 3).All(i => c[i] >= lo[i] && c[i] <= hi[i]);
+                }).ToArray(), false);
+                any = true;
+            }
+            return any;
+        }
+
+        public void ResetClipCube()
+        {
+            CubeP1 = CubeP2 = CubeLength = CubeDepth = new GLPoint3();
+            CubeMove = new double[6];
+        }
+
+        // ---- alignment ----
+        public static GLTransform AlignThreePoints(List<GLPoint3> meshPts, List<GLPoint3> solidPts)
+        {
+            int n = Math.Min(3, Math.Min(meshPts.Count, solidPts.Count));
+            var (R, t) = Geo.Rigid(meshPts.Take(n).Select(p => new V3(p)).ToList(), solidPts.Take(n).Select(p => new V3(p)).ToList());
+            return new GLTransform
+            {
+                r0 = new GLPoint3(R[0, 0], R[0, 1], R[0, 2]),
+                r1 = new GLPoint3(R[1, 0], R[1, 1], R[1, 2]),
+                r2 = new GLPoint3(R[2, 0], R[2, 1], R[2, 2]),
+                trans = t.G,
+                scale = 1
+            };
+        }
+
+        /// <summary>
+        /// Iterative closest point: pairs each solid point (at most 200, evenly taken) with the
+        /// closest point of the mesh under its pending transform, drops pairs farther than three
+        /// times the median, and composes the best rigid motion into the pending transform; at
+        /// most 30 rounds, ending early when the mean distance stops falling.
+        /// </summary>
+        public static void FineAlignment(MeshData m, List<GLPoint3> solidPoints)
+        {
+            if (solidPoints == null || solidPoints.Count == 0 || m.Vertices.Count == 0) return;
+            int step = Math.Max(1, solidPoints.Count / 200);
+            var solid = solidPoints.Where((p, i) => i % step == 0).Select(p => new V3(p)).ToList();
+            double last = double.MaxValue;
+            for (int it = 0; it < 30; it++)
+            {
+                var w = m.World();
+                var pairs = solid.Select(s =>
+                {
+                    V3 q = s; double d = double.MaxValue;
+                    Geo.ClosestOnMesh(s, w, m.Triangles, ref q, ref d);
+                    return (q, s, d);
+                }).ToList();
+                double median = pairs.Select(p => p.d).OrderBy(d => d).ElementAt(pairs.Count / 2);
+                pairs = pairs.Where(p => p.d <= 3 * median + 1e-12).ToList();
+                double mean = pairs.Average(p => p.d);
+                if (pairs.Count < 3 || mean < 1e-9 || mean > last * (1 - 1e-6)) break;
+                last = mean;
+                var (R, t) = Geo.Rigid(pairs.Select(p => p.q).ToList(), pairs.Select(p => p.s).ToList());
+                var M = new double[] { R[0, 0], R[0, 1], R[0, 2], t.x, R[1, 0], R[1, 1], R[1, 2], t.y, R[2, 0], R[2, 1], R[2, 2], t.z, 0, 0, 0, 1 };
+                m.Pending = Mat.Mul(M, m.Pending);
+            }
+        }
+    }
+}
