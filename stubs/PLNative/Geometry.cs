@@ -1,5 +1,5 @@
 // Stand-in for PL's native core: the geometry algorithms behind picking, planes, slicing,
-// snap/fit, clipping and alignment, on plain doubles.
+// snap/fit, clipping and alignment, on Vec3 (NativeSpatial.cs).
 //
 // Pick view (the stand-in renderer has no camera): the view looks down -Z at the X/Y bounding box
 // of the shown meshes, fitted and centred in a 1000 x 1000-pixel viewport, pixel y growing
@@ -11,46 +11,32 @@ using System.Linq;
 
 namespace PL
 {
-    internal struct V3
-    {
-        public double x, y, z;
-        public V3(double x, double y, double z) { this.x = x; this.y = y; this.z = z; }
-        public V3(GLPoint3 p) { x = p.x; y = p.y; z = p.z; }
-        public GLPoint3 G => new GLPoint3(x, y, z);
-        public static V3 operator +(V3 a, V3 b) => new V3(a.x + b.x, a.y + b.y, a.z + b.z);
-        public static V3 operator -(V3 a, V3 b) => new V3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static V3 operator -(V3 a) => new V3(-a.x, -a.y, -a.z);
-        public static V3 operator *(V3 a, double s) => new V3(a.x * s, a.y * s, a.z * s);
-        public static double Dot(V3 a, V3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
-        public static V3 Cross(V3 a, V3 b) => new V3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-        public double Len => Math.Sqrt(x * x + y * y + z * z);
-        public V3 Unit { get { double l = Len; return l > 0 ? this * (1 / l) : this; } }
-    }
-
     /// <summary>A plane as origin, unit normal and unit in-plane axes u, v with u x v = n.</summary>
     internal struct Pln
     {
-        public V3 o, n, u, v;
-        public Pln(V3 o, V3 n, V3 uHint)
+        public Vec3 o, n, u, v;
+        public Pln(Vec3 o, Vec3 n, Vec3 uHint)
         {
-            this.o = o; this.n = n.Unit;
-            u = (uHint - this.n * V3.Dot(uHint, this.n)).Unit;
-            if (u.Len < 0.5) u = Geo.AnyPerp(this.n);
-            v = V3.Cross(this.n, u);
+            this.o = o; this.n = n.Normalized();
+            u = (uHint - this.n * Vec3.Dot(uHint, this.n)).Normalized();
+            if (u.Length < 0.5) u = Geo.AnyPerp(this.n);
+            v = Vec3.Cross(this.n, u);
         }
-        public Pln(V3 o, V3 n) : this(o, n, Geo.AnyPerp(n)) { }
-        public double Dist(V3 p) => V3.Dot(p - o, n);
-        public V3 Project(V3 p) => p - n * Dist(p);
-        public (double, double) UV(V3 p) => (V3.Dot(p - o, u), V3.Dot(p - o, v));
-        public V3 At(double a, double b) => o + u * a + v * b;
+        public Pln(Vec3 o, Vec3 n) : this(o, n, Geo.AnyPerp(n)) { }
+        public double Dist(Vec3 p) => Vec3.Dot(p - o, n);
+        public Vec3 Project(Vec3 p) => p - n * Dist(p);
+        public (double, double) UV(Vec3 p) => (Vec3.Dot(p - o, u), Vec3.Dot(p - o, v));
+        public Vec3 At(double a, double b) => o + u * a + v * b;
     }
 
     internal static class Geo
     {
         public const double PickRadius = 10;
 
+        public static GLPoint3 G(this Vec3 v) => v;
+
         // ---- pick view ----
-        public static (double cx, double cy, double s) View(IEnumerable<V3> pts)
+        public static (double cx, double cy, double s) View(IEnumerable<Vec3> pts)
         {
             double x0 = double.MaxValue, y0 = double.MaxValue, x1 = double.MinValue, y1 = double.MinValue;
             foreach (var p in pts) { x0 = Math.Min(x0, p.x); y0 = Math.Min(y0, p.y); x1 = Math.Max(x1, p.x); y1 = Math.Max(y1, p.y); }
@@ -58,43 +44,43 @@ namespace PL
             double size = Math.Max(x1 - x0, y1 - y0);
             return ((x0 + x1) / 2, (y0 + y1) / 2, size > 0 ? 1000 / size : 1);
         }
-        public static (double px, double py) ToPixel((double cx, double cy, double s) view, V3 p)
+        public static (double px, double py) ToPixel((double cx, double cy, double s) view, Vec3 p)
             => (500 + (p.x - view.cx) * view.s, 500 - (p.y - view.cy) * view.s);
-        public static double PixelDist((double cx, double cy, double s) view, V3 p, double x, double y)
+        public static double PixelDist((double cx, double cy, double s) view, Vec3 p, double x, double y)
         {
             var (px, py) = ToPixel(view, p);
             return Math.Sqrt((px - x) * (px - x) + (py - y) * (py - y));
         }
 
         // ---- small vector helpers ----
-        public static V3 AnyPerp(V3 n)
+        public static Vec3 AnyPerp(Vec3 n)
         {
-            var a = Math.Abs(n.x) < 0.9 ? new V3(1, 0, 0) : new V3(0, 1, 0);
-            return (a - n.Unit * V3.Dot(a, n.Unit)).Unit;
+            var a = Math.Abs(n.x) < 0.9 ? new Vec3(1, 0, 0) : new Vec3(0, 1, 0);
+            return (a - n.Normalized() * Vec3.Dot(a, n.Normalized())).Normalized();
         }
-        public static V3 Centroid(IList<V3> pts)
+        public static Vec3 Centroid(IList<Vec3> pts)
         {
-            var c = new V3();
+            var c = new Vec3();
             foreach (var p in pts) c = c + p;
             return pts.Count > 0 ? c * (1.0 / pts.Count) : c;
         }
-        public static (V3 min, V3 max) Bounds(IEnumerable<V3> pts)
+        public static (Vec3 min, Vec3 max) Bounds(IEnumerable<Vec3> pts)
         {
-            var min = new V3(double.MaxValue, double.MaxValue, double.MaxValue);
-            var max = -min;
+            var min = new Vec3(double.MaxValue, double.MaxValue, double.MaxValue);
+            var max = min * -1;
             foreach (var p in pts)
             {
-                min = new V3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
-                max = new V3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
+                min = new Vec3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+                max = new Vec3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
             }
             return (min, max);
         }
         /// <summary>Rotates p about the axis through the origin (Rodrigues).</summary>
-        public static V3 Rotate(V3 p, V3 axis, double degrees)
+        public static Vec3 Rotate(Vec3 p, Vec3 axis, double degrees)
         {
-            var k = axis.Unit;
+            var k = axis.Normalized();
             double a = degrees * Math.PI / 180, c = Math.Cos(a), s = Math.Sin(a);
-            return p * c + V3.Cross(k, p) * s + k * (V3.Dot(k, p) * (1 - c));
+            return p * c + Vec3.Cross(k, p) * s + k * (Vec3.Dot(k, p) * (1 - c));
         }
 
         // ---- eigen decomposition of a symmetric matrix (cyclic Jacobi); columns of vecs ----
@@ -138,7 +124,7 @@ namespace PL
         }
 
         /// <summary>Least-squares plane: centroid and the direction of least spread.</summary>
-        public static Pln FitPlane(IList<V3> pts)
+        public static Pln FitPlane(IList<Vec3> pts)
         {
             var c = Centroid(pts);
             var m = new double[3, 3];
@@ -151,22 +137,22 @@ namespace PL
             Eigen(m, out var vals, out var vecs);
             int lo = 0, hi = 0;
             for (int i = 1; i < 3; i++) { if (vals[i] < vals[lo]) lo = i; if (vals[i] > vals[hi]) hi = i; }
-            return new Pln(c, new V3(vecs[0, lo], vecs[1, lo], vecs[2, lo]), new V3(vecs[0, hi], vecs[1, hi], vecs[2, hi]));
+            return new Pln(c, new Vec3(vecs[0, lo], vecs[1, lo], vecs[2, lo]), new Vec3(vecs[0, hi], vecs[1, hi], vecs[2, hi]));
         }
 
         // ---- GLPlane formats (ThreePoints: three points; Origin_Normal / WithDimensions: origin, normal) ----
         public static Pln FromGL(GLPlane g)
         {
-            var p0 = new V3(g.x0, g.y0, g.z0);
-            var p1 = new V3(g.x1, g.y1, g.z1);
+            var p0 = new Vec3(g.x0, g.y0, g.z0);
+            var p1 = new Vec3(g.x1, g.y1, g.z1);
             if (g.format != PlaneFormat.ThreePoints) return new Pln(p0, p1);
-            var p2 = new V3(g.x2, g.y2, g.z2);
-            return new Pln(p0, V3.Cross(p1 - p0, p2 - p0), p1 - p0);
+            var p2 = new Vec3(g.x2, g.y2, g.z2);
+            return new Pln(p0, Vec3.Cross(p1 - p0, p2 - p0), p1 - p0);
         }
         /// <summary>Writes ThreePoints: origin, origin + u * size, origin + v * size.</summary>
         public static void ToThreePoints(Pln p, double size, GLPlane g)
         {
-            V3 a = p.o, b = p.o + p.u * size, c = p.o + p.v * size;
+            Vec3 a = p.o, b = p.o + p.u * size, c = p.o + p.v * size;
             g.x0 = (float)a.x; g.y0 = (float)a.y; g.z0 = (float)a.z;
             g.x1 = (float)b.x; g.y1 = (float)b.y; g.z1 = (float)b.z;
             g.x2 = (float)c.x; g.y2 = (float)c.y; g.z2 = (float)c.z;
@@ -187,32 +173,32 @@ namespace PL
         /// counts as above it, so a face lying in the plane gives nothing and a shared edge in the
         /// plane is given once. Collinear pieces meeting end to end are merged.
         /// </summary>
-        public static List<(V3 a, V3 b)> Cut(Pln pl, IList<V3> w, IList<int> tris)
+        public static List<(Vec3 a, Vec3 b)> Cut(Pln pl, IList<Vec3> w, IList<int> tris)
         {
-            var segs = new List<(V3 a, V3 b)>();
+            var segs = new List<(Vec3 a, Vec3 b)>();
             var d = new double[w.Count];
             for (int i = 0; i < w.Count; i++) d[i] = pl.Dist(w[i]);
             for (int t = 0; t + 2 < tris.Count; t += 3)
             {
-                var pts = new List<V3>(2);
+                var pts = new List<Vec3>(2);
                 for (int e = 0; e < 3; e++)
                 {
                     int i = tris[t + e], j = tris[t + (e + 1) % 3];
                     if ((d[i] >= 0) != (d[j] >= 0))
                         pts.Add(w[i] + (w[j] - w[i]) * (d[i] / (d[i] - d[j])));
                 }
-                if (pts.Count == 2 && (pts[0] - pts[1]).Len > 0) segs.Add((pts[0], pts[1]));
+                if (pts.Count == 2 && (pts[0] - pts[1]).Length > 0) segs.Add((pts[0], pts[1]));
             }
             return Merge(segs);
         }
 
-        static List<(V3 a, V3 b)> Merge(List<(V3 a, V3 b)> segs)
+        static List<(Vec3 a, Vec3 b)> Merge(List<(Vec3 a, Vec3 b)> segs)
         {
             if (segs.Count < 2) return segs;
             var all = segs.SelectMany(s => new[] { s.a, s.b }).ToList();
             var (mn, mx) = Bounds(all);
-            double q = Math.Max((mx - mn).Len, 1e-12) * 1e-7;
-            Func<V3, (long, long, long)> key = p => ((long)Math.Round(p.x / q), (long)Math.Round(p.y / q), (long)Math.Round(p.z / q));
+            double q = Math.Max((mx - mn).Length, 1e-12) * 1e-7;
+            Func<Vec3, (long, long, long)> key = p => ((long)Math.Round(p.x / q), (long)Math.Round(p.y / q), (long)Math.Round(p.z / q));
             var s = segs.ToArray();
             var alive = Enumerable.Repeat(true, s.Length).ToArray();
             var ends = new Dictionary<(long, long, long), List<int>>();
@@ -227,11 +213,11 @@ namespace PL
                 var l = ends[k];
                 if (l.Count != 2 || l[0] == l[1]) continue;
                 int i = l[0], j = l[1];
-                V3 oi = key(s[i].a).Equals(k) ? s[i].b : s[i].a;
-                V3 oj = key(s[j].a).Equals(k) ? s[j].b : s[j].a;
-                V3 m = key(s[i].a).Equals(k) ? s[i].a : s[i].b;
-                V3 di = (oi - m).Unit, dj = (oj - m).Unit;
-                if (V3.Dot(di, dj) > -1 + 1e-9) continue;
+                Vec3 oi = key(s[i].a).Equals(k) ? s[i].b : s[i].a;
+                Vec3 oj = key(s[j].a).Equals(k) ? s[j].b : s[j].a;
+                Vec3 m = key(s[i].a).Equals(k) ? s[i].a : s[i].b;
+                Vec3 di = (oi - m).Normalized(), dj = (oj - m).Normalized();
+                if (Vec3.Dot(di, dj) > -1 + 1e-9) continue;
                 s[i] = (oi, oj); alive[j] = false;
                 var lj = ends[key(oj)];
                 lj[lj.IndexOf(j)] = i;
@@ -241,48 +227,27 @@ namespace PL
         }
 
         // ---- closest points ----
-        public static V3 ClosestOnSegment(V3 p, V3 a, V3 b)
+        public static Vec3 ClosestOnSegment(Vec3 p, Vec3 a, Vec3 b)
         {
             var ab = b - a;
-            double l2 = V3.Dot(ab, ab);
-            double t = l2 > 0 ? Math.Max(0, Math.Min(1, V3.Dot(p - a, ab) / l2)) : 0;
+            double l2 = Vec3.Dot(ab, ab);
+            double t = l2 > 0 ? Math.Max(0, Math.Min(1, Vec3.Dot(p - a, ab) / l2)) : 0;
             return a + ab * t;
         }
-        /// <summary>Closest point of triangle abc to p (Voronoi regions).</summary>
-        public static V3 ClosestOnTriangle(V3 p, V3 a, V3 b, V3 c)
-        {
-            V3 ab = b - a, ac = c - a, ap = p - a;
-            double d1 = V3.Dot(ab, ap), d2 = V3.Dot(ac, ap);
-            if (d1 <= 0 && d2 <= 0) return a;
-            V3 bp = p - b;
-            double d3 = V3.Dot(ab, bp), d4 = V3.Dot(ac, bp);
-            if (d3 >= 0 && d4 <= d3) return b;
-            double vc = d1 * d4 - d3 * d2;
-            if (vc <= 0 && d1 >= 0 && d3 <= 0) return a + ab * (d1 / (d1 - d3));
-            V3 cp = p - c;
-            double d5 = V3.Dot(ab, cp), d6 = V3.Dot(ac, cp);
-            if (d6 >= 0 && d5 <= d6) return c;
-            double vb = d5 * d2 - d1 * d6;
-            if (vb <= 0 && d2 >= 0 && d6 <= 0) return a + ac * (d2 / (d2 - d6));
-            double va = d3 * d6 - d5 * d4;
-            if (va <= 0 && d4 - d3 >= 0 && d5 - d6 >= 0) return b + (c - b) * ((d4 - d3) / ((d4 - d3) + (d5 - d6)));
-            double den = 1 / (va + vb + vc);
-            return a + ab * (vb * den) + ac * (vc * den);
-        }
         /// <summary>Closest point of a mesh surface (or of a cloud when tris is empty); false when empty.</summary>
-        public static bool ClosestOnMesh(V3 p, IList<V3> w, IList<int> tris, ref V3 best, ref double bestD)
+        public static bool ClosestOnMesh(Vec3 p, IList<Vec3> w, IList<int> tris, ref Vec3 best, ref double bestD)
         {
             bool found = false;
             if (tris.Count == 0)
                 foreach (var q in w)
                 {
-                    double dd = (q - p).Len;
+                    double dd = (q - p).Length;
                     if (dd < bestD) { bestD = dd; best = q; found = true; }
                 }
             for (int t = 0; t + 2 < tris.Count; t += 3)
             {
-                var q = ClosestOnTriangle(p, w[tris[t]], w[tris[t + 1]], w[tris[t + 2]]);
-                double dd = (q - p).Len;
+                var q = Vec3.ClosestOnTriangle(p, w[tris[t]], w[tris[t + 1]], w[tris[t + 2]]);
+                double dd = (q - p).Length;
                 if (dd < bestD) { bestD = dd; best = q; found = true; }
             }
             return found;
@@ -342,9 +307,9 @@ namespace PL
         /// Least-squares rigid motion (Horn's quaternion method) taking each from[i] onto to[i]:
         /// to = R * from + t. R is row-major.
         /// </summary>
-        public static (double[,] R, V3 t) Rigid(IList<V3> from, IList<V3> to)
+        public static (double[,] R, Vec3 t) Rigid(IList<Vec3> from, IList<Vec3> to)
         {
-            V3 ca = Centroid(from), cb = Centroid(to);
+            Vec3 ca = Centroid(from), cb = Centroid(to);
             var S = new double[3, 3];
             for (int k = 0; k < from.Count; k++)
             {
@@ -368,7 +333,7 @@ namespace PL
                 { 2 * (x * z - w * y), 2 * (y * z + w * x), w * w - x * x - y * y + z * z } };
             return (R, cb - Mul(R, ca));
         }
-        public static V3 Mul(double[,] R, V3 p) => new V3(
+        public static Vec3 Mul(double[,] R, Vec3 p) => new Vec3(
             R[0, 0] * p.x + R[0, 1] * p.y + R[0, 2] * p.z,
             R[1, 0] * p.x + R[1, 1] * p.y + R[1, 2] * p.z,
             R[2, 0] * p.x + R[2, 1] * p.y + R[2, 2] * p.z);

@@ -13,7 +13,7 @@ namespace PL
         public List<GLPoint3> ClipVertices, ClipNormals;
         public List<int> ClipColors;
 
-        public List<V3> World() => Vertices.Select(v => new V3(Mat.Apply(Pending, v))).ToList();
+        public List<Vec3> World() => Vertices.Select(v => (Vec3)Mat.Apply(Pending, v)).ToList();
     }
 
     internal partial class RenderData
@@ -32,8 +32,8 @@ namespace PL
         public int PreviewDirection;
         public Pln? ClipPln;
         public List<Pln> PreviewPlanes = new List<Pln>();
-        public List<(V3 a, V3 b)> RenderSegs = new List<(V3 a, V3 b)>(), MemorySegs = new List<(V3 a, V3 b)>();
-        public List<V3> RenderPts = new List<V3>(), MemoryPts = new List<V3>();
+        public List<(Vec3 a, Vec3 b)> RenderSegs = new List<(Vec3 a, Vec3 b)>(), MemorySegs = new List<(Vec3 a, Vec3 b)>();
+        public List<Vec3> RenderPts = new List<Vec3>(), MemoryPts = new List<Vec3>();
 
         public GLPoint3 CubeP1, CubeP2, CubeLength, CubeDepth;
         public double[] CubeMove = new double[6];   // bottom, top, front, back, left, right
@@ -43,22 +43,22 @@ namespace PL
         // "Near" for fitting: within this share of the entity's size (segment length, radius).
         const double FitShare = 0.2;
 
-        List<(MeshData m, V3[] w)> World() => Shown().Select(s => (s.Mesh, s.World.Select(p => new V3(p)).ToArray())).ToList();
+        List<(MeshData m, Vec3[] w)> World() => Shown().Select(s => (s.Mesh, s.World.Select(p => (Vec3)p).ToArray())).ToList();
 
         double Diagonal()
         {
             var all = World().SelectMany(s => s.w).ToList();
             if (all.Count == 0) return 0;
             var (mn, mx) = Geo.Bounds(all);
-            return (mx - mn).Len;
+            return (mx - mn).Length;
         }
 
         // ---- picking ----
-        (MeshData m, V3 p)? Nearest(int x, int y)
+        (MeshData m, Vec3 p)? Nearest(int x, int y)
         {
             var shown = World();
             var view = Geo.View(shown.SelectMany(s => s.w));
-            (MeshData m, V3 p)? best = null;
+            (MeshData m, Vec3 p)? best = null;
             double bestD = 0;
             foreach (var (m, w) in shown)
                 foreach (var p in w)
@@ -93,7 +93,7 @@ namespace PL
                     for (int k = 0; k < (m.IsPointCloud ? 1 : 3); k++)
                     {
                         int v = m.IsPointCloud ? i : m.Triangles[3 * i + k];
-                        if (tempFrom.Add((m, v))) TempPoints.Add(w[v].G);
+                        if (tempFrom.Add((m, v))) TempPoints.Add(w[v]);
                     }
                 }
             }
@@ -124,7 +124,7 @@ namespace PL
                 return true;
             }
             if (Mode == SelectMode.SinglePoint) Picks.Clear();
-            Picks.Add(hit.Value.p.G);
+            Picks.Add(hit.Value.p);
             Picking?.Invoke(Picks.Count);
             return true;
         }
@@ -149,41 +149,41 @@ namespace PL
         public bool PlaneFromSelection(GLPlane g)
         {
             Pln? pl = null;
-            var picks = Picks.Select(p => new V3(p)).ToList();
+            var picks = Picks.Select(p => (Vec3)p).ToList();
             if (picks.Count >= 3)
             {
                 var f = Geo.FitPlane(picks);
-                var turn = V3.Cross(picks[1] - picks[0], picks[2] - picks[0]);
-                pl = new Pln(f.o, V3.Dot(f.n, turn) < 0 ? -f.n : f.n, picks[1] - picks[0]);
+                var turn = Vec3.Cross(picks[1] - picks[0], picks[2] - picks[0]);
+                pl = new Pln(f.o, Vec3.Dot(f.n, turn) < 0 ? f.n * -1 : f.n, picks[1] - picks[0]);
             }
             else if (Mode == SelectMode.SinglePoint && picks.Count == 1)
             {
-                V3 best = new V3(), n = new V3();
+                Vec3 best = new Vec3(), n = new Vec3();
                 double bestD = double.MaxValue;
                 foreach (var (m, w) in World())
                     for (int t = 0; t + 2 < m.Triangles.Count; t += 3)
                     {
-                        V3 a = w[m.Triangles[t]], b = w[m.Triangles[t + 1]], c = w[m.Triangles[t + 2]];
-                        double d = (Geo.ClosestOnTriangle(picks[0], a, b, c) - picks[0]).Len;
-                        if (d < bestD) { bestD = d; n = V3.Cross(b - a, c - a); }
+                        Vec3 a = w[m.Triangles[t]], b = w[m.Triangles[t + 1]], c = w[m.Triangles[t + 2]];
+                        double d = (Vec3.ClosestOnTriangle(picks[0], a, b, c) - picks[0]).Length;
+                        if (d < bestD) { bestD = d; n = Vec3.Cross(b - a, c - a); }
                     }
                 if (bestD < double.MaxValue) pl = new Pln(picks[0], n);
             }
             if (pl == null)
             {
-                var pts = new List<V3>();
-                var turn = new V3();
+                var pts = new List<Vec3>();
+                var turn = new Vec3();
                 foreach (var (m, w) in World())
                     foreach (int f in m.SelectedFaces)
                     {
-                        V3 a = w[m.Triangles[3 * f]], b = w[m.Triangles[3 * f + 1]], c = w[m.Triangles[3 * f + 2]];
+                        Vec3 a = w[m.Triangles[3 * f]], b = w[m.Triangles[3 * f + 1]], c = w[m.Triangles[3 * f + 2]];
                         pts.Add(a); pts.Add(b); pts.Add(c);
-                        turn = turn + V3.Cross(b - a, c - a);
+                        turn = turn + Vec3.Cross(b - a, c - a);
                     }
                 if (pts.Count >= 3)
                 {
                     var f = Geo.FitPlane(pts);
-                    pl = new Pln(f.o, V3.Dot(f.n, turn) < 0 ? -f.n : f.n, f.u);
+                    pl = new Pln(f.o, Vec3.Dot(f.n, turn) < 0 ? f.n * -1 : f.n, f.u);
                 }
             }
             if (pl == null) pl = SelectPlane;
@@ -191,8 +191,8 @@ namespace PL
             var p0 = pl.Value;
             // Offset along the normal, then turns about the plane's own X (u), Y (v) and normal.
             var o = p0.o + p0.n * SelectOffset;
-            V3 n1 = Geo.Rotate(p0.n, p0.u, SelectRotX), v1 = Geo.Rotate(p0.v, p0.u, SelectRotX);
-            V3 n2 = Geo.Rotate(n1, v1, SelectRotY), u2 = Geo.Rotate(p0.u, v1, SelectRotY);
+            Vec3 n1 = Geo.Rotate(p0.n, p0.u, SelectRotX), v1 = Geo.Rotate(p0.v, p0.u, SelectRotX);
+            Vec3 n2 = Geo.Rotate(n1, v1, SelectRotY), u2 = Geo.Rotate(p0.u, v1, SelectRotY);
             var r = new Pln(o, n2, Geo.Rotate(u2, n2, SelectRotZ));
             double size = Diagonal() / 4;
             Geo.ToThreePoints(r, size > 0 ? size : 1, g);
@@ -208,15 +208,15 @@ namespace PL
 
         public static void PlaneFromPoints(List<GLPoint3> points, GLPlane g)
         {
-            var pts = points.Select(p => new V3(p)).ToList();
+            var pts = points.Select(p => (Vec3)p).ToList();
             var (mn, mx) = Geo.Bounds(pts);
-            Geo.ToThreePoints(Geo.FitPlane(pts), Math.Max((mx - mn).Len / 2, 1e-6), g);
+            Geo.ToThreePoints(Geo.FitPlane(pts), Math.Max((mx - mn).Length / 2, 1e-6), g);
         }
 
         public static GLPoint3 CenterOnPlaneAndPoints(GLPlane g, List<GLPoint3> points)
         {
             var pl = Geo.FromGL(g);
-            return Geo.Centroid(points.Select(p => pl.Project(new V3(p))).ToList()).G;
+            return Geo.Centroid(points.Select(p => pl.Project(p)).ToList()).G();
         }
 
         /// <summary>Centre of the meshes' cut by the plane: length-weighted segment midpoints, else cloud points, else the plane origin.</summary>
@@ -224,35 +224,35 @@ namespace PL
         {
             var pl = Geo.FromGL(g);
             var segs = Cut(pl);
-            double len = segs.Sum(s => (s.b - s.a).Len);
+            double len = segs.Sum(s => (s.b - s.a).Length);
             if (len > 0)
-                return (segs.Aggregate(new V3(), (c, s) => c + (s.a + s.b) * (0.5 * (s.b - s.a).Len)) * (1 / len)).G;
+                return (segs.Aggregate(new Vec3(), (c, s) => c + (s.a + s.b) * (0.5 * (s.b - s.a).Length)) * (1 / len)).G();
             var pts = CloudSlice(pl);
-            return (pts.Count > 0 ? Geo.Centroid(pts) : pl.o).G;
+            return (pts.Count > 0 ? Geo.Centroid(pts) : pl.o).G();
         }
 
         public static GLPoint3 ProjectPointToPlane(GLPoint3 normal, GLPoint3 planePoint, GLPoint3 point)
-            => new Pln(new V3(planePoint), new V3(normal)).Project(new V3(point)).G;
+            => new Pln(planePoint, normal).Project(point);
 
         // ---- slicing ----
-        List<(V3 a, V3 b)> Cut(Pln pl)
+        List<(Vec3 a, Vec3 b)> Cut(Pln pl)
         {
-            var r = new List<(V3 a, V3 b)>();
+            var r = new List<(Vec3 a, Vec3 b)>();
             foreach (var (m, w) in World())
                 if (!m.IsPointCloud) r.AddRange(Geo.Cut(pl, w, m.Triangles));
             return r;
         }
 
         /// <summary>Cloud points within SlicePointWidth x the bounding-box diagonal of the plane, projected onto it.</summary>
-        List<V3> CloudSlice(Pln pl)
+        List<Vec3> CloudSlice(Pln pl)
         {
             double width = SlicePointWidth * Diagonal();
             return World().Where(s => s.m.IsPointCloud).SelectMany(s => s.w).Where(p => Math.Abs(pl.Dist(p)) <= width).Select(pl.Project).ToList();
         }
 
-        public List<GLSegment> SliceSegments(GLPlane g) => Cut(Geo.FromGL(g)).Select(s => new GLSegment { p0 = s.a.G, p1 = s.b.G }).ToList();
+        public List<GLSegment> SliceSegments(GLPlane g) => Cut(Geo.FromGL(g)).Select(s => new GLSegment { p0 = s.a.G(), p1 = s.b.G() }).ToList();
 
-        public List<GLPoint3> SlicePoints(GLPlane g) => CloudSlice(Geo.FromGL(g)).Select(p => p.G).ToList();
+        public List<GLPoint3> SlicePoints(GLPlane g) => CloudSlice(Geo.FromGL(g)).Select(p => p.G()).ToList();
 
         /// <summary>Shows the slices of these planes; merge also stores them with the stored slices.</summary>
         public void SetPreviewPlanes(IEnumerable<Pln> planes, bool merge)
@@ -273,7 +273,7 @@ namespace PL
         public void SliceRotate(GLPlane g, int count, float degrees, GLPoint3 axis, bool merge)
         {
             var p = Geo.FromGL(g);
-            var k = new V3(axis);
+            Vec3 k = axis;
             SetPreviewPlanes(Enumerable.Range(0, count).Select(i => new Pln(p.o, Geo.Rotate(p.n, k, degrees * i), Geo.Rotate(p.u, k, degrees * i))), merge);
         }
 
@@ -310,15 +310,15 @@ namespace PL
         }
 
         // ---- snap / fit / project ----
-        List<V3> SlicePts3D() => RenderSegs.Concat(MemorySegs).SelectMany(s => new[] { s.a, s.b }).Concat(RenderPts).Concat(MemoryPts).ToList();
+        List<Vec3> SlicePts3D() => RenderSegs.Concat(MemorySegs).SelectMany(s => new[] { s.a, s.b }).Concat(RenderPts).Concat(MemoryPts).ToList();
 
-        static V3 ToSketch(GLTransform t, V3 p)
+        static Vec3 ToSketch(GLTransform t, Vec3 p)
         {
-            var q = new V3(Mat.Apply(Mat.FromTransform(t), p.G));
-            return new V3(q.x, q.y, 0);
+            var q = (Vec3)Mat.Apply(Mat.FromTransform(t), p);
+            return new Vec3(q.x, q.y, 0);
         }
 
-        List<V3> SlicePts2D(GLTransform t) => SlicePts3D().Select(p => ToSketch(t, p)).ToList();
+        List<Vec3> SlicePts2D(GLTransform t) => SlicePts3D().Select(p => ToSketch(t, p)).ToList();
 
         bool SnapPoints(List<GLPoint3> points, GLTransform? t)
         {
@@ -328,12 +328,12 @@ namespace PL
             bool any = false;
             for (int i = 0; points != null && i < points.Count; i++)
             {
-                var p = new V3(points[i]);
-                var q = t == null ? p : new V3(p.x, p.y, 0);
-                V3 best = q; double bestD = tol;
-                foreach (var s in segs) { var c = Geo.ClosestOnSegment(q, s.Item1, s.Item2); if ((c - q).Len <= bestD) { bestD = (c - q).Len; best = c; any = true; } }
-                foreach (var c in pts) if ((c - q).Len <= bestD) { bestD = (c - q).Len; best = c; any = true; }
-                points[i] = t == null ? best.G : new GLPoint3(best.x, best.y, p.z);
+                Vec3 p = points[i];
+                var q = t == null ? p : new Vec3(p.x, p.y, 0);
+                Vec3 best = q; double bestD = tol;
+                foreach (var s in segs) { var c = Geo.ClosestOnSegment(q, s.Item1, s.Item2); if ((c - q).Length <= bestD) { bestD = (c - q).Length; best = c; any = true; } }
+                foreach (var c in pts) if ((c - q).Length <= bestD) { bestD = (c - q).Length; best = c; any = true; }
+                points[i] = t == null ? best.G() : new GLPoint3(best.x, best.y, p.z);
             }
             return any;
         }
@@ -348,19 +348,19 @@ namespace PL
             bool any = false;
             for (int i = 0; points != null && i < points.Count; i++)
             {
-                var p = new V3(points[i]);
-                V3 best = p; double bestD = double.MaxValue;
+                Vec3 p = points[i];
+                Vec3 best = p; double bestD = double.MaxValue;
                 foreach (var (m, w) in shown) any |= Geo.ClosestOnMesh(p, w, m.Triangles, ref best, ref bestD);
-                points[i] = best.G;
+                points[i] = best.G();
             }
             return any;
         }
 
         public bool FitSegment2D(GLTransform t, ref GLSegment seg)
         {
-            V3 a = new V3(seg.p0.x, seg.p0.y, 0), b = new V3(seg.p1.x, seg.p1.y, 0);
-            double tol = FitShare * (b - a).Len;
-            var near = SlicePts2D(t).Where(p => (Geo.ClosestOnSegment(p, a, b) - p).Len <= tol).Select(p => (p.x, p.y)).ToList();
+            Vec3 a = new Vec3(seg.p0.x, seg.p0.y, 0), b = new Vec3(seg.p1.x, seg.p1.y, 0);
+            double tol = FitShare * (b - a).Length;
+            var near = SlicePts2D(t).Where(p => (Geo.ClosestOnSegment(p, a, b) - p).Length <= tol).Select(p => (p.x, p.y)).ToList();
             if (!Geo.FitLine(near, out var c, out var d)) return false;
             Func<GLPoint3, GLPoint3> onLine = p =>
             {
@@ -379,16 +379,16 @@ namespace PL
         bool FitCircle(GLTransform? t, ref GLPoint3 center, ref float radius, GLPoint3? start, GLPoint3? end, out Pln pl)
         {
             pl = new Pln();
-            var c0 = t == null ? new V3(center) : new V3(center.x, center.y, 0);
+            var c0 = t == null ? (Vec3)center : new Vec3(center.x, center.y, 0);
             double r0 = radius, tol = FitShare * r0;
-            var near = (t == null ? SlicePts3D() : SlicePts2D(t.Value)).Where(p => Math.Abs((p - c0).Len - r0) <= tol).ToList();
+            var near = (t == null ? SlicePts3D() : SlicePts2D(t.Value)).Where(p => Math.Abs((p - c0).Length - r0) <= tol).ToList();
             if (near.Count < 3) return false;
-            pl = t == null ? Geo.FitPlane(near) : new Pln(new V3(), new V3(0, 0, 1), new V3(1, 0, 0));
+            pl = t == null ? Geo.FitPlane(near) : new Pln(new Vec3(), new Vec3(0, 0, 1), new Vec3(1, 0, 0));
             pl = new Pln(pl.Project(c0), pl.n, pl.u);
             if (start != null)
             {
-                var (sa, sb) = pl.UV(t == null ? new V3(start.Value) : new V3(start.Value.x, start.Value.y, 0));
-                var (ea, eb) = pl.UV(t == null ? new V3(end.Value) : new V3(end.Value.x, end.Value.y, 0));
+                var (sa, sb) = pl.UV(t == null ? (Vec3)start.Value : new Vec3(start.Value.x, start.Value.y, 0));
+                var (ea, eb) = pl.UV(t == null ? (Vec3)end.Value : new Vec3(end.Value.x, end.Value.y, 0));
                 double a0 = Math.Atan2(sb, sa), sweep = Wrap(Math.Atan2(eb, ea) - a0);
                 if (t == null && sweep > Math.PI) { a0 += sweep; sweep = 2 * Math.PI - sweep; }
                 var q = pl;
@@ -398,7 +398,7 @@ namespace PL
             if (!Geo.FitCircle(near.Select(fit.UV).ToList(), out double cx, out double cy, out double r)) return false;
             pl = new Pln(pl.At(cx, cy), pl.n, pl.u);
             var c = pl.o;
-            center = t == null ? c.G : new GLPoint3(c.x, c.y, center.z);
+            center = t == null ? c.G() : new GLPoint3(c.x, c.y, center.z);
             radius = (float)r;
             return true;
         }
@@ -413,7 +413,7 @@ namespace PL
             double r = arc.radius;
             Func<GLPoint3, GLPoint3> onCircle = p =>
             {
-                var q = pl.o + (pl.Project(t == null ? new V3(p) : new V3(p.x, p.y, 0)) - pl.o).Unit * r;
+                var q = pl.o + (pl.Project(t == null ? (Vec3)p : new Vec3(p.x, p.y, 0)) - pl.o).Normalized() * r;
                 return new GLPoint3(q.x, q.y, t == null ? q.z : p.z);
             };
             arc.start = onCircle(arc.start); arc.end = onCircle(arc.end);
@@ -421,7 +421,7 @@ namespace PL
         }
 
         // ---- clipping (point clouds) ----
-        IEnumerable<(MeshData m, V3[] w)> Clouds() => World().Where(s => s.m.IsPointCloud).GroupBy(s => s.m).Select(g => g.First());
+        IEnumerable<(MeshData m, Vec3[] w)> Clouds() => World().Where(s => s.m.IsPointCloud).GroupBy(s => s.m).Select(g => g.First());
 
         static void Keep(MeshData m, bool[] keep, bool center)
         {
@@ -441,17 +441,17 @@ namespace PL
 
         static void Recenter(MeshData m)
         {
-            var c = Geo.Centroid(m.Vertices.Select(p => new V3(p)).ToList());
-            m.Vertices = m.Vertices.Select(p => (new V3(p) - c).G).ToList();
+            var c = Geo.Centroid(m.Vertices.Select(p => (Vec3)p).ToList());
+            m.Vertices = m.Vertices.Select(p => ((Vec3)p - c).G()).ToList();
         }
 
         public bool ClipVolume(float radius, float x, float y, float z, bool center)
         {
-            var c = new V3(x, y, z);
+            var c = new Vec3(x, y, z);
             bool any = false;
             foreach (var (m, w) in Clouds())
             {
-                Keep(m, w.Select(p => (p - c).Len <= radius).ToArray(), center);
+                Keep(m, w.Select(p => (p - c).Length <= radius).ToArray(), center);
                 any = true;
             }
             return any;
@@ -486,13 +486,13 @@ namespace PL
         public bool ClipCube()
         {
             if ((CubeP1.isZero() && CubeP2.isZero()) || CubeLength.isZero() || CubeDepth.isZero()) return false;
-            V3 o = new V3(CubeP1), u = new V3(CubeP2) - o;
-            double W = u.Len; u = u.Unit;
-            var lv = new V3(CubeLength) - o; lv = lv - u * V3.Dot(lv, u);
-            double L = lv.Len; var v = lv.Unit;
-            var wv = V3.Cross(u, v);
-            double D = V3.Dot(new V3(CubeDepth) - o, wv);
-            if (D < 0) { wv = -wv; D = -D; }
+            Vec3 o = CubeP1, u = (Vec3)CubeP2 - o;
+            double W = u.Length; u = u.Normalized();
+            var lv = (Vec3)CubeLength - o; lv = lv - u * Vec3.Dot(lv, u);
+            double L = lv.Length; var v = lv.Normalized();
+            var wv = Vec3.Cross(u, v);
+            double D = Vec3.Dot((Vec3)CubeDepth - o, wv);
+            if (D < 0) { wv = wv * -1; D = -D; }
             double[] lo = { CubeMove[4], CubeMove[2], CubeMove[0] }, hi = { W + CubeMove[5], L + CubeMove[3], D + CubeMove[1] };
             bool any = false;
             foreach (var (m, w) in Clouds())
@@ -500,7 +500,7 @@ namespace PL
                 Keep(m, w.Select(p =>
                 {
                     var d = p - o;
-                    double[] c = { V3.Dot(d, u), V3.Dot(d, v), V3.Dot(d, wv) };
+                    double[] c = { Vec3.Dot(d, u), Vec3.Dot(d, v), Vec3.Dot(d, wv) };
                     return Enumerable.Range(0, 3).All(i => c[i] >= lo[i] && c[i] <= hi[i]);
                 }).ToArray(), false);
                 any = true;
@@ -518,13 +518,13 @@ namespace PL
         public static GLTransform AlignThreePoints(List<GLPoint3> meshPts, List<GLPoint3> solidPts)
         {
             int n = Math.Min(3, Math.Min(meshPts.Count, solidPts.Count));
-            var (R, t) = Geo.Rigid(meshPts.Take(n).Select(p => new V3(p)).ToList(), solidPts.Take(n).Select(p => new V3(p)).ToList());
+            var (R, t) = Geo.Rigid(meshPts.Take(n).Select(p => (Vec3)p).ToList(), solidPts.Take(n).Select(p => (Vec3)p).ToList());
             return new GLTransform
             {
                 r0 = new GLPoint3(R[0, 0], R[0, 1], R[0, 2]),
                 r1 = new GLPoint3(R[1, 0], R[1, 1], R[1, 2]),
                 r2 = new GLPoint3(R[2, 0], R[2, 1], R[2, 2]),
-                trans = t.G,
+                trans = t.G(),
                 scale = 1
             };
         }
@@ -539,14 +539,14 @@ namespace PL
         {
             if (solidPoints == null || solidPoints.Count == 0 || m.Vertices.Count == 0) return;
             int step = Math.Max(1, solidPoints.Count / 200);
-            var solid = solidPoints.Where((p, i) => i % step == 0).Select(p => new V3(p)).ToList();
+            var solid = solidPoints.Where((p, i) => i % step == 0).Select(p => (Vec3)p).ToList();
             double last = double.MaxValue;
             for (int it = 0; it < 30; it++)
             {
                 var w = m.World();
                 var pairs = solid.Select(s =>
                 {
-                    V3 q = s; double d = double.MaxValue;
+                    Vec3 q = s; double d = double.MaxValue;
                     Geo.ClosestOnMesh(s, w, m.Triangles, ref q, ref d);
                     return (q, s, d);
                 }).ToList();
