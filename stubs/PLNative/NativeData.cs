@@ -95,7 +95,7 @@ namespace PL
         public Dictionary<(int DocId, string Guid, int MeshId), GLTransform> Placements =
             new Dictionary<(int DocId, string Guid, int MeshId), GLTransform>();
         public bool MeshesHidden;
-        public float PointSize = 1.0f, LineWidth = 1.0f, SlicePointWidth = 1.0f, ClipRadius = 1.0f, SelectedPointSize = 5.0f;
+        public float PointSize = 1.0f, LineWidth = 1.0f, SlicePointWidth = 0.0005f, ClipRadius = 1.0f, SelectedPointSize = 5.0f;
         public bool TextureDisabled, FastMode, UsePreviousRendering, PointCloudUseMeshColor;
         public MeshScale ImportScale = MeshScale.Millimeter, SystemScale = MeshScale.Meter;
         public float CustomScale = 1.0f;
