@@ -266,7 +266,7 @@ namespace jallaRen
             var renderMode = new RenderMode();
             if (component.IsHidden(true))
             {
-                renderMode = RenderMode.rmHidden;
+                renderMode = RenderMode.Hidden;
             }
 
             // Components without a registered document are left unchanged.

@@ -658,7 +658,7 @@ namespace jallaRen
             ModelDocExtension thisDocumentExtension = mSwModelDoc.Extension;
             // Indexed by the swLengthUnit_e value. Units outside the table fall back to a scale of
             // 1.
-            MeshScale[] sizeScales = { MeshScale.MILLIMETER, MeshScale.CENTIMETER, MeshScale.METER, MeshScale.INCH, MeshScale.FEET, MeshScale.INCH, MeshScale.MICROMETER, MeshScale.MICROMETER, MeshScale.MICROMETER, MeshScale.MILLIMETER, MeshScale.MICROINCH };
+            MeshScale[] sizeScales = { MeshScale.Millimeter, MeshScale.Centimeter, MeshScale.Meter, MeshScale.Inch, MeshScale.Foot, MeshScale.Inch, MeshScale.Micrometer, MeshScale.Micrometer, MeshScale.Micrometer, MeshScale.Millimeter, MeshScale.Microinch };
             swLengthUnit_e currentUnit = (swLengthUnit_e)thisDocumentExtension.GetUserPreferenceInteger((int)swUserPreferenceIntegerValue_e.swUnitsLinear, (int)swUserPreferenceOption_e.swDetailingNoOptionSpecified);
 
             if ((int)currentUnit >= 0 && (int)currentUnit < sizeScales.Length)
@@ -730,11 +730,11 @@ namespace jallaRen
             PLMesh mesh;
             if (!SwAddin.I.FeatureToMesh(Feature, out doc, out mesh))
                 return 0;
-            RenderMode renderMode = RenderMode.DEFAULT;
+            RenderMode renderMode = RenderMode.Normal;
             // Any state other than suppress, including unsuppress, returns the mesh to DEFAULT
             // rendering.
             if ((swFeatureSuppressionAction_e)NewSuppressionState == swFeatureSuppressionAction_e.swSuppressFeature)
-                renderMode = RenderMode.INVISIBLE;
+                renderMode = RenderMode.Hidden;
             mesh.SetRenderMode(renderMode);
             return 0;
         }

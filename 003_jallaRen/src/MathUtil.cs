@@ -211,7 +211,7 @@ namespace jallaRen
             glPlane.x2 = (float)coordinate[0];
             glPlane.y2 = (float)coordinate[1];
             glPlane.z2 = (float)coordinate[2];
-            glPlane.format = PlaneFormat.X0y0_X1y1_X2y2;
+            glPlane.format = PlaneFormat.ThreePoints;
         }
         /*
          * Convert a triangle face from SolidWorks to world plane representation
@@ -236,7 +236,7 @@ namespace jallaRen
                 glPlane.x0 = vertices[6];
                 glPlane.y0 = vertices[7];
                 glPlane.z0 = vertices[8];
-                glPlane.format = PlaneFormat.X0y0_X1y1_X2y2;
+                glPlane.format = PlaneFormat.ThreePoints;
             }
         }
     }

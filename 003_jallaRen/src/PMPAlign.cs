@@ -103,7 +103,7 @@ namespace jallaRen
 			}
 
 			mAddin.Render.ClearSelect();
-			mAddin.Render.SetSelectMode(SelectMode.SM_NONE);
+			mAddin.Render.SetSelectMode(SelectMode.None);
 			mCurrentMode = PointMode.None;
 
 			((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
@@ -167,7 +167,7 @@ namespace jallaRen
 			if(mMesh != null)
 				mMesh.TransformAlt(false);
 
-			mAddin.Render.SetSelectMode(SelectMode.SM_NONE);
+			mAddin.Render.SetSelectMode(SelectMode.None);
 			mAddin.Render.ClearTempRenderPoints();
 			mAddin.Render.ClearSelect();
 			mAddin.Render.RemovePickingHandler();
@@ -177,14 +177,14 @@ namespace jallaRen
 
 		private void btnAssignMeshPoints_Click(object sender, EventArgs e)
 		{
-			mAddin.Render.SetSelectMode(SelectMode.SM_VERTEX);
+			mAddin.Render.SetSelectMode(SelectMode.Point);
 			mCurrentMode = PointMode.MeshPoint;
 			btnAssignMeshPoints.Text = selectingLabel;
 		}
 
 		private void btnAssignSolidPoints_Click(object sender, EventArgs e)
 		{
-			mAddin.Render.SetSelectMode(SelectMode.SM_VERTEX);
+			mAddin.Render.SetSelectMode(SelectMode.Point);
 			mCurrentMode = PointMode.SolidPoint;
 			btnAssignSolidPoints.Text = selectingLabel;
 		}

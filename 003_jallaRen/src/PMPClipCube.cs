@@ -338,7 +338,7 @@ namespace jallaRen
             if (enable)
             {
                 btnSetCubeWidth.Text = processingLabel;
-                mAddin.Render.SetSelectMode(SelectMode.Padding);
+                mAddin.Render.SetSelectMode(SelectMode.Point);
                 mCurrentMode = PointMode.CubeWidth;
             }
             else
@@ -359,7 +359,7 @@ namespace jallaRen
             if (enable)
             {
                 btnSetCubeLength.Text = processingLabel;
-                mAddin.Render.SetSelectMode(SelectMode.Padding);
+                mAddin.Render.SetSelectMode(SelectMode.Point);
                 mCurrentMode = PointMode.CubeLength;
             }
             else
@@ -379,7 +379,7 @@ namespace jallaRen
             if (enable)
             {
                 btnSetCubeDepth.Text = processingLabel;
-                mAddin.Render.SetSelectMode(SelectMode.Padding);
+                mAddin.Render.SetSelectMode(SelectMode.Point);
                 mCurrentMode = PointMode.CubeDepth;
             }
             else

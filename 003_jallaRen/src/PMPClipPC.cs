@@ -44,7 +44,7 @@ namespace jallaRen
 
             mAddin.Render.SetClipRadius(1.0f);
             mAddin.Render.SetShowClipPreview(true);
-            mAddin.Render.SetSelectMode(PL.SelectMode.POINT);
+            mAddin.Render.SetSelectMode(PL.SelectMode.Point);
             // 2 matches the designer default of upClipRadius, so the preview and the spinner agree
             // when the page opens.
             mAddin.Render.SetClipRadius(2f);
@@ -66,7 +66,7 @@ namespace jallaRen
             SwAddin.mDocumentManager.SetActiveDocumentModified();
             mAddin.Render.SetShowClipPreview(false);
             mAddin.Render.ClearSelect();
-            mAddin.Render.SetSelectMode(PL.SelectMode.NONE);
+            mAddin.Render.SetSelectMode(PL.SelectMode.None);
             ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
 
@@ -99,7 +99,7 @@ namespace jallaRen
             // Preview and picking are turned off while clipping and turned back on at the end, so
             // the page stays ready for the next pick.
             mAddin.Render.SetShowClipPreview(false);
-            mAddin.Render.SetSelectMode(PL.SelectMode.NONE);
+            mAddin.Render.SetSelectMode(PL.SelectMode.None);
             mAddin.CloseActiveSketch();
             
             var vRad = (float)upClipRadius.Value;
@@ -108,7 +108,7 @@ namespace jallaRen
             mAddin.UpdateVisibleBox();
             ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
             
-            mAddin.Render.SetSelectMode(PL.SelectMode.POINT);
+            mAddin.Render.SetSelectMode(PL.SelectMode.Point);
             mAddin.Render.SetShowClipPreview(true);
         }
         /// <summary>
@@ -121,7 +121,7 @@ namespace jallaRen
             mAddin.Render.ClearSelect();
             mAddin.UpdateVisibleBox();
             ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
-            mAddin.Render.SetSelectMode(PL.SelectMode.POINT);
+            mAddin.Render.SetSelectMode(PL.SelectMode.Point);
         }
 
         private void bClipVolume_Click(object sender, EventArgs e)

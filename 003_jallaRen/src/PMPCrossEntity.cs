@@ -123,7 +123,7 @@ namespace jallaRen
                 randomPlaneCenter = points[0];
                 btnCreatePlaneCenter.Text = createCenterPointLabel;
                 mAddin.Render.ClearSelect();
-                mAddin.Render.SetSelectMode(PL.SelectMode.kModeNone);
+                mAddin.Render.SetSelectMode(PL.SelectMode.None);
                 mCurrentMode = PlaneMode.None;
                 UpdateEntityStatus();
             }
@@ -183,9 +183,9 @@ namespace jallaRen
             render.ClearSelect();
             render.SelectPlanePreview(false);
             render.SelectPlaneOffset(0);
-            render.SelectPlaneRotate(PL.Axis.kXAxis, 0);
-            render.SelectPlaneRotate(PL.Axis.kYAxis, 0);
-            render.SetSelectMode(PL.SelectMode.kModeNone);
+            render.SelectPlaneRotate(PL.Axis.X, 0);
+            render.SelectPlaneRotate(PL.Axis.Y, 0);
+            render.SetSelectMode(PL.SelectMode.None);
             mCurrentMode = PlaneMode.None;
         }
 
@@ -260,7 +260,7 @@ namespace jallaRen
             glPlane.y2 = z.y;
             glPlane.z2 = z.z;
 
-            glPlane.format = PL.PlaneFormat.kNormal;
+            glPlane.format = PL.PlaneFormat.ThreePoints;
 
             // Any open sketch is closed before the reference plane is added.
             mAddin.CloseActiveSketch();
@@ -449,7 +449,7 @@ namespace jallaRen
         {
             if (enable)
             {
-                mAddin.Render.SetSelectMode(PL.SelectMode.kModeFace);
+                mAddin.Render.SetSelectMode(PL.SelectMode.Face);
                 btnCreateFirstPlane.Text = clickToStopLabel;
                 mCurrentMode = PlaneMode.FirstPlane;
                 // Clears earlier markers so only points captured in this pass feed
@@ -458,7 +458,7 @@ namespace jallaRen
             }
             else
             {
-                mAddin.Render.SetSelectMode(PL.SelectMode.kModeNone);
+                mAddin.Render.SetSelectMode(PL.SelectMode.None);
                 btnCreateFirstPlane.Text = createFirstPlaneLabel;
                 mCurrentMode = PlaneMode.None;
             }
@@ -468,7 +468,7 @@ namespace jallaRen
         {
             if (enable)
             {
-                mAddin.Render.SetSelectMode(PL.SelectMode.kModeFace);
+                mAddin.Render.SetSelectMode(PL.SelectMode.Face);
                 btnCreateSecondPlane.Text = clickToStopLabel;
                 mCurrentMode = PlaneMode.SecondPlane;
                 // Clears earlier markers so only points captured in this pass feed
@@ -477,7 +477,7 @@ namespace jallaRen
             }
             else
             {
-                mAddin.Render.SetSelectMode(PL.SelectMode.kModeNone);
+                mAddin.Render.SetSelectMode(PL.SelectMode.None);
                 btnCreateSecondPlane.Text = createSecondPlaneLabel;
                 mCurrentMode = PlaneMode.None;
             }
@@ -551,7 +551,7 @@ namespace jallaRen
                 EnableSecondPlaneMode(false);
             }
 
-            mAddin.Render.SetSelectMode(PL.SelectMode.kModePoint);
+            mAddin.Render.SetSelectMode(PL.SelectMode.Point);
             btnCreatePlaneCenter.Text = processingLabel;
             mCurrentMode = PlaneMode.CenterPoint;
         }
@@ -571,7 +571,7 @@ namespace jallaRen
             randomSecondPlanePoint.Set(0, 0, 0);
 
             mCurrentMode = PlaneMode.None;
-            mAddin.Render.SetSelectMode(PL.SelectMode.kModeNone);
+            mAddin.Render.SetSelectMode(PL.SelectMode.None);
 
             btnCreateFirstPlane.Text = createFirstPlaneLabel;
             btnCreateSecondPlane.Text = createSecondPlaneLabel;

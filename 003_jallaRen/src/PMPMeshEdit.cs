@@ -39,7 +39,7 @@ namespace jallaRen
                 mAddin.mUserPage.Close(false);
                 return;
             }
-            mAddin.Render.SetSelectMode(PL.SelectMode.FACE);
+            mAddin.Render.SetSelectMode(PL.SelectMode.Face);
             // The texture colour state at open is remembered for PMPClose. Setting the checkbox
             // below fires CheckedChanged, which reapplies the same state.
             prevDisableTextureColor = mAddin.Render.IsDisableTextureColor();
@@ -59,7 +59,7 @@ namespace jallaRen
         }
         public void PMPClose()
         {
-            mAddin.Render.SetSelectMode(PL.SelectMode.NONE);
+            mAddin.Render.SetSelectMode(PL.SelectMode.None);
             // Texture colour is only re-enabled when it was enabled at open. A state that was
             // disabled at open is left as the checkbox set it.
             if(!prevDisableTextureColor)

@@ -76,7 +76,7 @@ namespace jallaRen
 			{
 				render.ClearSelect();
 				render.SelectPlanePreview(false);
-				render.SetSelectMode(SelectMode.NONE);
+				render.SetSelectMode(SelectMode.None);
 			}
 		}
 
@@ -104,7 +104,7 @@ namespace jallaRen
 
 			PLRender render = mAddin.Render;
 			{
-				render.SetSelectMode(SelectMode.POINTS);
+				render.SetSelectMode(SelectMode.Point);
 				render.ClearSelect();
 				render.SelectPlanePreview(true);
 			}
@@ -115,7 +115,7 @@ namespace jallaRen
 
 			PLRender render = mAddin.Render;
 			{
-				render.SetSelectMode(SelectMode.NONE);
+				render.SetSelectMode(SelectMode.None);
 				render.ClearSelect();
 				render.SelectPlanePreview(true);
 

@@ -103,8 +103,8 @@ namespace jallaRen
             r.ClearSelect();
             r.SelectPlanePreview(false);
             r.SelectPlaneOffset(0);
-            r.SelectPlaneRotate(Axis.axisX, 0);
-            r.SelectPlaneRotate(Axis.axisY, 0);
+            r.SelectPlaneRotate(Axis.X, 0);
+            r.SelectPlaneRotate(Axis.Y, 0);
             r.SetSelectMode(SelectMode.None);
             // Texture colour is switched back on only when it was on at open; otherwise the
             // current setting is kept.
@@ -117,8 +117,8 @@ namespace jallaRen
             r.SelectPlanePreview(true);
 
             r.SelectPlaneOffset((float)Offset.Value);
-            r.SelectPlaneRotate(Axis.axisX, (float)RotateX.Value);
-            r.SelectPlaneRotate(Axis.axisY, (float)RotateY.Value);
+            r.SelectPlaneRotate(Axis.X, (float)RotateX.Value);
+            r.SelectPlaneRotate(Axis.Y, (float)RotateY.Value);
 
             ((IModelDoc2) mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
@@ -159,7 +159,7 @@ namespace jallaRen
             EnablePointSelect();
             gbModify.Enabled = true;
             ResetPlaneSettings();
-            mAddin.Render.SetSelectMode(SelectMode.MultipleFree3Point);
+            mAddin.Render.SetSelectMode(SelectMode.Point);
             ApplyPlaneSettings();
         }
 
@@ -180,7 +180,7 @@ namespace jallaRen
             bDeleteLast.Enabled = false;
             gbModify.Enabled = true;
             ResetPlaneSettings();
-            mAddin.Render.SetSelectMode(SelectMode.FaceSelect);
+            mAddin.Render.SetSelectMode(SelectMode.Face);
             ApplyPlaneSettings();
         }
 
@@ -265,13 +265,13 @@ namespace jallaRen
 
         private void RotateX_ValueChanged(object sender, EventArgs e)
         {
-            mAddin.Render.SelectPlaneRotate(Axis.axisX, (float)RotateX.Value);
+            mAddin.Render.SelectPlaneRotate(Axis.X, (float)RotateX.Value);
             ((IModelDoc2) mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
 
         private void RotateY_ValueChanged(object sender, EventArgs e)
         {
-            mAddin.Render.SelectPlaneRotate(Axis.axisY, (float)RotateY.Value);
+            mAddin.Render.SelectPlaneRotate(Axis.Y, (float)RotateY.Value);
             ((IModelDoc2) mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
 

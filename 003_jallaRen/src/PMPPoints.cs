@@ -107,7 +107,7 @@ namespace jallaRen
             // Dropped so that a reopened panel never targets the previous sketch.
             mFeatureSketch = null;
             mAddin.Render.ClearSelect();
-            mAddin.Render.SetSelectMode(PL.SelectMode.PLSELECT_NONE);
+            mAddin.Render.SetSelectMode(PL.SelectMode.None);
             // Restores the state only when texture colour was enabled at open. If it was already
             // disabled, whatever the checkbox set last is kept.
             if (prevDisableTextureColor == false)
@@ -276,14 +276,14 @@ namespace jallaRen
             // selected plane. Close loop applies only to lines and splines.
             if (cbEntityType.SelectedIndex == 0)
             {
-                mAddin.Render.SetSelectMode(PL.SelectMode.PLSELECT_POINTS);
+                mAddin.Render.SetSelectMode(PL.SelectMode.Point);
                 cbCloseLoop.Enabled = false;
             }
             else if (cbEntityType.SelectedIndex == 3)
             {
                 cbCloseLoop.Enabled = false;
                 PL.PLRender render = mAddin.Render;
-                render.SetSelectMode(PL.SelectMode.PLSELECT_NONE);
+                render.SetSelectMode(PL.SelectMode.None);
                 PL.GLPlane lPlane = PlaneUtil.GetGLPlane();
                 if (lPlane != null) {
                     render.SetSelectPlane(lPlane);
@@ -292,7 +292,7 @@ namespace jallaRen
             }
             else
             {
-                mAddin.Render.SetSelectMode(PL.SelectMode.PLSELECT_LINES);
+                mAddin.Render.SetSelectMode(PL.SelectMode.Line);
                 cbCloseLoop.Enabled = true;
             }
             ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();

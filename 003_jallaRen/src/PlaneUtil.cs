@@ -276,7 +276,7 @@ namespace jallaRen
             ModelDoc2 doc = (ModelDoc2)mSwApp.ActiveDoc;
             // Only the Box format carries the three corner points needed for a fixed plane; any
             // other format or null returns null without touching the model.
-            if (glPlane != null && glPlane.format == PlaneFormat.Box)
+            if (glPlane != null && glPlane.format == PlaneFormat.ThreePoints)
             {
                 double[] p1 = new double[3];
                 double[] p2 = new double[3];

@@ -828,10 +828,10 @@ namespace jallaRen
 				return;
 
 			// toggle visible property
-			if (selectedMesh.GetRenderMode() == RenderMode.HIDDEN)
-				selectedMesh.SetRenderMode(RenderMode.OPEN);
+			if (selectedMesh.GetRenderMode() == RenderMode.Hidden)
+				selectedMesh.SetRenderMode(RenderMode.Normal);
 			else
-				selectedMesh.SetRenderMode(RenderMode.HIDDEN);
+				selectedMesh.SetRenderMode(RenderMode.Hidden);
 
 			ModelDoc2 activeDoc = (ModelDoc2)SwApp.ActiveDoc;
 			activeDoc.GraphicsRedraw2();
@@ -1422,7 +1422,7 @@ namespace jallaRen
 				return 0;
 
 			// toggle visible property
-			if (selectedMesh.GetRenderMode() == RenderMode.HIDDEN)
+			if (selectedMesh.GetRenderMode() == RenderMode.Hidden)
 				return -1;
 			return 1;
 		}

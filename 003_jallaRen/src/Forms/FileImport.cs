@@ -120,7 +120,7 @@ namespace jallaRen.Forms
          // cancels.
          if (!chkFilterPointCloud.Checked)
          {
-            mAddin.mSettings.mS.mFilterMode = PL.FilterMode.X3D_NONE;
+            mAddin.mSettings.mS.mFilterMode = PL.FilterMode.None;
          }
 
          // The Ok and Cancel buttons carry their DialogResult, and Ok_Click runs before the dialog
@@ -152,17 +152,17 @@ namespace jallaRen.Forms
          // before.
          if (chkFilterPointCloud.Checked)
          {
-            mAddin.mSettings.mS.mFilterMode = PL.FilterMode.X3D_UNIFORM_SAMPLE;
+            mAddin.mSettings.mS.mFilterMode = PL.FilterMode.Uniform;
          }
          else
          {
-             mAddin.mSettings.mS.mFilterMode = PL.FilterMode.X3D_NONE;
+             mAddin.mSettings.mS.mFilterMode = PL.FilterMode.None;
          }
       }
 
       private void cbFileUnits_SelectedIndexChanged(object sender, System.EventArgs e)
       {
-          bool enable = GetMeshScale() == MeshScale.X3D_MESH_SCALE_CUSTOM;
+          bool enable = GetMeshScale() == MeshScale.Custom;
           nUpCustomScale.Enabled = enable;
           nUpCustomScale.Visible = enable;
           lbCustomScale.Enabled = enable;
