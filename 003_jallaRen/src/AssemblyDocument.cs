@@ -92,6 +92,41 @@ namespace jallaRen
             }
             return true;
         }
+        public override void AttachEventHandlers()
+        {
+            doc.NewSelectionNotify += Doc_OnNewSelection;
+            doc.UndoPostNotify += Doc_OnUndoPost;
+            doc.DeleteItemNotify += Doc_OnDeleteItem;
+            doc.DeleteItemPreNotify += Assembly_OnDeleteItemPre;
+            doc.SuppressionStateChangeNotify += Doc_SuppressionStateChangeNotify;
+            doc.ActiveViewChangeNotify += Doc_ActiveViewChangeNotify;
+            doc.DestroyNotify2 += Doc_DestroyNotify2;
+            doc.SaveToStorageNotify += OnSaveToStorage;
+            doc.LoadFromStorageNotify += OnLoadFromStorage;
+            doc.AddItemNotify += AssemblyDoc_OnAddNewItem;
+            doc.ComponentStateChangeNotify2 += ComponentStateChangeNotify2;
+            doc.ComponentStateChangeNotify += ComponentStateChangeNotify;
+            doc.ComponentDisplayStateChangeNotify += ComponentDisplayStateChangeNotify;
+            doc.ComponentVisualPropertiesChangeNotify += ComponentVisualPropertiesChangeNotify;
+        }
+        public override void DetachEventHandlers()
+        {
+            doc.NewSelectionNotify -= Doc_OnNewSelection;
+            doc.UndoPostNotify -= Doc_OnUndoPost;
+            doc.DeleteItemNotify -= Doc_OnDeleteItem;
+            doc.DeleteItemPreNotify -= Assembly_OnDeleteItemPre;
+            doc.SuppressionStateChangeNotify -= Doc_SuppressionStateChangeNotify;
+            doc.ActiveViewChangeNotify -= Doc_ActiveViewChangeNotify;
+            doc.DestroyNotify2 -= Doc_DestroyNotify2;
+            doc.SaveToStorageNotify -= OnSaveToStorage;
+            doc.LoadFromStorageNotify -= OnLoadFromStorage;
+            doc.AddItemNotify -= AssemblyDoc_OnAddNewItem;
+            doc.ComponentStateChangeNotify2 -= ComponentStateChangeNotify2;
+            doc.ComponentStateChangeNotify -= ComponentStateChangeNotify;
+            doc.ComponentDisplayStateChangeNotify -= ComponentDisplayStateChangeNotify;
+            doc.ComponentVisualPropertiesChangeNotify -= ComponentVisualPropertiesChangeNotify;
+            base.DetachEventHandlers();
+        }
         public override Feature FeatureByName(string featureName)
         {
             var swAssembly = (AssemblyDoc)mSwModelDoc;

@@ -672,7 +672,7 @@ namespace jallaRen
         {
             if (featureTreeMeshModified == true)
             {
-                SwAddin.I.DeleteCorruptedMeshes(cleanOrphans: true);
+                SwAddin.I.DeleteCorruptedMeshes(false, true);
                 featureTreeMeshModified = false;
             }
             return 0;

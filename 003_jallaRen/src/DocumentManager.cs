@@ -34,6 +34,38 @@ namespace jallaRen
                 d.DocumentClosed -= Document_DocumentClosed;
             }
         }
+        public void AttachSwEvents()
+        {
+            swApp.ActiveDocChangeNotify += OnDocChange;
+            swApp.ActiveModelDocChangeNotify += OnModelChange;
+            swApp.DocumentLoadNotify2 += OnDocLoad;
+            swApp.FileOpenPreNotify += OnFileOpenPreNotify;
+            swApp.FileOpenNotify2 += OnFileOpenNotify;
+            swApp.FileOpenPostNotify += FileOpenPostNotify;
+            swApp.FileNewPreNotify += OnFileNewPre;
+            swApp.FileNewNotify2 += OnFileNew;
+            swApp.CommandOpenPreNotify += OnCommandOpenPre;
+        }
+        /// <summary>
+        /// Also detaches the tracked documents, as the finalizer does.
+        /// </summary>
+        public void DetachSwEvents()
+        {
+            swApp.ActiveDocChangeNotify -= OnDocChange;
+            swApp.ActiveModelDocChangeNotify -= OnModelChange;
+            swApp.DocumentLoadNotify2 -= OnDocLoad;
+            swApp.FileOpenPreNotify -= OnFileOpenPreNotify;
+            swApp.FileOpenNotify2 -= OnFileOpenNotify;
+            swApp.FileOpenPostNotify -= FileOpenPostNotify;
+            swApp.FileNewPreNotify -= OnFileNewPre;
+            swApp.FileNewNotify2 -= OnFileNew;
+            swApp.CommandOpenPreNotify -= OnCommandOpenPre;
+            foreach (Document d in documents())
+            {
+                d.DetachEventHandlers();
+                d.DocumentClosed -= Document_DocumentClosed;
+            }
+        }
         List<Document> documents()
         {
             return mDocs.Values.Cast<Document>().ToList();

@@ -119,6 +119,11 @@ namespace jallaRen
             WriteFormattedLog(LogLevel.WARNING, text);
         }
 
+        public void Write(string text)
+        {
+            WriteFormattedLog(LogLevel.DEBUG, text);
+        }
+
 
         private readonly object      fileLock = new object();
 

@@ -61,10 +61,10 @@ namespace jallaRen
 
         public void PMPOpen()
         {
-            cbSelectType.SelectedIndex = 0;
             // Captured at open so ResetPlaneSettings can put texture colour back when the panel
             // closes.
             prevDisableTextureColor = mAddin.Render.IsDisableTextureColor();
+            cbSelectType.SelectedIndex = 0;
             // Setting Checked raises CheckedChanged, which pushes the same state back to the
             // render.
             if (mAddin.Render.IsDisableTextureColor()) checkBoxDisableTextureColor.Checked = true;

@@ -9,13 +9,10 @@ using System.Reflection;
 using System.Diagnostics;
 using System.Linq;
 
-using SolidWorksPMPPackage;
-using jallaRen.Converter;
 
 using System.IO;
 using Newtonsoft.Json;
 
-using FastPointCloudPackage;
 
 namespace jallaRen
 {
@@ -244,6 +241,14 @@ namespace jallaRen
                 MessageBox.Show("Export Failed", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
 
+
+        private void License_Click(object sender, EventArgs e)
+        {
+            // License is the button field here, so the form type needs its full name.
+            var licenseForm = new global::License.LicenseForm();
+            licenseForm.SetLicenseCore(mAddin.mLicenseCore);
+            licenseForm.ShowDialog();
+        }
 
         private void bPaths_Click(object sender, EventArgs e)
         {

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using PL;
 using SolidWorks.Interop.sldworks;
+using SolidWorks.Interop.swconst;
 
 namespace jallaRen
 {
@@ -48,6 +49,7 @@ namespace jallaRen
 			if (mMesh != null)
 			{
 				mMesh.TransformApply();
+				SwAddin.mDocumentManager.SetActiveDocumentModified();
 			}
 			mAddin.UpdateVisibleBox();
 			((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();

@@ -26,6 +26,32 @@ namespace jallaRen
             return doc.FeatureByName(featureName);
         }
 
+        public override void AttachEventHandlers()
+        {
+            doc.NewSelectionNotify += Doc_OnNewSelection;
+            doc.UndoPostNotify += Doc_OnUndoPost;
+            doc.DeleteItemNotify += Doc_OnDeleteItem;
+            doc.DeleteItemPreNotify += Doc_OnDeleteItemPre;
+            doc.SuppressionStateChangeNotify += Doc_SuppressionStateChangeNotify;
+            doc.ActiveViewChangeNotify += Doc_ActiveViewChangeNotify;
+            doc.DestroyNotify2 += Doc_DestroyNotify2;
+            doc.SaveToStorageNotify += OnSaveToStorage;
+            doc.LoadFromStorageNotify += OnLoadFromStorage;
+        }
+        public override void DetachEventHandlers()
+        {
+            doc.NewSelectionNotify -= Doc_OnNewSelection;
+            doc.UndoPostNotify -= Doc_OnUndoPost;
+            doc.DeleteItemNotify -= Doc_OnDeleteItem;
+            doc.DeleteItemPreNotify -= Doc_OnDeleteItemPre;
+            doc.SuppressionStateChangeNotify -= Doc_SuppressionStateChangeNotify;
+            doc.ActiveViewChangeNotify -= Doc_ActiveViewChangeNotify;
+            doc.DestroyNotify2 -= Doc_DestroyNotify2;
+            doc.SaveToStorageNotify -= OnSaveToStorage;
+            doc.LoadFromStorageNotify -= OnLoadFromStorage;
+            base.DetachEventHandlers();
+        }
+
         public override int OnSaveToStorage()
         {
             return base.OnSaveToStorage();
