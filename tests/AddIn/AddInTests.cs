@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using jallaRen;
 using PL;
@@ -10,42 +8,9 @@ using Xunit;
 
 namespace Tests.AddIn
 {
-	public class AddInTests : IDisposable
+	public class AddInTests : AddInTest
 	{
-		private readonly SldWorks app = new SldWorks();
-		private readonly SwAddin addin = new SwAddin();
-		private readonly string file = Path.Combine(Path.GetTempPath(), "addin" + Guid.NewGuid().ToString("N") + ".obj");
-
-		public AddInTests()
-		{
-			Assert.True(addin.ConnectToSW(app, 1));
-			app.NewPart();
-		}
-
-		public void Dispose()
-		{
-			addin.DisconnectFromSW();
-			File.Delete(file);
-		}
-
-		/// <summary>Imports a 10 x 10 vertex grid through the add-in and selects its feature.</summary>
-		private PLMesh ImportSelectedGrid()
-		{
-			var s = new StringBuilder();
-			for (int y = 0; y < 10; y++)
-				for (int x = 0; x < 10; x++)
-					s.Append("v " + x + " " + y + " 0\n");
-			for (int i = 0; i < 89; i++)
-				if (i % 10 != 9)
-					s.Append("f " + (i + 1) + " " + (i + 2) + " " + (i + 12) + " " + (i + 11) + "\n");
-			File.WriteAllText(file, s.ToString());
-			addin.LoadMacroFeature(file, Path.GetFileName(file));
-			var doc = (ModelDoc2)app.ActiveDoc;
-			doc.Select(doc.Features.Last());
-			return addin.GetSelectedMesh();
-		}
-
-		private Control PageControl(string name) => addin.mUserPage.mPMPInterface.GetForm().Controls[name];
+		private PLMesh ImportSelectedGrid() => Import(".obj", Grid());
 
 		private float MinX()
 		{

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using jallaRen;
+using PL;
+using SolidWorks.Interop.sldworks;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// Base for tests that run a job the way the host does: the host stand-in's application with the add-in
+	/// connected and a new part open. Temp files made through TempFile are deleted afterwards.
+	/// </summary>
+	public abstract class AddInTest : IDisposable
+	{
+		protected readonly SldWorks app = new SldWorks();
+		protected readonly SwAddin addin = new SwAddin();
+		private readonly List<string> files = new List<string>();
+
+		protected AddInTest()
+		{
+			Assert.True(addin.ConnectToSW(app, 1));
+			app.NewPart();
+		}
+
+		public virtual void Dispose()
+		{
+			addin.DisconnectFromSW();
+			foreach (var f in files) File.Delete(f);
+		}
+
+		protected ModelDoc2 Doc => (ModelDoc2)app.ActiveDoc;
+
+		protected string TempFile(string extension, string content = null)
+		{
+			var f = Path.Combine(Path.GetTempPath(), "t" + Guid.NewGuid().ToString("N").Substring(0, 8) + extension);
+			files.Add(f);
+			if (content != null) File.WriteAllText(f, content);
+			return f;
+		}
+
+		/// <summary>Imports the file's content as a mesh through the add-in and selects its feature.</summary>
+		protected PLMesh Import(string extension, string content)
+		{
+			var f = TempFile(extension, content);
+			addin.LoadMacroFeature(f, Path.GetFileName(f));
+			Doc.Select(Doc.Features.Last());
+			return addin.GetSelectedMesh();
+		}
+
+		/// <summary>A 10 x 10 vertex grid in z = 0 (OBJ, quads), spacing 1.</summary>
+		protected static string Grid()
+		{
+			var s = new System.Text.StringBuilder();
+			for (int y = 0; y < 10; y++)
+				for (int x = 0; x < 10; x++)
+					s.Append("v " + x + " " + y + " 0\n");
+			for (int i = 0; i < 89; i++)
+				if (i % 10 != 9)
+					s.Append("f " + (i + 1) + " " + (i + 2) + " " + (i + 12) + " " + (i + 11) + "\n");
+			return s.ToString();
+		}
+
+		protected Control PageControl(string name) => addin.mUserPage.mPMPInterface.GetForm().Controls.Find(name, true).First();
+	}
+}
