@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using jallaRen;
 using PL;
@@ -18,12 +19,17 @@ namespace Tests.Jobs
 			return b;
 		}
 
-		/// <summary>A left click in the host view at the pixel of world point (x, y) (pick view: top of stubs/PLNative/Geometry.cs).</summary>
-		private void Click(double x, double y)
+		/// <summary>The host-view pixel of world point (x, y) (pick view: top of stubs/PLNative/Geometry.cs).</summary>
+		private (int x, int y) Pixel(double x, double y)
 		{
 			var b = Box();
 			double s = 1000 / Math.Max(b.p1.x - b.p0.x, b.p1.y - b.p0.y);
-			int px = (int)Math.Round(500 + (x - (b.p0.x + b.p1.x) / 2) * s), py = (int)Math.Round(500 - (y - (b.p0.y + b.p1.y) / 2) * s);
+			return ((int)Math.Round(500 + (x - (b.p0.x + b.p1.x) / 2) * s), (int)Math.Round(500 - (y - (b.p0.y + b.p1.y) / 2) * s));
+		}
+
+		private void Click(double x, double y)
+		{
+			var (px, py) = Pixel(x, y);
 			var mouse = Doc.ActiveView.Mouse;
 			mouse.Press(px, py);
 			mouse.Release(px, py);
@@ -96,6 +102,62 @@ namespace Tests.Jobs
 			Assert.Equal(3, ((SketchSpline)sketches[2].Segments.Single()).GetPointCount());
 			var c = sketches[3].Points.Single();
 			Assert.Equal(-1, c.X, 4); Assert.Equal(0, c.Y, 4); Assert.Equal(0, c.Z, 4);
+		}
+
+		/// <summary>Asserts the reference plane has the given normal (either sense; null: any) and passes through the points.</summary>
+		private static void AssertPlane(Feature plane, double[] normal, params double[][] through)
+		{
+			Assert.Equal("RefPlane", plane.GetTypeName2());
+			var c = ((object[])plane.GetSpecificFeature2().CornerPoints).Select(p => (double[])((MathPoint)p).ArrayData).ToArray();
+			double[] a = c[1].Zip(c[0], (x, y) => x - y).ToArray(), b = c[3].Zip(c[0], (x, y) => x - y).ToArray();
+			var n = new[] { a[1] * b[2] - a[2] * b[1], a[2] * b[0] - a[0] * b[2], a[0] * b[1] - a[1] * b[0] };
+			Func<double[], double[], double> dot = (x, y) => x.Zip(y, (u, v) => u * v).Sum();
+			if (normal != null) Assert.Equal(1, Math.Abs(dot(n, normal)) / Math.Sqrt(dot(n, n) * dot(normal, normal)), 4);
+			foreach (var p in through)
+				Assert.Equal(0, dot(p.Zip(c[0], (x, y) => x - y).ToArray(), n) / Math.Sqrt(dot(n, n)), 3);
+		}
+
+		[Fact]
+		public void CreatePlaneFromPicksSinglePickFacesOffsetPlaneAndSplinePoints()
+		{
+			Import(".obj", Regex.Replace(Grid(), @"v (\d) (\d) 0", "v $1 $2 $1"));   // centred: z = x
+			double[] meshNormal = { -1, 0, 1 };
+			var splinePoints = new[] { new double[] { 0, 0, 1 }, new double[] { 1, 0, 1 }, new double[] { 2, 1, 1 } };
+			var sketches = Doc.SketchManager;
+			sketches.Insert3DSketch(true);
+			var spline = sketches.CreateSpline2(splinePoints.SelectMany(p => p).ToArray(), true);
+			sketches.Insert3DSketch(true);
+			int planes = Doc.Features.Count, count = planes;
+			Func<Feature> create = () => { Press("bCreate"); Assert.Equal(++count, Doc.Features.Count); return Doc.Features.Last(); };
+
+			addin.CreatePlane();
+			var type = (ComboBox)PageControl("cbSelectType");
+			Click(-3.5, -3.5); Click(2.5, -3.5); Click(-3.5, 3.5);
+			AssertPlane(create(), meshNormal, new[] { -3.5, -3.5, -3.5 }, new[] { 2.5, -3.5, 2.5 });
+			type.SelectedIndex = 1;
+			Click(1.5, 0.5);
+			AssertPlane(create(), meshNormal, new[] { 1.5, 0.5, 1.5 });
+			type.SelectedIndex = 2;
+			// Brush along y = -2.5 + 1/3, through the centre of one triangle per cell.
+			var (x0, y0) = Pixel(-2, -2.5 + 1 / 3.0);
+			var mouse = Doc.ActiveView.Mouse;
+			mouse.Press(x0, y0);
+			for (int x = x0; x <= x0 + 450; x += 5) mouse.Move(x, y0);
+			mouse.Release(x0 + 450, y0);
+			AssertPlane(create(), meshNormal, new[] { 0.0, 0, 0 });
+			type.SelectedIndex = 4;
+			Doc.Select(Doc.Features.First(f => f.Name == "Top Plane"));
+			((NumericUpDown)PageControl("Offset")).Value = 2;
+			AssertPlane(create(), new double[] { 0, 1, 0 }, new[] { 0.0, 2, 0 });
+			type.SelectedIndex = 3;
+			Doc.Select(spline);
+			Press("bCreate");
+			app.ActivePage.Ok();
+
+			Assert.Equal(planes + 7, Doc.Features.Count);
+			for (int i = 0; i < 3; i++)
+				AssertPlane(Doc.Features[planes + 4 + i], null, splinePoints[i]);
+			Assert.Empty(app.EventErrors);
 		}
 	}
 }
