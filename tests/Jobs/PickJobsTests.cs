@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using jallaRen;
@@ -53,7 +54,7 @@ namespace Tests.Jobs
 			Press("btnAssignMeshPoints");
 			Click(-4.5, -4.5); Click(-3.5, -4.5); Click(-4.5, -3.5);
 			Press("btnAssignSolidPoints");
-			Click(0.5, 0.5); Click(0.5, 1.5); Click(-0.5, 0.5);   // where the body's images of those three points lie in the view
+			Click(0.5, 0.5); Click(0.5, 1.5); Click(-0.5, 0.5);   // on the body's images of those points, 0.3 above the mesh (the stand-in's pick view sees only meshes)
 			Press("btn3PointsAlignment");
 			var b = Box();
 			Assert.Equal(-8.5, b.p0.x, 3); Assert.Equal(0.5, b.p0.y, 3); Assert.Equal(0.5, b.p1.x, 3); Assert.Equal(9.5, b.p1.y, 3);
@@ -157,6 +158,46 @@ namespace Tests.Jobs
 			Assert.Equal(planes + 7, Doc.Features.Count);
 			for (int i = 0; i < 3; i++)
 				AssertPlane(Doc.Features[planes + 4 + i], null, splinePoints[i]);
+			Assert.Empty(app.EventErrors);
+		}
+
+		[Fact]
+		public void CrossSectionEntityGivesCentrePlaneAxisAndPointsFromTwoWalls()
+		{
+			// A square tube along z: walls x = -2, 2 and y = -2, 2 (16 ring points), z 0 .. 4 in steps of 1 (centred: -2 .. 2).
+			var obj = new StringBuilder();
+			int[,] corner = { { -2, -2 }, { 2, -2 }, { 2, 2 }, { -2, 2 }, { -2, -2 } };
+			for (int z = 0; z <= 4; z++)
+				for (int k = 0; k < 16; k++)
+					obj.Append("v " + (corner[k / 4, 0] + (corner[k / 4 + 1, 0] - corner[k / 4, 0]) * (k % 4) / 4) + " " + (corner[k / 4, 1] + (corner[k / 4 + 1, 1] - corner[k / 4, 1]) * (k % 4) / 4) + " " + z + "\n");
+			for (int z = 0; z < 4; z++)
+				for (int k = 0; k < 16; k++)
+					obj.Append("f " + (16 * z + k + 1) + " " + (16 * z + (k + 1) % 16 + 1) + " " + (16 * z + (k + 1) % 16 + 17) + " " + (16 * z + k + 17) + "\n");
+			Import(".obj", obj.ToString());
+			Action<double> brushWall = x =>   // along the wall x seen edge-on, y from -1.5 to 1.5
+			{
+				var (px, py) = Pixel(x, 1.5);
+				var mouse = Doc.ActiveView.Mouse;
+				mouse.Press(px, py);
+				for (int y = py; y <= py + 750; y += 5) mouse.Move(px, y);
+				mouse.Release(px, py + 750);
+			};
+
+			addin.CrossSectionEntity();
+			Press("btnCreateFirstPlane"); brushWall(-2); Press("btnCreateFirstPlane");
+			Press("btnCreateSecondPlane"); brushWall(2); Press("btnCreateSecondPlane");
+			Press("btnCreatePlaneCenter"); Click(0, -2);   // the top vertex there: (0, -2, 2)
+			int n = Doc.Features.Count;
+			Press("btnGeneratePlane");
+			Press("btnGenerateCenterAxis");
+			Press("btnGenerateCenterPoints");
+			app.ActivePage.Ok();
+
+			AssertPlane(Doc.Features[n], new double[] { 1, 0, 0 }, new[] { 0.0, -2, 2 }, new[] { 0.0, 0, 0 });
+			var axis = Doc.Features.Single(f => f.GetTypeName2() == "RefAxis");
+			Assert.Equal(new double[] { -2, 0, 0, 2, 0, 0 }, ((double[])axis.GetSpecificFeature2().GetRefAxisParams()).Select(v => Math.Round(v, 3)));
+			var points = Doc.Features.OfType<Sketch>().Last().Points;
+			Assert.Equal(new double[] { -2, 0, 0, 2, 0, 0 }, points.SelectMany(p => new[] { p.X, p.Y, p.Z }).Select(v => Math.Round(v, 3)));
 			Assert.Empty(app.EventErrors);
 		}
 	}
