@@ -12,7 +12,8 @@ namespace Tests
 {
 	/// <summary>
 	/// Base for tests that run a job the way the host does: the host stand-in's application with the add-in
-	/// connected and a new part open. Temp files made through TempFile are deleted afterwards.
+	/// connected and a new part open. Temp files made through TempFile are deleted afterwards. Settings
+	/// persist between runs in the user's folder, so each test starts from and leaves the defaults.
 	/// </summary>
 	public abstract class AddInTest : IDisposable
 	{
@@ -23,11 +24,13 @@ namespace Tests
 		protected AddInTest()
 		{
 			Assert.True(addin.ConnectToSW(app, 1));
+			addin.mSettings.mS.Reset();
 			app.NewPart();
 		}
 
 		public virtual void Dispose()
 		{
+			addin.mSettings.mS.Reset();
 			addin.DisconnectFromSW();
 			foreach (var f in files) File.Delete(f);
 		}

@@ -14,15 +14,11 @@ namespace Tests.Jobs
 	/// <summary>Jobs 3-6, 8, 9: import, export, mesh info, edit, orient, use coordinate system.</summary>
 	public class MeshJobsTests : AddInTest
 	{
-		// Answers every dialog of the test (none may hang it); settings persist between runs, so
-		// each test starts from and leaves the defaults.
+		// Answers every dialog of the test (none may hang it).
 		private readonly Dialogs boxes = new Dialogs();
-
-		public MeshJobsTests() => addin.mSettings.mS.Reset();
 
 		public override void Dispose()
 		{
-			addin.mSettings.mS.Reset();
 			base.Dispose();
 			boxes.Dispose();
 		}
