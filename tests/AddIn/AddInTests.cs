@@ -12,33 +12,26 @@ namespace Tests.AddIn
 	{
 		private PLMesh ImportSelectedGrid() => Import(".obj", Grid());
 
-		private float MinX()
-		{
-			var box = new GLSegment();
-			Assert.True(addin.Render.BoundingBox(ref box));
-			return box.p0.x;
-		}
-
 		[Fact]
 		public void MoveMeshPreviewsThenCancelRestoresAndOkKeepsIt()
 		{
 			Assert.NotNull(ImportSelectedGrid());
 			Document doc = SwAddin.mDocumentManager.GetActiveDocument();
 			doc.mDocumentMeshModified = false;
-			float x0 = MinX();
+			float x0 = Box().p0.x;
 
 			addin.MoveMesh();
 			((NumericUpDown)PageControl("nTranslateX")).Value = 5;
-			Assert.Equal(x0 + 5, MinX(), 4);
+			Assert.Equal(x0 + 5, Box().p0.x, 4);
 			app.ActivePage.Cancel();
-			Assert.Equal(x0, MinX(), 4);
+			Assert.Equal(x0, Box().p0.x, 4);
 			Assert.False(doc.mDocumentMeshModified);
 
 			addin.MoveMesh();
 			((NumericUpDown)PageControl("nTranslateX")).Value = 5;
 			app.ActivePage.Ok();
 			Assert.False(addin.mUserPage.PMPIsOpen());
-			Assert.Equal(x0 + 5, MinX(), 4);
+			Assert.Equal(x0 + 5, Box().p0.x, 4);
 			Assert.True(doc.mDocumentMeshModified);
 		}
 
@@ -49,7 +42,7 @@ namespace Tests.AddIn
 			Assert.Equal(100, mesh.NumVertices());
 			addin.EditMesh();
 			using (var d = new Dialogs { Act = f => { ((NumericUpDown)f.Controls["udPercent"]).Value = 25; ((Button)f.Controls["Ok"]).PerformClick(); return true; } })
-				((Button)PageControl("bDecimate")).PerformClick();
+				Press("bDecimate");
 			Assert.InRange(mesh.NumVertices(), 1, 50);
 			app.ActivePage.Ok();
 		}
@@ -61,7 +54,7 @@ namespace Tests.AddIn
 			bool unlicensedLayout = false;
 			using (var d = new Dialogs { Act = f => { unlicensedLayout = f.Controls["bInstall"].Visible && !f.Controls["bUninstall"].Visible; return false; } })
 			{
-				((Button)PageControl("License")).PerformClick();
+				Press("License");
 				Assert.Contains("Licensing|", d.All);
 			}
 			Assert.True(unlicensedLayout);

@@ -68,5 +68,40 @@ namespace Tests
 		}
 
 		protected Control PageControl(string name) => addin.mUserPage.mPMPInterface.GetForm().Controls.Find(name, true).First();
+
+		protected void Press(string button) => ((Button)PageControl(button)).PerformClick();
+
+		protected GLSegment Box()
+		{
+			var b = new GLSegment();
+			Assert.True(addin.Render.BoundingBox(ref b));
+			return b;
+		}
+
+		/// <summary>The host-view pixel of world point (x, y) (pick view: top of stubs/PLNative/Geometry.cs).</summary>
+		protected (int x, int y) Pixel(double x, double y)
+		{
+			var b = Box();
+			double s = 1000 / Math.Max(b.p1.x - b.p0.x, b.p1.y - b.p0.y);
+			return ((int)Math.Round(500 + (x - (b.p0.x + b.p1.x) / 2) * s), (int)Math.Round(500 - (y - (b.p0.y + b.p1.y) / 2) * s));
+		}
+
+		/// <summary>A left click in the host view at world point (x, y).</summary>
+		protected void Click(double x, double y)
+		{
+			var (px, py) = Pixel(x, y);
+			var mouse = Doc.ActiveView.Mouse;
+			mouse.Press(px, py);
+			mouse.Release(px, py);
+		}
+
+		/// <summary>Fills the name box of the open/save file dialog and presses Open/Save; false for other dialogs.</summary>
+		protected static bool FileDialog(Form f, string names)
+		{
+			if (f.GetType().Name != "DialogForm") return false;
+			f.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = names;
+			f.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+			return true;
+		}
 	}
 }

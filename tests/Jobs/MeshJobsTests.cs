@@ -23,15 +23,6 @@ namespace Tests.Jobs
 			boxes.Dispose();
 		}
 
-		/// <summary>Fills the name box of the open/save file dialog and presses Open/Save.</summary>
-		private static bool FileDialog(Form f, string names)
-		{
-			if (f.GetType().Name != "DialogForm") return false;
-			f.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = names;
-			f.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
-			return true;
-		}
-
 		/// <summary>The mesh's vertices, read back from an OBJ export.</summary>
 		private List<double[]> Points(PLMesh mesh)
 		{
@@ -48,8 +39,7 @@ namespace Tests.Jobs
 
 		private void AssertBox(params double[] expected)
 		{
-			var b = new GLSegment();
-			Assert.True(addin.Render.BoundingBox(ref b));
+			var b = Box();
 			var got = new[] { b.p0.x, b.p0.y, b.p0.z, b.p1.x, b.p1.y, b.p1.z };
 			for (int i = 0; i < expected.Length; i++)
 				Assert.Equal(expected[i], got[i], 4);
@@ -130,7 +120,7 @@ namespace Tests.Jobs
 			PLMesh cloud = Import(".txt", "0 0 0\n1 0 0\n0 1 0\n1 1 1\n");
 			app.EditFeature(Doc.Features.Last());
 			Assert.Equal("4", PageControl("lVertices").Text);
-			((Button)PageControl("buttonGenerateNormals")).PerformClick();
+			Press("buttonGenerateNormals");
 			Assert.Equal(4, cloud.NumNormals());
 			Assert.Equal("4", PageControl("lNormals").Text);
 			app.ActivePage.Ok();
@@ -148,7 +138,7 @@ namespace Tests.Jobs
 			mouse.Press(519, 519);
 			mouse.Move(630, 519);
 			mouse.Release(630, 519);
-			((Button)PageControl("bDeleteSelect")).PerformClick();
+			Press("bDeleteSelect");
 			Assert.Equal(160, mesh.NumFaces());
 			app.ActivePage.Ok();
 		}
@@ -162,10 +152,10 @@ namespace Tests.Jobs
 			addin.OrientMesh();
 			((RadioButton)PageControl("rbSelectPlane")).Checked = true;
 			Doc.Select(Doc.FeatureByName("Top Plane"));
-			((Button)PageControl("buttonSetSourcePlane")).PerformClick();
+			Press("buttonSetSourcePlane");
 			Doc.Select(target);
-			((Button)PageControl("buttonSetTargetPlane")).PerformClick();
-			((Button)PageControl("buttonRotateSourceToTarget")).PerformClick();
+			Press("buttonSetTargetPlane");
+			Press("buttonRotateSourceToTarget");
 			app.ActivePage.Ok();
 			Assert.Empty(boxes.Seen);
 			Assert.All(Points(mesh), p => Assert.Equal(p[1], p[2], 5));

@@ -13,31 +13,6 @@ namespace Tests.Jobs
 {
 	public class PickJobsTests : AddInTest
 	{
-		private GLSegment Box()
-		{
-			var b = new GLSegment();
-			Assert.True(addin.Render.BoundingBox(ref b));
-			return b;
-		}
-
-		/// <summary>The host-view pixel of world point (x, y) (pick view: top of stubs/PLNative/Geometry.cs).</summary>
-		private (int x, int y) Pixel(double x, double y)
-		{
-			var b = Box();
-			double s = 1000 / Math.Max(b.p1.x - b.p0.x, b.p1.y - b.p0.y);
-			return ((int)Math.Round(500 + (x - (b.p0.x + b.p1.x) / 2) * s), (int)Math.Round(500 - (y - (b.p0.y + b.p1.y) / 2) * s));
-		}
-
-		private void Click(double x, double y)
-		{
-			var (px, py) = Pixel(x, y);
-			var mouse = Doc.ActiveView.Mouse;
-			mouse.Press(px, py);
-			mouse.Release(px, py);
-		}
-
-		private void Press(string button) => ((Button)PageControl(button)).PerformClick();
-
 		[Fact]
 		public void AlignMapsMeshPicksOntoSolidPicksThenFineAlignmentClosesTheGap()
 		{

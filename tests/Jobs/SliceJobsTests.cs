@@ -84,9 +84,9 @@ namespace Tests.Jobs
 			Assert.Equal(4, segs.Count);
 			Assert.All(segs, s => Assert.True(OnCorners(s.p0.x, s.p0.z, s.p1.x, s.p1.z) && Math.Abs(s.p0.y) < 1e-6 && Math.Abs(s.p1.y) < 1e-6));
 
-			((Button)PageControl("bStoreSlice")).PerformClick();
+			Press("bStoreSlice");
 			using (new Dialogs { Act = f => { ((NumericUpDown)f.Controls.Find("udNumSlices", true)[0]).Value = 3; ((NumericUpDown)f.Controls.Find("udDistance", true)[0]).Value = 0.2m; ((Button)f.Controls["Ok"]).PerformClick(); return true; } })
-				((Button)PageControl("bMultiSlice")).PerformClick();
+				Press("bMultiSlice");
 			RenderData r = RenderState();
 			Assert.True(r.Preview);
 			Assert.Equal(4, r.MemorySegs.Count);
@@ -105,7 +105,7 @@ namespace Tests.Jobs
 		{
 			ImportMeters(Cube);
 			SliceTopPlane();
-			((Button)PageControl("ConvertSlice")).PerformClick();
+			Press("ConvertSlice");
 			((CheckBox)PageControl("CB3DSketch")).Checked = true;
 			Assert.Equal("", Boxes(app.ActivePage.Ok));
 			Sketch s3 = Doc.Features.OfType<Sketch>().Single();
@@ -117,7 +117,7 @@ namespace Tests.Jobs
 			Doc.SketchManager.InsertSketch(true);
 			Sketch s2 = Doc.SketchManager.ActiveSketch;
 			Assert.Equal("", Boxes(addin.Slice));
-			((Button)PageControl("ConvertSlice")).PerformClick();
+			Press("ConvertSlice");
 			((CheckBox)PageControl("CB3DSketch")).Checked = false;
 			Assert.Equal("", Boxes(app.ActivePage.Ok));
 			Assert.Equal(4, s2.Segments.Count);

@@ -11,13 +11,6 @@ namespace Tests.Jobs
 	{
 		private Document ActiveDocument => SwAddin.mDocumentManager.GetActiveDocument();
 
-		private float MinX()
-		{
-			var box = new GLSegment();
-			Assert.True(addin.Render.BoundingBox(ref box));
-			return box.p0.x;
-		}
-
 		[Fact]
 		public void LoadBuildsCommandsTabsAndPopupUnloadSavesSettingsAndRemovesTheGroup()
 		{
@@ -65,12 +58,12 @@ namespace Tests.Jobs
 			Assert.Equal(100, back.NumVertices());
 
 			// In an assembly the component's mesh is drawn at the component's placement (0.5 along x).
-			float x0 = MinX();
+			float x0 = Box().p0.x;
 			ModelDoc2 part = Doc;
 			AssemblyDoc assembly = app.NewAssembly();
 			assembly.AddComponent(part, new MathTransform(new double[] { 1, 0, 0, 0, 1, 0, 0, 0, 1, 0.5, 0, 0, 1 }));
 			((ModelView)assembly.ActiveView).Repaint();
-			Assert.Equal(x0 + 0.5, MinX(), 4);
+			Assert.Equal(x0 + 0.5, Box().p0.x, 4);
 			Assert.Empty(app.EventErrors);
 		}
 

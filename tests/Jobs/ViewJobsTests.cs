@@ -24,20 +24,13 @@ namespace Tests.Jobs
 			return s.ToString();
 		}
 
-		/// <summary>Clicks the view on grid vertex (i, j) of a lone, centred 10 x 10 cloud or grid (pick view: 1000 px over 9 units).</summary>
-		private void Pick(int i, int j)
-		{
-			int x = (int)Math.Round(i * 1000 / 9.0), y = (int)Math.Round(1000 - j * 1000 / 9.0);
-			Doc.ActiveView.Mouse.Press(x, y);
-			Doc.ActiveView.Mouse.Release(x, y);
-		}
+		/// <summary>Clicks the view on grid vertex (i, j) of a lone 10 x 10 cloud or grid (centred on import).</summary>
+		private void Pick(int i, int j) => Click(i - 4.5, j - 4.5);
 
 		private static unsafe List<GLPoint3> Points(PLMesh mesh) => MeshData.Of(mesh.GetGLMesh()).Vertices;
 
 		/// <summary>The stand-in core's state of the render showing this mesh.</summary>
 		private static unsafe RenderData RenderOf(PLMesh mesh) => Handles.All().OfType<RenderData>().Single(r => r.Meshes.Contains(MeshData.Of(mesh.GetGLMesh())));
-
-		private void Click(string button) => ((Button)PageControl(button)).PerformClick();
 
 		[Fact]
 		public void HideAllMeshesHidesBothThenShowsThem()
@@ -68,10 +61,10 @@ namespace Tests.Jobs
 			PLMesh cloud = Import(".txt", Cloud());
 			addin.Clip();
 			Pick(4, 4);
-			Click("bClipVolume");
+			Press("bClipVolume");
 			Assert.True(addin.Render.IsClipped());
 			using (var d = new Dialogs { Answer = DialogResult.Yes })
-				Click("bSaveChanges");
+				Press("bSaveChanges");
 			Assert.False(addin.Render.IsClipped());
 			var centre = new GLPoint3(-0.5, -0.5, 0);
 			Assert.Equal(13, Points(cloud).Count);
@@ -86,18 +79,18 @@ namespace Tests.Jobs
 		{
 			PLMesh cloud = Import(".txt", Cloud(7));
 			addin.ClipCube();
-			Click("btnSetCubeWidth");
+			Press("btnSetCubeWidth");
 			Pick(2, 2);
 			Pick(5, 2);
-			Click("btnSetCubeLength");
+			Press("btnSetCubeLength");
 			Pick(5, 4);
-			Click("btnSetCubeDepth");
+			Press("btnSetCubeDepth");
 			Pick(3, 8);
-			Click("btnRightPlaneIncrease");
-			Click("bClipVolume");
+			Press("btnRightPlaneIncrease");
+			Press("bClipVolume");
 			Assert.True(addin.Render.IsClipped());
 			using (var d = new Dialogs { Answer = DialogResult.Yes })
-				Click("bSaveChanges");
+				Press("bSaveChanges");
 			Assert.False(addin.Render.IsClipped());
 			// width x 2..5, widened by the right plane to 6; length y 2..4; depth z 0..1 (grid units; the import centres by -4.5)
 			Assert.Equal(5 * 3, Points(cloud).Count);
@@ -147,15 +140,15 @@ namespace Tests.Jobs
 			int features = Doc.Features.Count();
 			using (var d = new Dialogs())
 			{
-				Click("bSyncMeshes");
+				Press("bSyncMeshes");
 				Assert.Contains("Mesh Sync Report|Missing Meshes on Document : 1", d.All);
 			}
 			Assert.Equal(features - 1, Doc.Features.Count());
 
 			string file = TempFile(".obj");
-			using (var d = new Dialogs { Act = f => SaveAs(f, file) })
+			using (var d = new Dialogs { Act = f => FileDialog(f, file) })
 			{
-				Click("bExportCAD");
+				Press("bExportCAD");
 				Assert.Contains("Success|Mesh Exported", d.All);
 			}
 			// the body's triangle in metres, written in the part's unit (mm)
@@ -163,21 +156,6 @@ namespace Tests.Jobs
 			Assert.Equal(new double[] { 0, 0, 0, 10, 0, 0, 0, 20, 0 }, coords.Select(t => Math.Round(double.Parse(t, System.Globalization.CultureInfo.InvariantCulture), 3)));
 			Assert.Single(File.ReadAllLines(file), l => l.StartsWith("f "));
 			app.ActivePage.Ok();
-		}
-
-		/// <summary>Fills the file dialog's name field and presses its Save button; other dialogs are left to Dialogs.</summary>
-		private static bool SaveAs(Form f, string file)
-		{
-			var all = new List<Control>();
-			Action<Control> walk = null;
-			walk = c => { foreach (Control k in c.Controls) { all.Add(k); walk(k); } };
-			walk(f);
-			var name = all.OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-			if (name == null)
-				return false;
-			name.Text = file;
-			all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
-			return true;
 		}
 	}
 }
