@@ -132,7 +132,7 @@ namespace CadHost
 		{
 			refreshing = true;
 			Text = "CAD host - " + (Doc?.GetTitle() ?? "no document");
-			var items = app.CommandManager(cookie)?.Groups.Values.SelectMany(g => g.Items).ToList() ?? new System.Collections.Generic.List<CommandItem>();
+			var items = app.CommandManager(cookie)?.Groups.Values.Where(g => g.Active).SelectMany(g => g.Items).ToList() ?? new System.Collections.Generic.List<CommandItem>();
 			if (commands.Controls.Count != items.Count)
 			{
 				commands.Controls.Clear();

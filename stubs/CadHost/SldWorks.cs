@@ -74,13 +74,12 @@ namespace SolidWorks.Interop.sldworks
 			commandManagers.TryGetValue(Cookie, out var m) ? m : commandManagers[Cookie] = new CommandManager(this, Cookie);
 		public object CreatePropertyManagerPage(string Title, int Options, object Handler, ref int Errors)
 		{
-			var page = new PropertyManagerPage2(Title, Options, (IPropertyManagerPage2Handler9)Handler);
+			var page = new PropertyManagerPage2((IPropertyManagerPage2Handler9)Handler);
 			Pages.Add(page);
 			Errors = (int)swPropertyManagerPageStatus_e.swPropertyManagerPage_Okay;
 			return page;
 		}
 
-		public IReadOnlyList<ModelDoc2> Documents => docs;
 		public PropertyManagerPage2 ActivePage => Pages.FirstOrDefault(p => p.IsShown);
 		public CommandManager CommandManager(int cookie) => commandManagers.TryGetValue(cookie, out var m) ? m : null;
 		public IReadOnlyList<PopupItem> PopupItems => frame.Items;
@@ -230,14 +229,14 @@ namespace SolidWorks.Interop.sldworks
 
 	public class CommandItem : AddinCall
 	{
-		public string Name, Hint, Tooltip;
-		public int ImageIndex, UserId, Options, Id;
+		public string Tooltip;
+		public int Id;
 	}
 
 	public class PopupItem : AddinCall
 	{
 		public int DocumentType, SelectType;
-		public string Hint, CustomNames, Bitmap;
+		public string Hint, CustomNames;
 	}
 
 	public interface ICommandManager
@@ -261,7 +260,7 @@ namespace SolidWorks.Interop.sldworks
 		public dynamic CreateCommandGroup2(int UserID, string Title, string ToolTip, string Hint, int Position, bool IgnorePreviousVersion, ref int Errors)
 		{
 			Errors = 0;
-			return Groups[UserID] = new CommandGroup(this, app, cookie) { UserId = UserID, Title = Title, ToolTip = ToolTip, Hint = Hint };
+			return Groups[UserID] = new CommandGroup(this, app, cookie);
 		}
 		public CommandTab GetCommandTab(int DocumentType, string Title) => Tabs.FirstOrDefault(t => t.DocumentType == DocumentType && t.Title == Title);
 		public bool RemoveCommandTab(CommandTab Tab) => Tabs.Remove(Tab);
@@ -293,8 +292,6 @@ namespace SolidWorks.Interop.sldworks
 		readonly SldWorks app;
 		readonly int cookie;
 		public readonly List<CommandItem> Items = new List<CommandItem>();
-		public int UserId;
-		public string Title, ToolTip, Hint;
 		internal CommandGroup(CommandManager manager, SldWorks app, int cookie) { this.manager = manager; this.app = app; this.cookie = cookie; }
 		public string LargeIconList { get; set; }
 		public string SmallIconList { get; set; }
@@ -307,8 +304,7 @@ namespace SolidWorks.Interop.sldworks
 		{
 			Items.Add(new CommandItem
 			{
-				app = app, Cookie = cookie, Name = Name, Hint = HintString, Tooltip = ToolTip, ImageIndex = ImageListIndex,
-				Callback = CallbackFunction, Enable = EnableMethod, UserId = UserID, Options = MenuTBOption, Id = ++manager.lastCommandId
+				app = app, Cookie = cookie, Tooltip = ToolTip, Callback = CallbackFunction, Enable = EnableMethod, Id = ++manager.lastCommandId
 			});
 			return Items.Count - 1;
 		}
@@ -333,8 +329,8 @@ namespace SolidWorks.Interop.sldworks
 			int i = Box.Ids.IndexOf(ID);
 			if (i < 0) return Box;
 			var b = new CommandTabBox();
-			b.Ids.AddRange(Box.Ids.Skip(i)); b.Styles.AddRange(Box.Styles.Skip(i));
-			Box.Ids.RemoveRange(i, Box.Ids.Count - i); Box.Styles.RemoveRange(i, Box.Styles.Count - i);
+			b.Ids.AddRange(Box.Ids.Skip(i));
+			Box.Ids.RemoveRange(i, Box.Ids.Count - i);
 			Boxes.Insert(Boxes.IndexOf(Box) + 1, b);
 			return b;
 		}
@@ -342,11 +338,10 @@ namespace SolidWorks.Interop.sldworks
 
 	public class CommandTabBox
 	{
-		public readonly List<int> Ids = new List<int>(), Styles = new List<int>();
+		public readonly List<int> Ids = new List<int>();
 		public bool AddCommands(object CommandIDs, object TextType)
 		{
 			Ids.AddRange((int[])CommandIDs);
-			Styles.AddRange((int[])TextType);
 			return true;
 		}
 	}
@@ -357,7 +352,7 @@ namespace SolidWorks.Interop.sldworks
 		internal SldWorks app;
 		public bool AddMenuPopupIcon2(int DocumentType, int SelectType, string HintString, int Identifier, string CallbackFunction, string EnableMethod, string CustomNames, string BitmapFileName)
 		{
-			Items.Add(new PopupItem { app = app, DocumentType = DocumentType, SelectType = SelectType, Hint = HintString, Cookie = Identifier, Callback = CallbackFunction, Enable = EnableMethod, CustomNames = CustomNames, Bitmap = BitmapFileName });
+			Items.Add(new PopupItem { app = app, DocumentType = DocumentType, SelectType = SelectType, Hint = HintString, Cookie = Identifier, Callback = CallbackFunction, Enable = EnableMethod, CustomNames = CustomNames });
 			return true;
 		}
 	}
@@ -375,10 +370,8 @@ namespace SolidWorks.Interop.sldworks
 	{
 		readonly IPropertyManagerPage2Handler9 handler;
 		readonly Dictionary<int, bool> buttons = new Dictionary<int, bool>();
-		public readonly string Title;
-		public readonly int Options;
-		public readonly List<PropertyManagerPageControl> Controls = new List<PropertyManagerPageControl>();
-		internal PropertyManagerPage2(string title, int options, IPropertyManagerPage2Handler9 handler) { Title = title; Options = options; this.handler = handler; }
+		public readonly List<PropertyManagerPageWindowFromHandle> Controls = new List<PropertyManagerPageWindowFromHandle>();
+		internal PropertyManagerPage2(IPropertyManagerPage2Handler9 handler) { this.handler = handler; }
 		public bool IsShown { get; private set; }
 		public int Show() { IsShown = true; return 0; }
 		public bool EnableButton(int ButtonType, bool Enable) { buttons[ButtonType] = Enable; return true; }
@@ -394,10 +387,8 @@ namespace SolidWorks.Interop.sldworks
 		public void Cancel() => Close(false);
 		public object AddControl(short ID, short ControlType, string Caption, short LeftAlign, int Options, string Tip)
 		{
-			PropertyManagerPageControl c = ControlType == (short)swPropertyManagerPageControlType_e.swControlType_WindowFromHandle ? new PropertyManagerPageWindowFromHandle()
-				: ControlType == (short)swPropertyManagerPageControlType_e.swControlType_Selectionbox ? new PropertyManagerPageSelectionbox() : null;
-			if (c == null) return null;
-			c.Id = ID; c.Caption = Caption; c.Tip = Tip; c.ControlOptions = Options;
+			if (ControlType != (short)swPropertyManagerPageControlType_e.swControlType_WindowFromHandle) return null;
+			var c = new PropertyManagerPageWindowFromHandle();
 			Controls.Add(c);
 			return c;
 		}
@@ -414,31 +405,21 @@ namespace SolidWorks.Interop.sldworks
 		bool SetWindowHandle(int Handle);
 	}
 
-	public abstract class PropertyManagerPageControl : IPropertyManagerPageControl
+	public class PropertyManagerPageWindowFromHandle : IPropertyManagerPageControl, IPropertyManagerPageWindowFromHandle
 	{
-		public short Id;
-		public string Caption, Tip;
-		public int ControlOptions;
-		public int BackgroundColor { get; set; } = ColorTranslator.ToWin32(SystemColors.Control);
-	}
-
-	public class PropertyManagerPageWindowFromHandle : PropertyManagerPageControl, IPropertyManagerPageWindowFromHandle
-	{
+		/// <summary>The page's colour: the host window's page area keeps the system colour.</summary>
+		public int BackgroundColor => ColorTranslator.ToWin32(SystemColors.Control);
 		public int Height { get; set; }
 		/// <summary>The hosted window; the host finds the control with Control.FromHandle.</summary>
 		public int Handle { get; private set; }
 		public bool SetWindowHandle(int Handle) { this.Handle = Handle; return Handle != 0; }
 	}
 
-	public class PropertyManagerPageSelectionbox : PropertyManagerPageControl
+	/// <summary>Named only by code of the add-in that nothing calls; the stand-in never makes one.</summary>
+	public abstract class PropertyManagerPageSelectionbox
 	{
-		public bool SingleEntityOnly { get; set; }
-		public int Mark { get; set; }
-		public int[] Filters { get; private set; }
-		public bool SetSelectionFilters(object SelType)
-		{
-			Filters = ((Array)SelType).Cast<object>().Select(Convert.ToInt32).ToArray();
-			return true;
-		}
+		public abstract bool SingleEntityOnly { set; }
+		public abstract int Mark { set; }
+		public abstract bool SetSelectionFilters(object SelType);
 	}
 }
