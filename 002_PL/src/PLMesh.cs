@@ -419,8 +419,6 @@ namespace PL
             List<IntPtr> created = new List<IntPtr>();
             int num = NativeMethods.GLMesh_LoadMeshesFromStream(guid, stream, created);
             Marshal.FreeHGlobal((IntPtr)(void*)guid);
-            if (meshes == null)
-                meshes = new List<PLMesh>();
             foreach (IntPtr p in created)
                 meshes.Add(new PLMesh((GLMesh*)p));
             return num;

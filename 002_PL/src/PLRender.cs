@@ -72,8 +72,6 @@ namespace PL
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool DeleteUnreferencedMeshes(int documentId, string documentGuid, List<int> referenced, ref List<int> deleted)
         {
-            if (deleted == null)
-                deleted = new List<int>();
             sbyte* ptr = (sbyte*)Marshal.StringToHGlobalAnsi(documentGuid).ToPointer();
             int num1 = NativeMethods.GLRender_DeleteUnreferencedMeshes(this.glRender, documentId, ptr, referenced, deleted) ? 1 : 0;
             Marshal.FreeHGlobal((IntPtr)(void*)ptr);

@@ -12,7 +12,7 @@ namespace PL
         public int MeshId;
     }
 
-    /// <summary>Native render; a GLRender* is also used as a GLRenderSystem*, so both start with Handle.</summary>
+    /// <summary>Native render; a GLRender* is also passed as a GLRenderSystem*, which the stand-in casts back.</summary>
     public struct GLRender
     {
         public int Handle;
@@ -20,12 +20,10 @@ namespace PL
 
     public struct GLRenderSystem
     {
-        public int Handle;
     }
 
     public struct HWND__
     {
-        public int Unused;
     }
 
     /// <summary>Finds the managed data behind a native handle.</summary>
