@@ -38,11 +38,10 @@ namespace PL
         // ---- pick view ----
         public static (double cx, double cy, double s) View(IEnumerable<Vec3> pts)
         {
-            double x0 = double.MaxValue, y0 = double.MaxValue, x1 = double.MinValue, y1 = double.MinValue;
-            foreach (var p in pts) { x0 = Math.Min(x0, p.x); y0 = Math.Min(y0, p.y); x1 = Math.Max(x1, p.x); y1 = Math.Max(y1, p.y); }
-            if (x0 > x1) return (0, 0, 1);
-            double size = Math.Max(x1 - x0, y1 - y0);
-            return ((x0 + x1) / 2, (y0 + y1) / 2, size > 0 ? 1000 / size : 1);
+            var (a, b) = Bounds(pts);
+            if (a.x > b.x) return (0, 0, 1);
+            double size = Math.Max(b.x - a.x, b.y - a.y);
+            return ((a.x + b.x) / 2, (a.y + b.y) / 2, size > 0 ? 1000 / size : 1);
         }
         public static (double px, double py) ToPixel((double cx, double cy, double s) view, Vec3 p)
             => (500 + (p.x - view.cx) * view.s, 500 - (p.y - view.cy) * view.s);
@@ -288,19 +287,6 @@ namespace PL
         }
         static double Det3(double[,] m) =>
             m[0, 0] * (m[1, 1] * m[2, 2] - m[1, 2] * m[2, 1]) - m[0, 1] * (m[1, 0] * m[2, 2] - m[1, 2] * m[2, 0]) + m[0, 2] * (m[1, 0] * m[2, 1] - m[1, 1] * m[2, 0]);
-
-        /// <summary>Least-squares line: a point on it and its unit direction.</summary>
-        public static bool FitLine(IList<(double x, double y)> pts, out (double x, double y) c, out (double x, double y) dir)
-        {
-            c = (pts.Count > 0 ? pts.Average(p => p.x) : 0, pts.Count > 0 ? pts.Average(p => p.y) : 0);
-            dir = (1, 0);
-            if (pts.Count < 2) return false;
-            double sxx = 0, sxy = 0, syy = 0;
-            foreach (var p in pts) { double dx = p.x - c.x, dy = p.y - c.y; sxx += dx * dx; sxy += dx * dy; syy += dy * dy; }
-            double ang = 0.5 * Math.Atan2(2 * sxy, sxx - syy);
-            dir = (Math.Cos(ang), Math.Sin(ang));
-            return sxx + syy > 0;
-        }
 
         // ---- rigid alignment ----
         /// <summary>

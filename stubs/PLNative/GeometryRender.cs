@@ -12,8 +12,6 @@ namespace PL
         // The points as they were before the first clip; null when nothing is clipped.
         public List<GLPoint3> ClipVertices, ClipNormals;
         public List<int> ClipColors;
-
-        public List<Vec3> World() => Vertices.Select(v => (Vec3)Mat.Apply(Pending, v)).ToList();
     }
 
     internal partial class RenderData
@@ -43,11 +41,9 @@ namespace PL
         // "Near" for fitting: within this share of the entity's size (segment length, radius).
         const double FitShare = 0.2;
 
-        List<(MeshData m, Vec3[] w)> World() => Shown().Select(s => (s.Mesh, s.World.Select(p => (Vec3)p).ToArray())).ToList();
-
         double Diagonal()
         {
-            var all = World().SelectMany(s => s.w).ToList();
+            var all = Shown().SelectMany(s => s.w).ToList();
             if (all.Count == 0) return 0;
             var (mn, mx) = Geo.Bounds(all);
             return (mx - mn).Length;
@@ -56,7 +52,7 @@ namespace PL
         // ---- picking ----
         (MeshData m, Vec3 p)? Nearest(int x, int y)
         {
-            var shown = World();
+            var shown = Shown();
             var view = Geo.View(shown.SelectMany(s => s.w));
             (MeshData m, Vec3 p)? best = null;
             double bestD = 0;
@@ -76,7 +72,7 @@ namespace PL
 
         bool SelectFaces(int x, int y)
         {
-            var shown = World();
+            var shown = Shown();
             var view = Geo.View(shown.SelectMany(s => s.w));
             bool any = false;
             foreach (var (m, w) in shown)
@@ -160,7 +156,7 @@ namespace PL
             {
                 Vec3 best = new Vec3(), n = new Vec3();
                 double bestD = double.MaxValue;
-                foreach (var (m, w) in World())
+                foreach (var (m, w) in Shown())
                     for (int t = 0; t + 2 < m.Triangles.Count; t += 3)
                     {
                         Vec3 a = w[m.Triangles[t]], b = w[m.Triangles[t + 1]], c = w[m.Triangles[t + 2]];
@@ -173,7 +169,7 @@ namespace PL
             {
                 var pts = new List<Vec3>();
                 var turn = new Vec3();
-                foreach (var (m, w) in World())
+                foreach (var (m, w) in Shown())
                     foreach (int f in m.SelectedFaces)
                     {
                         Vec3 a = w[m.Triangles[3 * f]], b = w[m.Triangles[3 * f + 1]], c = w[m.Triangles[3 * f + 2]];
@@ -238,7 +234,7 @@ namespace PL
         List<(Vec3 a, Vec3 b)> Cut(Pln pl)
         {
             var r = new List<(Vec3 a, Vec3 b)>();
-            foreach (var (m, w) in World())
+            foreach (var (m, w) in Shown())
                 if (!m.IsPointCloud) r.AddRange(Geo.Cut(pl, w, m.Triangles));
             return r;
         }
@@ -247,7 +243,7 @@ namespace PL
         List<Vec3> CloudSlice(Pln pl)
         {
             double width = SlicePointWidth * Diagonal();
-            return World().Where(s => s.m.IsPointCloud).SelectMany(s => s.w).Where(p => Math.Abs(pl.Dist(p)) <= width).Select(pl.Project).ToList();
+            return Shown().Where(s => s.m.IsPointCloud).SelectMany(s => s.w).Where(p => Math.Abs(pl.Dist(p)) <= width).Select(pl.Project).ToList();
         }
 
         public List<GLSegment> SliceSegments(GLPlane g) => Cut(Geo.FromGL(g)).Select(s => new GLSegment { p0 = s.a.G(), p1 = s.b.G() }).ToList();
@@ -288,7 +284,7 @@ namespace PL
         /// <summary>The plane's extent on the meshes: centre on the plane, width along u, height along v.</summary>
         (Pln p, double w, double h) Extent(Pln pl)
         {
-            var uv = World().SelectMany(s => s.w).Select(pl.UV).ToList();
+            var uv = Shown().SelectMany(s => s.w).Select(pl.UV).ToList();
             if (uv.Count == 0) return (pl, 1, 1);
             double u0 = uv.Min(t => t.Item1), u1 = uv.Max(t => t.Item1), v0 = uv.Min(t => t.Item2), v1 = uv.Max(t => t.Item2);
             return (new Pln(pl.At((u0 + u1) / 2, (v0 + v1) / 2), pl.n, pl.u), u1 - u0, v1 - v0);
@@ -344,7 +340,7 @@ namespace PL
 
         public bool ProjectPoints3D(List<GLPoint3> points)
         {
-            var shown = World();
+            var shown = Shown();
             bool any = false;
             for (int i = 0; points != null && i < points.Count; i++)
             {
@@ -360,12 +356,13 @@ namespace PL
         {
             Vec3 a = new Vec3(seg.p0.x, seg.p0.y, 0), b = new Vec3(seg.p1.x, seg.p1.y, 0);
             double tol = FitShare * (b - a).Length;
-            var near = SlicePts2D(t).Where(p => (Geo.ClosestOnSegment(p, a, b) - p).Length <= tol).Select(p => (p.x, p.y)).ToList();
-            if (!Geo.FitLine(near, out var c, out var d)) return false;
+            var near = SlicePts2D(t).Where(p => (Geo.ClosestOnSegment(p, a, b) - p).Length <= tol).ToList();
+            if (near.Distinct().Count() < 2) return false;
+            var f = Geo.FitPlane(near);   // z = 0 points: u is the least-squares line's direction
             Func<GLPoint3, GLPoint3> onLine = p =>
             {
-                double s = (p.x - c.x) * d.x + (p.y - c.y) * d.y;
-                return new GLPoint3(c.x + d.x * s, c.y + d.y * s, p.z);
+                var q = f.o + f.u * Vec3.Dot(new Vec3(p.x, p.y, 0) - f.o, f.u);
+                return new GLPoint3(q.x, q.y, p.z);
             };
             seg.p0 = onLine(seg.p0); seg.p1 = onLine(seg.p1);
             return true;
@@ -421,7 +418,7 @@ namespace PL
         }
 
         // ---- clipping (point clouds) ----
-        IEnumerable<(MeshData m, Vec3[] w)> Clouds() => World().Where(s => s.m.IsPointCloud).GroupBy(s => s.m).Select(g => g.First());
+        IEnumerable<(MeshData m, Vec3[] w)> Clouds() => Shown().Where(s => s.m.IsPointCloud).GroupBy(s => s.m).Select(g => g.First());
 
         static void Keep(MeshData m, bool[] keep, bool center)
         {
@@ -543,7 +540,7 @@ namespace PL
             double last = double.MaxValue;
             for (int it = 0; it < 30; it++)
             {
-                var w = m.World();
+                var w = m.Displayed(true);
                 var pairs = solid.Select(s =>
                 {
                     Vec3 q = s; double d = double.MaxValue;

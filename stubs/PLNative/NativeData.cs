@@ -76,11 +76,11 @@ namespace PL
 
         public static unsafe MeshData Of(GLMesh* m) => (MeshData)Handles.Get(m->Handle);
 
-        /// <summary>Vertices as displayed: with the pending transform when PendingShown.</summary>
-        public GLPoint3[] Displayed()
+        /// <summary>Vertices with the pending transform: while PendingShown (as displayed), or always.</summary>
+        public Vec3[] Displayed(bool always = false)
         {
-            GLPoint3[] r = Vertices.ToArray();
-            if (PendingShown)
+            Vec3[] r = Vertices.ConvertAll(v => (Vec3)v).ToArray();
+            if (PendingShown || always)
                 for (int i = 0; i < r.Length; i++)
                     r[i] = Mat.Apply(Pending, r[i]);
             return r;
@@ -107,23 +107,23 @@ namespace PL
         public static unsafe RenderData Of(GLRender* r) => (RenderData)Handles.Get(r->Handle);
 
         /// <summary>Every drawn mesh (all meshes when all) with its vertices in world space, once per placement.</summary>
-        public List<(MeshData Mesh, GLPoint3[] World)> Shown(bool all = false)
+        public List<(MeshData m, Vec3[] w)> Shown(bool all = false)
         {
-            var r = new List<(MeshData Mesh, GLPoint3[] World)>();
+            var r = new List<(MeshData m, Vec3[] w)>();
             if (MeshesHidden && !all)
                 return r;
             foreach (MeshData m in Meshes)
             {
                 if (m.Render == RenderMode.Hidden && !all)
                     continue;
-                GLPoint3[] local = m.Displayed();
+                Vec3[] local = m.Displayed();
                 bool placed = false;
                 foreach (var p in Placements)
                 {
                     if (p.Key.Guid != m.Guid || p.Key.MeshId != m.Id)
                         continue;
                     double[] t = Mat.FromTransform(p.Value);
-                    GLPoint3[] w = new GLPoint3[local.Length];
+                    Vec3[] w = new Vec3[local.Length];
                     for (int i = 0; i < w.Length; i++)
                         w[i] = Mat.Apply(t, local[i]);
                     r.Add((m, w));
@@ -151,7 +151,7 @@ namespace PL
             return r;
         }
 
-        public static GLPoint3 Apply(double[] m, GLPoint3 p) => new GLPoint3(
+        public static Vec3 Apply(double[] m, Vec3 p) => new Vec3(
             m[0] * p.x + m[1] * p.y + m[2] * p.z + m[3],
             m[4] * p.x + m[5] * p.y + m[6] * p.z + m[7],
             m[8] * p.x + m[9] * p.y + m[10] * p.z + m[11]);

@@ -25,24 +25,11 @@ namespace PL
             Pending = Mat.Identity();
         }
 
-        public static bool Box(IEnumerable<GLPoint3> pts, out Vec3 lo, out Vec3 hi)
-        {
-            lo = new Vec3(double.MaxValue, double.MaxValue, double.MaxValue);
-            hi = lo * -1;
-            bool any = false;
-            foreach (GLPoint3 p in pts)
-            {
-                lo = new Vec3(Math.Min(lo.x, p.x), Math.Min(lo.y, p.y), Math.Min(lo.z, p.z));
-                hi = new Vec3(Math.Max(hi.x, p.x), Math.Max(hi.y, p.y), Math.Max(hi.z, p.z));
-                any = true;
-            }
-            return any;
-        }
-
         /// <summary>Pending translation moving the bounding-box centre (pending included) to the origin.</summary>
         public void CenterPending()
         {
-            if (Box(Vertices.ConvertAll(v => Mat.Apply(Pending, v)), out Vec3 lo, out Vec3 hi))
+            var (lo, hi) = Geo.Bounds(Displayed(true));
+            if (lo.x <= hi.x)
                 Compose(Mat.Translation(-(lo.x + hi.x) / 2, -(lo.y + hi.y) / 2, -(lo.z + hi.z) / 2));
         }
 
@@ -54,13 +41,13 @@ namespace PL
             if (p.Length == 0)
                 return;
             Grid g = new Grid(p, null, Grid.CellFor(p, 4));
-            Vec3.FitPlane(p, out Vec3 centre);
+            Vec3 centre = Geo.Centroid(p);
             int k = Math.Min(10, p.Length);
             for (int i = 0; i < p.Length; i++)
             {
                 Vec3 q = p[i];
                 List<int> nb = g.Nearest(q, k, j => (p[j] - q).Length);
-                Vec3 n = Vec3.FitPlane(nb.ConvertAll(j => p[j]), out Vec3 c);
+                Vec3 n = Geo.FitPlane(nb.ConvertAll(j => p[j])).n;
                 Normals.Add(Vec3.Dot(n, q - centre) < 0 ? n * -1 : n);
             }
         }
@@ -164,8 +151,9 @@ namespace PL
         public void Decimate(float percent)
         {
             int target = (int)Math.Round(Vertices.Count * percent / 100.0);
-            if (percent >= 100 || target < 1 || !Box(Vertices, out Vec3 lo, out Vec3 hi))
+            if (percent >= 100 || target < 1)
                 return;
+            var (lo, hi) = Geo.Bounds(Pts());
             double a = 0, b = (hi - lo).Length + 1e-9, best = b;
             int bestCount = 1;
             for (int it = 0; it < 40; it++)
@@ -253,12 +241,12 @@ namespace PL
             double extent = 0;
             foreach (GLFace f in faces)
             {
-                Box(new[] { pts[f.v0], pts[f.v1], pts[f.v2] }, out Vec3 l, out Vec3 h);
+                var (l, h) = Geo.Bounds(new Vec3[] { pts[f.v0], pts[f.v1], pts[f.v2] });
                 lo.Add(l);
                 hi.Add(h);
                 extent += Math.Max(h.x - l.x, Math.Max(h.y - l.y, h.z - l.z)) / faces.Count;
             }
-            Box(pts, out Vec3 a, out Vec3 b);
+            var (a, b) = Geo.Bounds(pts.ConvertAll(p => (Vec3)p));
             Grid g = new Grid(lo, hi, Math.Max(extent, (b - a).Length / 200));
             Deviation = new float[Vertices.Count];
             for (int i = 0; i < Vertices.Count; i++)

@@ -2,6 +2,7 @@
 // the render registry and settings, storage and the stand-in renderer, which keeps state and draws nothing.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 
@@ -280,10 +281,8 @@ namespace PL
 
         public static bool GLRender_BoundingBox(GLRender* r, ref GLSegment box)
         {
-            var pts = new List<GLPoint3>();
-            foreach (var s in RenderData.Of(r).Shown(true))
-                pts.AddRange(s.World);
-            if (!MeshData.Box(pts, out Vec3 lo, out Vec3 hi))
+            var (lo, hi) = Geo.Bounds(RenderData.Of(r).Shown(true).SelectMany(s => s.w));
+            if (lo.x > hi.x)
                 return false;
             box.p0 = lo;
             box.p1 = hi;

@@ -2,6 +2,7 @@
 // neighbour searches, and closest points on triangles.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PL
 {
@@ -20,53 +21,6 @@ namespace PL
         public static Vec3 Cross(Vec3 a, Vec3 b) => new Vec3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         public double Length => Math.Sqrt(x * x + y * y + z * z);
         public Vec3 Normalized() { double l = Length; return l > 0 ? this * (1.0 / l) : this; }
-
-        /// <summary>Best-fit plane through pts: the centroid and the unit normal (least-variance direction, by Jacobi rotations).</summary>
-        public static Vec3 FitPlane(IList<Vec3> pts, out Vec3 centroid)
-        {
-            centroid = new Vec3();
-            foreach (Vec3 p in pts)
-                centroid = centroid + p * (1.0 / pts.Count);
-            double[,] a = new double[3, 3], v = { { 1, 0, 0 }, { 0, 1, 0 }, { 0, 0, 1 } };
-            foreach (Vec3 p in pts)
-            {
-                double[] d = { p.x - centroid.x, p.y - centroid.y, p.z - centroid.z };
-                for (int i = 0; i < 3; i++)
-                    for (int j = 0; j < 3; j++)
-                        a[i, j] += d[i] * d[j];
-            }
-            for (int sweep = 0; sweep < 50; sweep++)
-            {
-                if (Math.Abs(a[0, 1]) + Math.Abs(a[0, 2]) + Math.Abs(a[1, 2]) < 1e-30)
-                    break;
-                for (int p = 0; p < 2; p++)
-                    for (int q = p + 1; q < 3; q++)
-                    {
-                        if (a[p, q] == 0)
-                            continue;
-                        double th = (a[q, q] - a[p, p]) / (2 * a[p, q]);
-                        double t = (th >= 0 ? 1 : -1) / (Math.Abs(th) + Math.Sqrt(th * th + 1));
-                        double c = 1 / Math.Sqrt(t * t + 1), s = t * c;
-                        for (int k = 0; k < 3; k++)
-                        {
-                            double kp = a[k, p], kq = a[k, q];
-                            a[k, p] = c * kp - s * kq;
-                            a[k, q] = s * kp + c * kq;
-                        }
-                        for (int k = 0; k < 3; k++)
-                        {
-                            double pk = a[p, k], qk = a[q, k];
-                            a[p, k] = c * pk - s * qk;
-                            a[q, k] = s * pk + c * qk;
-                            double vp = v[k, p], vq = v[k, q];
-                            v[k, p] = c * vp - s * vq;
-                            v[k, q] = s * vp + c * vq;
-                        }
-                    }
-            }
-            int m = a[0, 0] <= a[1, 1] && a[0, 0] <= a[2, 2] ? 0 : a[1, 1] <= a[2, 2] ? 1 : 2;
-            return new Vec3(v[0, m], v[1, m], v[2, m]).Normalized();
-        }
 
         /// <summary>Closest point to p on triangle abc.</summary>
         public static Vec3 ClosestOnTriangle(Vec3 p, Vec3 a, Vec3 b, Vec3 c)
@@ -102,13 +56,7 @@ namespace PL
         /// <summary>Items i span lo[i]..hi[i]; a null hi means points.</summary>
         public Grid(IList<Vec3> lo, IList<Vec3> hi, double cell)
         {
-            Vec3 a = new Vec3(double.MaxValue, double.MaxValue, double.MaxValue), b = a * -1;
-            for (int i = 0; i < lo.Count; i++)
-            {
-                Vec3 l = lo[i], h = hi == null ? l : hi[i];
-                a = new Vec3(Math.Min(a.x, l.x), Math.Min(a.y, l.y), Math.Min(a.z, l.z));
-                b = new Vec3(Math.Max(b.x, h.x), Math.Max(b.y, h.y), Math.Max(b.z, h.z));
-            }
+            var (a, b) = Geo.Bounds(hi == null ? lo : lo.Concat(hi));
             min = a;
             count = lo.Count;
             Cell = cell > 0 ? cell : 1.0;
@@ -134,12 +82,7 @@ namespace PL
         /// <summary>A cell size giving about perCell points per cell on a surface-like set.</summary>
         public static double CellFor(IList<Vec3> pts, double perCell)
         {
-            Vec3 a = new Vec3(double.MaxValue, double.MaxValue, double.MaxValue), b = a * -1;
-            foreach (Vec3 p in pts)
-            {
-                a = new Vec3(Math.Min(a.x, p.x), Math.Min(a.y, p.y), Math.Min(a.z, p.z));
-                b = new Vec3(Math.Max(b.x, p.x), Math.Max(b.y, p.y), Math.Max(b.z, p.z));
-            }
+            var (a, b) = Geo.Bounds(pts);
             Vec3 d = b - a;
             double area = d.x * d.y + d.y * d.z + d.z * d.x;
             double c = area > 0 ? Math.Sqrt(area * perCell / Math.Max(1, pts.Count)) : Math.Max(d.x, Math.Max(d.y, d.z)) * perCell / Math.Max(1, pts.Count);
