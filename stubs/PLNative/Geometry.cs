@@ -74,13 +74,8 @@ namespace PL
             }
             return (min, max);
         }
-        /// <summary>Rotates p about the axis through the origin (Rodrigues).</summary>
-        public static Vec3 Rotate(Vec3 p, Vec3 axis, double degrees)
-        {
-            var k = axis.Normalized();
-            double a = degrees * Math.PI / 180, c = Math.Cos(a), s = Math.Sin(a);
-            return p * c + Vec3.Cross(k, p) * s + k * (Vec3.Dot(k, p) * (1 - c));
-        }
+        /// <summary>Rotates p about the axis through the origin.</summary>
+        public static Vec3 Rotate(Vec3 p, Vec3 axis, double degrees) => Mat.Apply(Mat.Rotation(axis, degrees), p);
 
         // ---- eigen decomposition of a symmetric matrix (cyclic Jacobi); columns of vecs ----
         public static void Eigen(double[,] m, out double[] vals, out double[,] vecs)
@@ -290,10 +285,10 @@ namespace PL
 
         // ---- rigid alignment ----
         /// <summary>
-        /// Least-squares rigid motion (Horn's quaternion method) taking each from[i] onto to[i]:
-        /// to = R * from + t. R is row-major.
+        /// Least-squares rigid motion (Horn's quaternion method) taking each from[i] onto to[i],
+        /// as a Mat matrix.
         /// </summary>
-        public static (double[,] R, Vec3 t) Rigid(IList<Vec3> from, IList<Vec3> to)
+        public static double[] Rigid(IList<Vec3> from, IList<Vec3> to)
         {
             Vec3 ca = Centroid(from), cb = Centroid(to);
             var S = new double[3, 3];
@@ -313,15 +308,14 @@ namespace PL
             int m = 0;
             for (int i = 1; i < 4; i++) if (vals[i] > vals[m]) m = i;
             double w = vecs[0, m], x = vecs[1, m], y = vecs[2, m], z = vecs[3, m];
-            var R = new double[,] {
-                { w * w + x * x - y * y - z * z, 2 * (x * y - w * z), 2 * (x * z + w * y) },
-                { 2 * (x * y + w * z), w * w - x * x + y * y - z * z, 2 * (y * z - w * x) },
-                { 2 * (x * z - w * y), 2 * (y * z + w * x), w * w - x * x - y * y + z * z } };
-            return (R, cb - Mul(R, ca));
+            var M = new double[] {
+                w * w + x * x - y * y - z * z, 2 * (x * y - w * z), 2 * (x * z + w * y), 0,
+                2 * (x * y + w * z), w * w - x * x + y * y - z * z, 2 * (y * z - w * x), 0,
+                2 * (x * z - w * y), 2 * (y * z + w * x), w * w - x * x - y * y + z * z, 0,
+                0, 0, 0, 1 };
+            Vec3 t = cb - Mat.Apply(M, ca);
+            M[3] = t.x; M[7] = t.y; M[11] = t.z;
+            return M;
         }
-        public static Vec3 Mul(double[,] R, Vec3 p) => new Vec3(
-            R[0, 0] * p.x + R[0, 1] * p.y + R[0, 2] * p.z,
-            R[1, 0] * p.x + R[1, 1] * p.y + R[1, 2] * p.z,
-            R[2, 0] * p.x + R[2, 1] * p.y + R[2, 2] * p.z);
     }
 }

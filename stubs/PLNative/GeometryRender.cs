@@ -515,13 +515,13 @@ namespace PL
         public static GLTransform AlignThreePoints(List<GLPoint3> meshPts, List<GLPoint3> solidPts)
         {
             int n = Math.Min(3, Math.Min(meshPts.Count, solidPts.Count));
-            var (R, t) = Geo.Rigid(meshPts.Take(n).Select(p => (Vec3)p).ToList(), solidPts.Take(n).Select(p => (Vec3)p).ToList());
+            var M = Geo.Rigid(meshPts.Take(n).Select(p => (Vec3)p).ToList(), solidPts.Take(n).Select(p => (Vec3)p).ToList());
             return new GLTransform
             {
-                r0 = new GLPoint3(R[0, 0], R[0, 1], R[0, 2]),
-                r1 = new GLPoint3(R[1, 0], R[1, 1], R[1, 2]),
-                r2 = new GLPoint3(R[2, 0], R[2, 1], R[2, 2]),
-                trans = t.G(),
+                r0 = new GLPoint3(M[0], M[1], M[2]),
+                r1 = new GLPoint3(M[4], M[5], M[6]),
+                r2 = new GLPoint3(M[8], M[9], M[10]),
+                trans = new GLPoint3(M[3], M[7], M[11]),
                 scale = 1
             };
         }
@@ -552,9 +552,7 @@ namespace PL
                 double mean = pairs.Average(p => p.d);
                 if (pairs.Count < 3 || mean < 1e-9 || mean > last * (1 - 1e-6)) break;
                 last = mean;
-                var (R, t) = Geo.Rigid(pairs.Select(p => p.q).ToList(), pairs.Select(p => p.s).ToList());
-                var M = new double[] { R[0, 0], R[0, 1], R[0, 2], t.x, R[1, 0], R[1, 1], R[1, 2], t.y, R[2, 0], R[2, 1], R[2, 2], t.z, 0, 0, 0, 1 };
-                m.Pending = Mat.Mul(M, m.Pending);
+                m.Pending = Mat.Mul(Geo.Rigid(pairs.Select(p => p.q).ToList(), pairs.Select(p => p.s).ToList()), m.Pending);
             }
         }
     }

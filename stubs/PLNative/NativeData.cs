@@ -157,43 +157,17 @@ namespace PL
             m[8] * p.x + m[9] * p.y + m[10] * p.z + m[11]);
 
         /// <summary>A direction through the linear part, normalised (rigid or uniformly scaled matrices).</summary>
-        public static GLPoint3 ApplyDir(double[] m, GLPoint3 n)
-        {
-            double x = m[0] * n.x + m[1] * n.y + m[2] * n.z, y = m[4] * n.x + m[5] * n.y + m[6] * n.z, z = m[8] * n.x + m[9] * n.y + m[10] * n.z;
-            double l = Math.Sqrt(x * x + y * y + z * z);
-            return l > 0 ? new GLPoint3(x / l, y / l, z / l) : n;
-        }
+        public static Vec3 ApplyDir(double[] m, Vec3 n) => (Apply(m, n) - Apply(m, new Vec3())).Normalized();
 
-        public static double[] Translation(double x, double y, double z) => new double[] { 1, 0, 0, x, 0, 1, 0, y, 0, 0, 1, z, 0, 0, 0, 1 };
+        public static double[] Translation(Vec3 v) => new double[] { 1, 0, 0, v.x, 0, 1, 0, v.y, 0, 0, 1, v.z, 0, 0, 0, 1 };
 
         public static double[] Scale(double s) => new double[] { s, 0, 0, 0, 0, s, 0, 0, 0, 0, s, 0, 0, 0, 0, 1 };
 
-        public static double[] Rotation(int axis, double degrees)
+        /// <summary>Rotation by degrees about the axis k through the origin (Rodrigues).</summary>
+        public static double[] Rotation(Vec3 k, double degrees)
         {
-            double c = Math.Cos(degrees * Math.PI / 180.0), s = Math.Sin(degrees * Math.PI / 180.0);
-            if (axis == 0)
-                return new double[] { 1, 0, 0, 0, 0, c, -s, 0, 0, s, c, 0, 0, 0, 0, 1 };
-            if (axis == 1)
-                return new double[] { c, 0, s, 0, 0, 1, 0, 0, -s, 0, c, 0, 0, 0, 0, 1 };
-            return new double[] { c, -s, 0, 0, s, c, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
-        }
-
-        /// <summary>Rotation taking unit direction a onto unit direction b.</summary>
-        public static double[] RotationBetween(Vec3 a, Vec3 b)
-        {
-            a = a.Normalized();
-            b = b.Normalized();
-            Vec3 k = Vec3.Cross(a, b);
-            double s = k.Length, c = Vec3.Dot(a, b);
-            if (s < 1e-12)
-            {
-                if (c > 0)
-                    return Identity();
-                k = Vec3.Cross(a, Math.Abs(a.x) < 0.9 ? new Vec3(1, 0, 0) : new Vec3(0, 1, 0));
-                s = 0;
-            }
             k = k.Normalized();
-            double t = 1 - c;
+            double c = Math.Cos(degrees * Math.PI / 180.0), s = Math.Sin(degrees * Math.PI / 180.0), t = 1 - c;
             return new double[] {
                 c + k.x * k.x * t, k.x * k.y * t - k.z * s, k.x * k.z * t + k.y * s, 0,
                 k.y * k.x * t + k.z * s, c + k.y * k.y * t, k.y * k.z * t - k.x * s, 0,
@@ -201,12 +175,11 @@ namespace PL
                 0, 0, 0, 1 };
         }
 
-        /// <summary>Origin and unit normal of a plane in any PlaneFormat.</summary>
-        public static void PlaneOriginNormal(GLPlane p, out Vec3 origin, out Vec3 normal)
+        /// <summary>Rotation taking direction a onto direction b (half a turn about a perpendicular when opposite).</summary>
+        public static double[] RotationBetween(Vec3 a, Vec3 b)
         {
-            origin = new Vec3(p.x0, p.y0, p.z0);
-            Vec3 b = new Vec3(p.x1, p.y1, p.z1);
-            normal = p.format == PlaneFormat.ThreePoints ? Vec3.Cross(b - origin, new Vec3(p.x2, p.y2, p.z2) - origin).Normalized() : b.Normalized();
+            Vec3 k = Vec3.Cross(a.Normalized(), b.Normalized());
+            return Rotation(k.Length < 1e-12 ? Geo.AnyPerp(a) : k, Math.Atan2(k.Length, Vec3.Dot(a.Normalized(), b.Normalized())) * 180.0 / Math.PI);
         }
 
         /// <summary>p -> scale * (r0·p, r1·p, r2·p) + trans; a zero scale counts as 1.</summary>

@@ -30,7 +30,7 @@ namespace PL
         {
             var (lo, hi) = Geo.Bounds(Displayed(true));
             if (lo.x <= hi.x)
-                Compose(Mat.Translation(-(lo.x + hi.x) / 2, -(lo.y + hi.y) / 2, -(lo.z + hi.z) / 2));
+                Compose(Mat.Translation((lo + hi) * -0.5));
         }
 
         /// <summary>One normal per vertex: the best-fit plane of its 10 nearest neighbours, turned away from the centroid.</summary>

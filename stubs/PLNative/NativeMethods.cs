@@ -130,15 +130,10 @@ namespace PL
         public static void GLMesh_TransformReset(GLMesh* m) => MeshData.Of(m).Pending = Mat.Identity();
         public static void GLMesh_TransformCenterMesh(GLMesh* m) => MeshData.Of(m).CenterPending();
         public static void GLMesh_TransformScale(GLMesh* m, float s) => MeshData.Of(m).Compose(Mat.Scale(s));
-        public static void GLMesh_TransformRotate(GLMesh* m, eAxis axis, float degrees) => MeshData.Of(m).Compose(Mat.Rotation((int)axis, degrees));
+        public static void GLMesh_TransformRotate(GLMesh* m, eAxis axis, float degrees) => MeshData.Of(m).Compose(Mat.Rotation(Unit(axis), degrees));
+        public static void GLMesh_TransformTranslate(GLMesh* m, eAxis axis, float value) => MeshData.Of(m).Compose(Mat.Translation(Unit(axis) * value));
         public static void GLMesh_TransformAlt(GLMesh* m, bool show) => MeshData.Of(m).PendingShown = show;
-
-        public static void GLMesh_TransformTranslate(GLMesh* m, eAxis axis, float value)
-        {
-            double[] v = new double[3];
-            v[(int)axis] = value;
-            MeshData.Of(m).Compose(Mat.Translation(v[0], v[1], v[2]));
-        }
+        private static Vec3 Unit(eAxis a) => new Vec3(a == eAxis.X ? 1 : 0, a == eAxis.Y ? 1 : 0, a == eAxis.Z ? 1 : 0);
 
         /// <summary>replace sets the pending transform to t, otherwise t is composed after it. The last flag is not used by the callers (always false) and has no effect.</summary>
         public static void GLMesh_TransformMatrix(GLMesh* m, GLTransform t, bool replace, bool unused)
@@ -151,11 +146,9 @@ namespace PL
 
         public static void GLMesh_TransformPlane(GLMesh* m, GLPlane source, GLPlane target)
         {
-            Mat.PlaneOriginNormal(source, out Vec3 os, out Vec3 ns);
-            Mat.PlaneOriginNormal(target, out Vec3 ot, out Vec3 nt);
-            double[] r = Mat.RotationBetween(ns, nt);
-            Vec3 ro = Mat.Apply(r, os);
-            MeshData.Of(m).Compose(Mat.Mul(Mat.Translation(ot.x - ro.x, ot.y - ro.y, ot.z - ro.z), r));
+            Pln s = Geo.FromGL(source), t = Geo.FromGL(target);
+            double[] r = Mat.RotationBetween(s.n, t.n);
+            MeshData.Of(m).Compose(Mat.Mul(Mat.Translation(t.o - Mat.Apply(r, s.o)), r));
         }
 
         public static void GLMesh_SetCompareModel(GLMesh* m, List<GLPoint3> points, List<GLFace> faces) => MeshData.Of(m).SetCompare(points, faces);
