@@ -428,10 +428,7 @@ namespace PL
                 m.ClipNormals = new List<GLPoint3>(m.Normals);
                 m.ClipColors = new List<int>(m.Colors);
             }
-            Func<int, bool> k = i => keep[i];
-            if (m.Normals.Count == m.Vertices.Count) m.Normals = m.Normals.Where((p, i) => k(i)).ToList();
-            if (m.Colors.Count == m.Vertices.Count) m.Colors = m.Colors.Where((p, i) => k(i)).ToList();
-            m.Vertices = m.Vertices.Where((p, i) => k(i)).ToList();
+            m.RemoveVertices(Array.ConvertAll(keep, k => !k));
             m.SelectedPoints.Clear();
             if (center) Recenter(m);
         }

@@ -76,14 +76,10 @@ namespace PL
             double c = spacing * MeanSpacing();
             if (!IsPointCloud || c <= 0)
                 return;
-            var cells = new HashSet<(long, long, long)>();
-            bool[] drop = new bool[Vertices.Count];
-            for (int i = 0; i < drop.Length; i++)
-            {
-                GLPoint3 v = Vertices[i];
-                drop[i] = !cells.Add(((long)Math.Floor(v.x / c), (long)Math.Floor(v.y / c), (long)Math.Floor(v.z / c)));
-            }
-            RemoveVertices(drop);
+            int[] to = new int[Vertices.Count];
+            Cluster(c, to);
+            var seen = new HashSet<int>();
+            RemoveVertices(Array.ConvertAll(to, j => !seen.Add(j)));
         }
 
         /// <summary>Drops the flagged vertices with their per-vertex data and every face using one; remaps the rest.</summary>

@@ -181,8 +181,8 @@ namespace PL
         public static void HideStandaloneProgressBar() => progressShown = false;
         public static void UpdateStandaloneProgressBar(int pos) => progressPos = pos;
         public static void GLRender_ShowProgressBar(GLRender* r) => ShowStandaloneProgressBar((HWND__*)RenderData.Of(r).Window);
-        public static void GLRender_HideProgressBar() => progressShown = false;
-        public static void GLRender_UpdateProgressBar(int pos) => progressPos = pos;
+        public static void GLRender_HideProgressBar() => HideStandaloneProgressBar();
+        public static void GLRender_UpdateProgressBar(int pos) => UpdateStandaloneProgressBar(pos);
 
         // ---- GLRender ----
 
