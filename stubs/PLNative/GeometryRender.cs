@@ -24,7 +24,7 @@ namespace PL
 
         public Pln? SelectPlane;
         public bool SelectPlaneShown;
-        public float SelectOffset, SelectRotX, SelectRotY, SelectRotZ;
+        public float SelectOffset, SelectRotX, SelectRotY;
 
         public bool Preview, SliceUsePointColor, ShowClipPreview, ShowClipCubePreview;
         public int PreviewDirection;
@@ -185,11 +185,11 @@ namespace PL
             if (pl == null) pl = SelectPlane;
             if (pl == null) return false;
             var p0 = pl.Value;
-            // Offset along the normal, then turns about the plane's own X (u), Y (v) and normal.
+            // Offset along the normal, then turns about the plane's own X (u) and Y (v) axes.
             var o = p0.o + p0.n * SelectOffset;
             Vec3 n1 = Geo.Rotate(p0.n, p0.u, SelectRotX), v1 = Geo.Rotate(p0.v, p0.u, SelectRotX);
             Vec3 n2 = Geo.Rotate(n1, v1, SelectRotY), u2 = Geo.Rotate(p0.u, v1, SelectRotY);
-            var r = new Pln(o, n2, Geo.Rotate(u2, n2, SelectRotZ));
+            var r = new Pln(o, n2, u2);
             double size = Diagonal() / 4;
             Geo.ToThreePoints(r, size > 0 ? size : 1, g);
             return true;
@@ -197,9 +197,9 @@ namespace PL
 
         public void SelectPlaneRotate(eAxis axis, float degrees)
         {
+            // A turn about the normal (Z) leaves the plane as it is.
             if (axis == eAxis.X) SelectRotX = degrees;
             else if (axis == eAxis.Y) SelectRotY = degrees;
-            else SelectRotZ = degrees;
         }
 
         public static void PlaneFromPoints(List<GLPoint3> points, GLPlane g)
