@@ -293,7 +293,6 @@ namespace PL
         public bool PlaneFromPreview(ref GLPlane g)
         {
             if (!Preview || PreviewPlanes.Count == 0) return false;
-            if (g == null) g = new GLPlane();
             var e = Extent(PreviewPlanes[0]);
             Geo.ToOriginNormal(PreviewPlanes[0], e.w, e.h, PlaneFormat.Origin_Normal, g);
             return true;
@@ -322,7 +321,7 @@ namespace PL
             var pts = RenderPts.Concat(MemoryPts).Select(p => t == null ? p : ToSketch(t.Value, p)).ToList();
             double tol = PointSnapShare * Diagonal() * (t == null || t.Value.scale == 0 ? 1 : Math.Abs(t.Value.scale));
             bool any = false;
-            for (int i = 0; points != null && i < points.Count; i++)
+            for (int i = 0; i < points.Count; i++)
             {
                 Vec3 p = points[i];
                 var q = t == null ? p : new Vec3(p.x, p.y, 0);
@@ -342,7 +341,7 @@ namespace PL
         {
             var shown = Shown();
             bool any = false;
-            for (int i = 0; points != null && i < points.Count; i++)
+            for (int i = 0; i < points.Count; i++)
             {
                 Vec3 p = points[i];
                 Vec3 best = p; double bestD = double.MaxValue;
@@ -531,7 +530,7 @@ namespace PL
         /// </summary>
         public static void FineAlignment(MeshData m, List<GLPoint3> solidPoints)
         {
-            if (solidPoints == null || solidPoints.Count == 0 || m.Vertices.Count == 0) return;
+            if (solidPoints.Count == 0 || m.Vertices.Count == 0) return;
             int step = Math.Max(1, solidPoints.Count / 200);
             var solid = solidPoints.Where((p, i) => i % step == 0).Select(p => (Vec3)p).ToList();
             double last = double.MaxValue;

@@ -230,7 +230,7 @@ namespace PL
         public void SetCompare(List<GLPoint3> pts, List<GLFace> faces)
         {
             Deviation = null;
-            if (faces == null || faces.Count == 0)
+            if (faces.Count == 0)
                 return;
             var lo = new List<Vec3>();
             var hi = new List<Vec3>();

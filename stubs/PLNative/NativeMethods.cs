@@ -61,8 +61,8 @@ namespace PL
         public static bool GLMesh_ImportMesh(GLMesh* m, sbyte* guid, sbyte* file, float scale, bool center, bool filter, int spacing, bool normals)
         {
             MeshData d = MeshData.Of(m);
-            d.Guid = Str(guid) ?? "";
-            return MeshIO.Import(d, Str(file) ?? "", scale, center, filter, spacing, normals);
+            d.Guid = Str(guid);
+            return MeshIO.Import(d, Str(file), scale, center, filter, spacing, normals);
         }
 
         public static string GLMesh_DocumentGUID(GLMesh* m) => MeshData.Of(m).Guid;
@@ -70,7 +70,7 @@ namespace PL
         public static bool GLMesh_Export(GLMesh* m, sbyte* file, bool withColors)
         {
             MeshData d = MeshData.Of(m);
-            return MeshIO.Write(Str(file) ?? "", d.Vertices, d.Normals, withColors ? d.Colors : null, d.Triangles);
+            return MeshIO.Write(Str(file), d.Vertices, d.Normals, withColors ? d.Colors : null, d.Triangles);
         }
 
         public static bool GLMesh_ExportCompare(GLMesh* m, sbyte* file)
@@ -78,7 +78,7 @@ namespace PL
             MeshData d = MeshData.Of(m);
             if (d.Deviation == null)
                 return false;
-            return MeshIO.Write(Str(file) ?? "", d.Vertices, d.Normals, Array.ConvertAll(d.Deviation, d.DeviationColor), d.Triangles);
+            return MeshIO.Write(Str(file), d.Vertices, d.Normals, Array.ConvertAll(d.Deviation, d.DeviationColor), d.Triangles);
         }
 
         public static bool GLMesh_ExportRaw(GLMesh* m, List<GLPoint3> points, List<GLFace> faces, sbyte* file, float scale)
@@ -86,7 +86,7 @@ namespace PL
             var t = new List<int>();
             foreach (GLFace f in faces)
                 t.AddRange(new[] { f.v0, f.v1, f.v2 });
-            return MeshIO.Write(Str(file) ?? "", points.ConvertAll(p => (GLPoint3)((Vec3)p * (1.0 / scale))), null, null, t);
+            return MeshIO.Write(Str(file), points.ConvertAll(p => (GLPoint3)((Vec3)p * (1.0 / scale))), null, null, t);
         }
 
         public static void GLMesh_SaveMeshesToStream(IntPtr[] meshes, IStream stream)
@@ -98,7 +98,7 @@ namespace PL
         public static int GLMesh_LoadMeshesFromStream(sbyte* guid, IStream stream, List<IntPtr> created)
         {
             var loaded = new List<MeshData>();
-            int r = MeshIO.Load(stream, Str(guid) ?? "", loaded);
+            int r = MeshIO.Load(stream, Str(guid), loaded);
             foreach (MeshData d in loaded)
             {
                 GLMesh* m = (GLMesh*)OperatorNew(384UL);
