@@ -309,9 +309,13 @@ namespace PL
 
         static Vec3 ToSketch(GLTransform t, Vec3 p)
         {
-            var q = (Vec3)Mat.Apply(Mat.FromTransform(t), p);
+            var q = Mat.Apply(Mat.FromTransform(t), p);
             return new Vec3(q.x, q.y, 0);
         }
+
+        // With a sketch transform t, entities are sketch points: matched in x, y, their z kept.
+        static Vec3 In(GLTransform? t, GLPoint3 p) => t == null ? (Vec3)p : new Vec3(p.x, p.y, 0);
+        static GLPoint3 Out(GLTransform? t, Vec3 q, GLPoint3 p) => t == null ? q.G() : new GLPoint3(q.x, q.y, p.z);
 
         List<Vec3> SlicePts2D(GLTransform t) => SlicePts3D().Select(p => ToSketch(t, p)).ToList();
 
@@ -323,12 +327,11 @@ namespace PL
             bool any = false;
             for (int i = 0; i < points.Count; i++)
             {
-                Vec3 p = points[i];
-                var q = t == null ? p : new Vec3(p.x, p.y, 0);
+                var q = In(t, points[i]);
                 Vec3 best = q; double bestD = tol;
                 foreach (var s in segs) { var c = Geo.ClosestOnSegment(q, s.Item1, s.Item2); if ((c - q).Length <= bestD) { bestD = (c - q).Length; best = c; any = true; } }
                 foreach (var c in pts) if ((c - q).Length <= bestD) { bestD = (c - q).Length; best = c; any = true; }
-                points[i] = t == null ? best.G() : new GLPoint3(best.x, best.y, p.z);
+                points[i] = Out(t, best, points[i]);
             }
             return any;
         }
@@ -353,16 +356,12 @@ namespace PL
 
         public bool FitSegment2D(GLTransform t, ref GLSegment seg)
         {
-            Vec3 a = new Vec3(seg.p0.x, seg.p0.y, 0), b = new Vec3(seg.p1.x, seg.p1.y, 0);
+            Vec3 a = In(t, seg.p0), b = In(t, seg.p1);
             double tol = FitShare * (b - a).Length;
             var near = SlicePts2D(t).Where(p => (Geo.ClosestOnSegment(p, a, b) - p).Length <= tol).ToList();
             if (near.Distinct().Count() < 2) return false;
             var f = Geo.FitPlane(near);   // z = 0 points: u is the least-squares line's direction
-            Func<GLPoint3, GLPoint3> onLine = p =>
-            {
-                var q = f.o + f.u * Vec3.Dot(new Vec3(p.x, p.y, 0) - f.o, f.u);
-                return new GLPoint3(q.x, q.y, p.z);
-            };
+            Func<GLPoint3, GLPoint3> onLine = p => Out(t, f.o + f.u * Vec3.Dot(In(t, p) - f.o, f.u), p);
             seg.p0 = onLine(seg.p0); seg.p1 = onLine(seg.p1);
             return true;
         }
@@ -375,7 +374,7 @@ namespace PL
         bool FitCircle(GLTransform? t, ref GLPoint3 center, ref float radius, GLPoint3? start, GLPoint3? end, out Pln pl)
         {
             pl = new Pln();
-            var c0 = t == null ? (Vec3)center : new Vec3(center.x, center.y, 0);
+            var c0 = In(t, center);
             double r0 = radius, tol = FitShare * r0;
             var near = (t == null ? SlicePts3D() : SlicePts2D(t.Value)).Where(p => Math.Abs((p - c0).Length - r0) <= tol).ToList();
             if (near.Count < 3) return false;
@@ -383,8 +382,8 @@ namespace PL
             pl = new Pln(pl.Project(c0), pl.n, pl.u);
             if (start != null)
             {
-                var (sa, sb) = pl.UV(t == null ? (Vec3)start.Value : new Vec3(start.Value.x, start.Value.y, 0));
-                var (ea, eb) = pl.UV(t == null ? (Vec3)end.Value : new Vec3(end.Value.x, end.Value.y, 0));
+                var (sa, sb) = pl.UV(In(t, start.Value));
+                var (ea, eb) = pl.UV(In(t, end.Value));
                 double a0 = Math.Atan2(sb, sa), sweep = Wrap(Math.Atan2(eb, ea) - a0);
                 if (t == null && sweep > Math.PI) { a0 += sweep; sweep = 2 * Math.PI - sweep; }
                 var q = pl;
@@ -393,8 +392,7 @@ namespace PL
             var fit = pl;
             if (!Geo.FitCircle(near.Select(fit.UV).ToList(), out double cx, out double cy, out double r)) return false;
             pl = new Pln(pl.At(cx, cy), pl.n, pl.u);
-            var c = pl.o;
-            center = t == null ? c.G() : new GLPoint3(c.x, c.y, center.z);
+            center = Out(t, pl.o, center);
             radius = (float)r;
             return true;
         }
@@ -407,11 +405,7 @@ namespace PL
         {
             if (!FitCircle(t, ref arc.center, ref arc.radius, arc.start, arc.end, out var pl)) return false;
             double r = arc.radius;
-            Func<GLPoint3, GLPoint3> onCircle = p =>
-            {
-                var q = pl.o + (pl.Project(t == null ? (Vec3)p : new Vec3(p.x, p.y, 0)) - pl.o).Normalized() * r;
-                return new GLPoint3(q.x, q.y, t == null ? q.z : p.z);
-            };
+            Func<GLPoint3, GLPoint3> onCircle = p => Out(t, pl.o + (pl.Project(In(t, p)) - pl.o).Normalized() * r, p);
             arc.start = onCircle(arc.start); arc.end = onCircle(arc.end);
             return true;
         }
