@@ -284,10 +284,9 @@ namespace PL
         /// <summary>The plane's extent on the meshes: centre on the plane, width along u, height along v.</summary>
         (Pln p, double w, double h) Extent(Pln pl)
         {
-            var uv = Shown().SelectMany(s => s.w).Select(pl.UV).ToList();
-            if (uv.Count == 0) return (pl, 1, 1);
-            double u0 = uv.Min(t => t.Item1), u1 = uv.Max(t => t.Item1), v0 = uv.Min(t => t.Item2), v1 = uv.Max(t => t.Item2);
-            return (new Pln(pl.At((u0 + u1) / 2, (v0 + v1) / 2), pl.n, pl.u), u1 - u0, v1 - v0);
+            var (a, b) = Geo.Bounds(Shown().SelectMany(s => s.w).Select(p => { var (u, v) = pl.UV(p); return new Vec3(u, v, 0); }));
+            if (a.x > b.x) return (pl, 1, 1);
+            return (new Pln(pl.At((a.x + b.x) / 2, (a.y + b.y) / 2), pl.n, pl.u), b.x - a.x, b.y - a.y);
         }
 
         public bool PlaneFromPreview(ref GLPlane g)
