@@ -38,11 +38,10 @@ namespace PL
         // ---- pick view ----
         public static (double cx, double cy, double s) View(IEnumerable<Vec3> pts)
         {
-            double x0 = double.MaxValue, y0 = double.MaxValue, x1 = double.MinValue, y1 = double.MinValue;
-            foreach (var p in pts) { x0 = Math.Min(x0, p.x); y0 = Math.Min(y0, p.y); x1 = Math.Max(x1, p.x); y1 = Math.Max(y1, p.y); }
-            if (x0 > x1) return (0, 0, 1);
-            double size = Math.Max(x1 - x0, y1 - y0);
-            return ((x0 + x1) / 2, (y0 + y1) / 2, size > 0 ? 1000 / size : 1);
+            var (a, b) = Bounds(pts);
+            if (a.x > b.x) return (0, 0, 1);
+            double size = Math.Max(b.x - a.x, b.y - a.y);
+            return ((a.x + b.x) / 2, (a.y + b.y) / 2, size > 0 ? 1000 / size : 1);
         }
         public static (double px, double py) ToPixel((double cx, double cy, double s) view, Vec3 p)
             => (500 + (p.x - view.cx) * view.s, 500 - (p.y - view.cy) * view.s);
@@ -75,13 +74,8 @@ namespace PL
             }
             return (min, max);
         }
-        /// <summary>Rotates p about the axis through the origin (Rodrigues).</summary>
-        public static Vec3 Rotate(Vec3 p, Vec3 axis, double degrees)
-        {
-            var k = axis.Normalized();
-            double a = degrees * Math.PI / 180, c = Math.Cos(a), s = Math.Sin(a);
-            return p * c + Vec3.Cross(k, p) * s + k * (Vec3.Dot(k, p) * (1 - c));
-        }
+        /// <summary>Rotates p about the axis through the origin.</summary>
+        public static Vec3 Rotate(Vec3 p, Vec3 axis, double degrees) => Mat.Apply(Mat.Rotation(axis, degrees), p);
 
         // ---- eigen decomposition of a symmetric matrix (cyclic Jacobi); columns of vecs ----
         public static void Eigen(double[,] m, out double[] vals, out double[,] vecs)
@@ -289,25 +283,12 @@ namespace PL
         static double Det3(double[,] m) =>
             m[0, 0] * (m[1, 1] * m[2, 2] - m[1, 2] * m[2, 1]) - m[0, 1] * (m[1, 0] * m[2, 2] - m[1, 2] * m[2, 0]) + m[0, 2] * (m[1, 0] * m[2, 1] - m[1, 1] * m[2, 0]);
 
-        /// <summary>Least-squares line: a point on it and its unit direction.</summary>
-        public static bool FitLine(IList<(double x, double y)> pts, out (double x, double y) c, out (double x, double y) dir)
-        {
-            c = (pts.Count > 0 ? pts.Average(p => p.x) : 0, pts.Count > 0 ? pts.Average(p => p.y) : 0);
-            dir = (1, 0);
-            if (pts.Count < 2) return false;
-            double sxx = 0, sxy = 0, syy = 0;
-            foreach (var p in pts) { double dx = p.x - c.x, dy = p.y - c.y; sxx += dx * dx; sxy += dx * dy; syy += dy * dy; }
-            double ang = 0.5 * Math.Atan2(2 * sxy, sxx - syy);
-            dir = (Math.Cos(ang), Math.Sin(ang));
-            return sxx + syy > 0;
-        }
-
         // ---- rigid alignment ----
         /// <summary>
-        /// Least-squares rigid motion (Horn's quaternion method) taking each from[i] onto to[i]:
-        /// to = R * from + t. R is row-major.
+        /// Least-squares rigid motion (Horn's quaternion method) taking each from[i] onto to[i],
+        /// as a Mat matrix.
         /// </summary>
-        public static (double[,] R, Vec3 t) Rigid(IList<Vec3> from, IList<Vec3> to)
+        public static double[] Rigid(IList<Vec3> from, IList<Vec3> to)
         {
             Vec3 ca = Centroid(from), cb = Centroid(to);
             var S = new double[3, 3];
@@ -327,15 +308,14 @@ namespace PL
             int m = 0;
             for (int i = 1; i < 4; i++) if (vals[i] > vals[m]) m = i;
             double w = vecs[0, m], x = vecs[1, m], y = vecs[2, m], z = vecs[3, m];
-            var R = new double[,] {
-                { w * w + x * x - y * y - z * z, 2 * (x * y - w * z), 2 * (x * z + w * y) },
-                { 2 * (x * y + w * z), w * w - x * x + y * y - z * z, 2 * (y * z - w * x) },
-                { 2 * (x * z - w * y), 2 * (y * z + w * x), w * w - x * x - y * y + z * z } };
-            return (R, cb - Mul(R, ca));
+            var M = new double[] {
+                w * w + x * x - y * y - z * z, 2 * (x * y - w * z), 2 * (x * z + w * y), 0,
+                2 * (x * y + w * z), w * w - x * x + y * y - z * z, 2 * (y * z - w * x), 0,
+                2 * (x * z - w * y), 2 * (y * z + w * x), w * w - x * x - y * y + z * z, 0,
+                0, 0, 0, 1 };
+            Vec3 t = cb - Mat.Apply(M, ca);
+            M[3] = t.x; M[7] = t.y; M[11] = t.z;
+            return M;
         }
-        public static Vec3 Mul(double[,] R, Vec3 p) => new Vec3(
-            R[0, 0] * p.x + R[0, 1] * p.y + R[0, 2] * p.z,
-            R[1, 0] * p.x + R[1, 1] * p.y + R[1, 2] * p.z,
-            R[2, 0] * p.x + R[2, 1] * p.y + R[2, 2] * p.z);
     }
 }

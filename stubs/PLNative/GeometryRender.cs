@@ -12,8 +12,6 @@ namespace PL
         // The points as they were before the first clip; null when nothing is clipped.
         public List<GLPoint3> ClipVertices, ClipNormals;
         public List<int> ClipColors;
-
-        public List<Vec3> World() => Vertices.Select(v => (Vec3)Mat.Apply(Pending, v)).ToList();
     }
 
     internal partial class RenderData
@@ -26,7 +24,7 @@ namespace PL
 
         public Pln? SelectPlane;
         public bool SelectPlaneShown;
-        public float SelectOffset, SelectRotX, SelectRotY, SelectRotZ;
+        public float SelectOffset, SelectRotX, SelectRotY;
 
         public bool Preview, SliceUsePointColor, ShowClipPreview, ShowClipCubePreview;
         public int PreviewDirection;
@@ -43,11 +41,9 @@ namespace PL
         // "Near" for fitting: within this share of the entity's size (segment length, radius).
         const double FitShare = 0.2;
 
-        List<(MeshData m, Vec3[] w)> World() => Shown().Select(s => (s.Mesh, s.World.Select(p => (Vec3)p).ToArray())).ToList();
-
         double Diagonal()
         {
-            var all = World().SelectMany(s => s.w).ToList();
+            var all = Shown().SelectMany(s => s.w).ToList();
             if (all.Count == 0) return 0;
             var (mn, mx) = Geo.Bounds(all);
             return (mx - mn).Length;
@@ -56,7 +52,7 @@ namespace PL
         // ---- picking ----
         (MeshData m, Vec3 p)? Nearest(int x, int y)
         {
-            var shown = World();
+            var shown = Shown();
             var view = Geo.View(shown.SelectMany(s => s.w));
             (MeshData m, Vec3 p)? best = null;
             double bestD = 0;
@@ -76,7 +72,7 @@ namespace PL
 
         bool SelectFaces(int x, int y)
         {
-            var shown = World();
+            var shown = Shown();
             var view = Geo.View(shown.SelectMany(s => s.w));
             bool any = false;
             foreach (var (m, w) in shown)
@@ -160,7 +156,7 @@ namespace PL
             {
                 Vec3 best = new Vec3(), n = new Vec3();
                 double bestD = double.MaxValue;
-                foreach (var (m, w) in World())
+                foreach (var (m, w) in Shown())
                     for (int t = 0; t + 2 < m.Triangles.Count; t += 3)
                     {
                         Vec3 a = w[m.Triangles[t]], b = w[m.Triangles[t + 1]], c = w[m.Triangles[t + 2]];
@@ -173,7 +169,7 @@ namespace PL
             {
                 var pts = new List<Vec3>();
                 var turn = new Vec3();
-                foreach (var (m, w) in World())
+                foreach (var (m, w) in Shown())
                     foreach (int f in m.SelectedFaces)
                     {
                         Vec3 a = w[m.Triangles[3 * f]], b = w[m.Triangles[3 * f + 1]], c = w[m.Triangles[3 * f + 2]];
@@ -189,11 +185,11 @@ namespace PL
             if (pl == null) pl = SelectPlane;
             if (pl == null) return false;
             var p0 = pl.Value;
-            // Offset along the normal, then turns about the plane's own X (u), Y (v) and normal.
+            // Offset along the normal, then turns about the plane's own X (u) and Y (v) axes.
             var o = p0.o + p0.n * SelectOffset;
             Vec3 n1 = Geo.Rotate(p0.n, p0.u, SelectRotX), v1 = Geo.Rotate(p0.v, p0.u, SelectRotX);
             Vec3 n2 = Geo.Rotate(n1, v1, SelectRotY), u2 = Geo.Rotate(p0.u, v1, SelectRotY);
-            var r = new Pln(o, n2, Geo.Rotate(u2, n2, SelectRotZ));
+            var r = new Pln(o, n2, u2);
             double size = Diagonal() / 4;
             Geo.ToThreePoints(r, size > 0 ? size : 1, g);
             return true;
@@ -201,9 +197,9 @@ namespace PL
 
         public void SelectPlaneRotate(eAxis axis, float degrees)
         {
+            // A turn about the normal (Z) leaves the plane as it is.
             if (axis == eAxis.X) SelectRotX = degrees;
             else if (axis == eAxis.Y) SelectRotY = degrees;
-            else SelectRotZ = degrees;
         }
 
         public static void PlaneFromPoints(List<GLPoint3> points, GLPlane g)
@@ -238,7 +234,7 @@ namespace PL
         List<(Vec3 a, Vec3 b)> Cut(Pln pl)
         {
             var r = new List<(Vec3 a, Vec3 b)>();
-            foreach (var (m, w) in World())
+            foreach (var (m, w) in Shown())
                 if (!m.IsPointCloud) r.AddRange(Geo.Cut(pl, w, m.Triangles));
             return r;
         }
@@ -247,7 +243,7 @@ namespace PL
         List<Vec3> CloudSlice(Pln pl)
         {
             double width = SlicePointWidth * Diagonal();
-            return World().Where(s => s.m.IsPointCloud).SelectMany(s => s.w).Where(p => Math.Abs(pl.Dist(p)) <= width).Select(pl.Project).ToList();
+            return Shown().Where(s => s.m.IsPointCloud).SelectMany(s => s.w).Where(p => Math.Abs(pl.Dist(p)) <= width).Select(pl.Project).ToList();
         }
 
         public List<GLSegment> SliceSegments(GLPlane g) => Cut(Geo.FromGL(g)).Select(s => new GLSegment { p0 = s.a.G(), p1 = s.b.G() }).ToList();
@@ -288,16 +284,14 @@ namespace PL
         /// <summary>The plane's extent on the meshes: centre on the plane, width along u, height along v.</summary>
         (Pln p, double w, double h) Extent(Pln pl)
         {
-            var uv = World().SelectMany(s => s.w).Select(pl.UV).ToList();
-            if (uv.Count == 0) return (pl, 1, 1);
-            double u0 = uv.Min(t => t.Item1), u1 = uv.Max(t => t.Item1), v0 = uv.Min(t => t.Item2), v1 = uv.Max(t => t.Item2);
-            return (new Pln(pl.At((u0 + u1) / 2, (v0 + v1) / 2), pl.n, pl.u), u1 - u0, v1 - v0);
+            var (a, b) = Geo.Bounds(Shown().SelectMany(s => s.w).Select(p => { var (u, v) = pl.UV(p); return new Vec3(u, v, 0); }));
+            if (a.x > b.x) return (pl, 1, 1);
+            return (new Pln(pl.At((a.x + b.x) / 2, (a.y + b.y) / 2), pl.n, pl.u), b.x - a.x, b.y - a.y);
         }
 
         public bool PlaneFromPreview(ref GLPlane g)
         {
             if (!Preview || PreviewPlanes.Count == 0) return false;
-            if (g == null) g = new GLPlane();
             var e = Extent(PreviewPlanes[0]);
             Geo.ToOriginNormal(PreviewPlanes[0], e.w, e.h, PlaneFormat.Origin_Normal, g);
             return true;
@@ -314,9 +308,13 @@ namespace PL
 
         static Vec3 ToSketch(GLTransform t, Vec3 p)
         {
-            var q = (Vec3)Mat.Apply(Mat.FromTransform(t), p);
+            var q = Mat.Apply(Mat.FromTransform(t), p);
             return new Vec3(q.x, q.y, 0);
         }
+
+        // With a sketch transform t, entities are sketch points: matched in x, y, their z kept.
+        static Vec3 In(GLTransform? t, GLPoint3 p) => t == null ? (Vec3)p : new Vec3(p.x, p.y, 0);
+        static GLPoint3 Out(GLTransform? t, Vec3 q, GLPoint3 p) => t == null ? q.G() : new GLPoint3(q.x, q.y, p.z);
 
         List<Vec3> SlicePts2D(GLTransform t) => SlicePts3D().Select(p => ToSketch(t, p)).ToList();
 
@@ -326,14 +324,13 @@ namespace PL
             var pts = RenderPts.Concat(MemoryPts).Select(p => t == null ? p : ToSketch(t.Value, p)).ToList();
             double tol = PointSnapShare * Diagonal() * (t == null || t.Value.scale == 0 ? 1 : Math.Abs(t.Value.scale));
             bool any = false;
-            for (int i = 0; points != null && i < points.Count; i++)
+            for (int i = 0; i < points.Count; i++)
             {
-                Vec3 p = points[i];
-                var q = t == null ? p : new Vec3(p.x, p.y, 0);
+                var q = In(t, points[i]);
                 Vec3 best = q; double bestD = tol;
                 foreach (var s in segs) { var c = Geo.ClosestOnSegment(q, s.Item1, s.Item2); if ((c - q).Length <= bestD) { bestD = (c - q).Length; best = c; any = true; } }
                 foreach (var c in pts) if ((c - q).Length <= bestD) { bestD = (c - q).Length; best = c; any = true; }
-                points[i] = t == null ? best.G() : new GLPoint3(best.x, best.y, p.z);
+                points[i] = Out(t, best, points[i]);
             }
             return any;
         }
@@ -344,9 +341,9 @@ namespace PL
 
         public bool ProjectPoints3D(List<GLPoint3> points)
         {
-            var shown = World();
+            var shown = Shown();
             bool any = false;
-            for (int i = 0; points != null && i < points.Count; i++)
+            for (int i = 0; i < points.Count; i++)
             {
                 Vec3 p = points[i];
                 Vec3 best = p; double bestD = double.MaxValue;
@@ -358,15 +355,12 @@ namespace PL
 
         public bool FitSegment2D(GLTransform t, ref GLSegment seg)
         {
-            Vec3 a = new Vec3(seg.p0.x, seg.p0.y, 0), b = new Vec3(seg.p1.x, seg.p1.y, 0);
+            Vec3 a = In(t, seg.p0), b = In(t, seg.p1);
             double tol = FitShare * (b - a).Length;
-            var near = SlicePts2D(t).Where(p => (Geo.ClosestOnSegment(p, a, b) - p).Length <= tol).Select(p => (p.x, p.y)).ToList();
-            if (!Geo.FitLine(near, out var c, out var d)) return false;
-            Func<GLPoint3, GLPoint3> onLine = p =>
-            {
-                double s = (p.x - c.x) * d.x + (p.y - c.y) * d.y;
-                return new GLPoint3(c.x + d.x * s, c.y + d.y * s, p.z);
-            };
+            var near = SlicePts2D(t).Where(p => (Geo.ClosestOnSegment(p, a, b) - p).Length <= tol).ToList();
+            if (near.Distinct().Count() < 2) return false;
+            var f = Geo.FitPlane(near);   // z = 0 points: u is the least-squares line's direction
+            Func<GLPoint3, GLPoint3> onLine = p => Out(t, f.o + f.u * Vec3.Dot(In(t, p) - f.o, f.u), p);
             seg.p0 = onLine(seg.p0); seg.p1 = onLine(seg.p1);
             return true;
         }
@@ -379,7 +373,7 @@ namespace PL
         bool FitCircle(GLTransform? t, ref GLPoint3 center, ref float radius, GLPoint3? start, GLPoint3? end, out Pln pl)
         {
             pl = new Pln();
-            var c0 = t == null ? (Vec3)center : new Vec3(center.x, center.y, 0);
+            var c0 = In(t, center);
             double r0 = radius, tol = FitShare * r0;
             var near = (t == null ? SlicePts3D() : SlicePts2D(t.Value)).Where(p => Math.Abs((p - c0).Length - r0) <= tol).ToList();
             if (near.Count < 3) return false;
@@ -387,8 +381,8 @@ namespace PL
             pl = new Pln(pl.Project(c0), pl.n, pl.u);
             if (start != null)
             {
-                var (sa, sb) = pl.UV(t == null ? (Vec3)start.Value : new Vec3(start.Value.x, start.Value.y, 0));
-                var (ea, eb) = pl.UV(t == null ? (Vec3)end.Value : new Vec3(end.Value.x, end.Value.y, 0));
+                var (sa, sb) = pl.UV(In(t, start.Value));
+                var (ea, eb) = pl.UV(In(t, end.Value));
                 double a0 = Math.Atan2(sb, sa), sweep = Wrap(Math.Atan2(eb, ea) - a0);
                 if (t == null && sweep > Math.PI) { a0 += sweep; sweep = 2 * Math.PI - sweep; }
                 var q = pl;
@@ -397,8 +391,7 @@ namespace PL
             var fit = pl;
             if (!Geo.FitCircle(near.Select(fit.UV).ToList(), out double cx, out double cy, out double r)) return false;
             pl = new Pln(pl.At(cx, cy), pl.n, pl.u);
-            var c = pl.o;
-            center = t == null ? c.G() : new GLPoint3(c.x, c.y, center.z);
+            center = Out(t, pl.o, center);
             radius = (float)r;
             return true;
         }
@@ -411,17 +404,13 @@ namespace PL
         {
             if (!FitCircle(t, ref arc.center, ref arc.radius, arc.start, arc.end, out var pl)) return false;
             double r = arc.radius;
-            Func<GLPoint3, GLPoint3> onCircle = p =>
-            {
-                var q = pl.o + (pl.Project(t == null ? (Vec3)p : new Vec3(p.x, p.y, 0)) - pl.o).Normalized() * r;
-                return new GLPoint3(q.x, q.y, t == null ? q.z : p.z);
-            };
+            Func<GLPoint3, GLPoint3> onCircle = p => Out(t, pl.o + (pl.Project(In(t, p)) - pl.o).Normalized() * r, p);
             arc.start = onCircle(arc.start); arc.end = onCircle(arc.end);
             return true;
         }
 
         // ---- clipping (point clouds) ----
-        IEnumerable<(MeshData m, Vec3[] w)> Clouds() => World().Where(s => s.m.IsPointCloud).GroupBy(s => s.m).Select(g => g.First());
+        IEnumerable<(MeshData m, Vec3[] w)> Clouds() => Shown().Where(s => s.m.IsPointCloud).GroupBy(s => s.m).Select(g => g.First());
 
         static void Keep(MeshData m, bool[] keep, bool center)
         {
@@ -431,10 +420,7 @@ namespace PL
                 m.ClipNormals = new List<GLPoint3>(m.Normals);
                 m.ClipColors = new List<int>(m.Colors);
             }
-            Func<int, bool> k = i => keep[i];
-            if (m.Normals.Count == m.Vertices.Count) m.Normals = m.Normals.Where((p, i) => k(i)).ToList();
-            if (m.Colors.Count == m.Vertices.Count) m.Colors = m.Colors.Where((p, i) => k(i)).ToList();
-            m.Vertices = m.Vertices.Where((p, i) => k(i)).ToList();
+            m.RemoveVertices(Array.ConvertAll(keep, k => !k));
             m.SelectedPoints.Clear();
             if (center) Recenter(m);
         }
@@ -518,13 +504,13 @@ namespace PL
         public static GLTransform AlignThreePoints(List<GLPoint3> meshPts, List<GLPoint3> solidPts)
         {
             int n = Math.Min(3, Math.Min(meshPts.Count, solidPts.Count));
-            var (R, t) = Geo.Rigid(meshPts.Take(n).Select(p => (Vec3)p).ToList(), solidPts.Take(n).Select(p => (Vec3)p).ToList());
+            var M = Geo.Rigid(meshPts.Take(n).Select(p => (Vec3)p).ToList(), solidPts.Take(n).Select(p => (Vec3)p).ToList());
             return new GLTransform
             {
-                r0 = new GLPoint3(R[0, 0], R[0, 1], R[0, 2]),
-                r1 = new GLPoint3(R[1, 0], R[1, 1], R[1, 2]),
-                r2 = new GLPoint3(R[2, 0], R[2, 1], R[2, 2]),
-                trans = t.G(),
+                r0 = new GLPoint3(M[0], M[1], M[2]),
+                r1 = new GLPoint3(M[4], M[5], M[6]),
+                r2 = new GLPoint3(M[8], M[9], M[10]),
+                trans = new GLPoint3(M[3], M[7], M[11]),
                 scale = 1
             };
         }
@@ -537,13 +523,13 @@ namespace PL
         /// </summary>
         public static void FineAlignment(MeshData m, List<GLPoint3> solidPoints)
         {
-            if (solidPoints == null || solidPoints.Count == 0 || m.Vertices.Count == 0) return;
+            if (solidPoints.Count == 0 || m.Vertices.Count == 0) return;
             int step = Math.Max(1, solidPoints.Count / 200);
             var solid = solidPoints.Where((p, i) => i % step == 0).Select(p => (Vec3)p).ToList();
             double last = double.MaxValue;
             for (int it = 0; it < 30; it++)
             {
-                var w = m.World();
+                var w = m.Displayed(true);
                 var pairs = solid.Select(s =>
                 {
                     Vec3 q = s; double d = double.MaxValue;
@@ -555,9 +541,7 @@ namespace PL
                 double mean = pairs.Average(p => p.d);
                 if (pairs.Count < 3 || mean < 1e-9 || mean > last * (1 - 1e-6)) break;
                 last = mean;
-                var (R, t) = Geo.Rigid(pairs.Select(p => p.q).ToList(), pairs.Select(p => p.s).ToList());
-                var M = new double[] { R[0, 0], R[0, 1], R[0, 2], t.x, R[1, 0], R[1, 1], R[1, 2], t.y, R[2, 0], R[2, 1], R[2, 2], t.z, 0, 0, 0, 1 };
-                m.Pending = Mat.Mul(M, m.Pending);
+                m.Pending = Mat.Mul(Geo.Rigid(pairs.Select(p => p.q).ToList(), pairs.Select(p => p.s).ToList()), m.Pending);
             }
         }
     }

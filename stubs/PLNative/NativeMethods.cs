@@ -2,6 +2,7 @@
 // the render registry and settings, storage and the stand-in renderer, which keeps state and draws nothing.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 
@@ -60,8 +61,8 @@ namespace PL
         public static bool GLMesh_ImportMesh(GLMesh* m, sbyte* guid, sbyte* file, float scale, bool center, bool filter, int spacing, bool normals)
         {
             MeshData d = MeshData.Of(m);
-            d.Guid = Str(guid) ?? "";
-            return MeshIO.Import(d, Str(file) ?? "", scale, center, filter, spacing, normals);
+            d.Guid = Str(guid);
+            return MeshIO.Import(d, Str(file), scale, center, filter, spacing, normals);
         }
 
         public static string GLMesh_DocumentGUID(GLMesh* m) => MeshData.Of(m).Guid;
@@ -69,7 +70,7 @@ namespace PL
         public static bool GLMesh_Export(GLMesh* m, sbyte* file, bool withColors)
         {
             MeshData d = MeshData.Of(m);
-            return MeshIO.Write(Str(file) ?? "", d.Vertices, d.Normals, withColors ? d.Colors : null, d.Triangles);
+            return MeshIO.Write(Str(file), d.Vertices, d.Normals, withColors ? d.Colors : null, d.Triangles);
         }
 
         public static bool GLMesh_ExportCompare(GLMesh* m, sbyte* file)
@@ -77,7 +78,7 @@ namespace PL
             MeshData d = MeshData.Of(m);
             if (d.Deviation == null)
                 return false;
-            return MeshIO.Write(Str(file) ?? "", d.Vertices, d.Normals, Array.ConvertAll(d.Deviation, d.DeviationColor), d.Triangles);
+            return MeshIO.Write(Str(file), d.Vertices, d.Normals, Array.ConvertAll(d.Deviation, d.DeviationColor), d.Triangles);
         }
 
         public static bool GLMesh_ExportRaw(GLMesh* m, List<GLPoint3> points, List<GLFace> faces, sbyte* file, float scale)
@@ -85,7 +86,7 @@ namespace PL
             var t = new List<int>();
             foreach (GLFace f in faces)
                 t.AddRange(new[] { f.v0, f.v1, f.v2 });
-            return MeshIO.Write(Str(file) ?? "", points.ConvertAll(p => (GLPoint3)((Vec3)p * (1.0 / scale))), null, null, t);
+            return MeshIO.Write(Str(file), points.ConvertAll(p => (GLPoint3)((Vec3)p * (1.0 / scale))), null, null, t);
         }
 
         public static void GLMesh_SaveMeshesToStream(IntPtr[] meshes, IStream stream)
@@ -97,7 +98,7 @@ namespace PL
         public static int GLMesh_LoadMeshesFromStream(sbyte* guid, IStream stream, List<IntPtr> created)
         {
             var loaded = new List<MeshData>();
-            int r = MeshIO.Load(stream, Str(guid) ?? "", loaded);
+            int r = MeshIO.Load(stream, Str(guid), loaded);
             foreach (MeshData d in loaded)
             {
                 GLMesh* m = (GLMesh*)OperatorNew(384UL);
@@ -129,15 +130,10 @@ namespace PL
         public static void GLMesh_TransformReset(GLMesh* m) => MeshData.Of(m).Pending = Mat.Identity();
         public static void GLMesh_TransformCenterMesh(GLMesh* m) => MeshData.Of(m).CenterPending();
         public static void GLMesh_TransformScale(GLMesh* m, float s) => MeshData.Of(m).Compose(Mat.Scale(s));
-        public static void GLMesh_TransformRotate(GLMesh* m, eAxis axis, float degrees) => MeshData.Of(m).Compose(Mat.Rotation((int)axis, degrees));
+        public static void GLMesh_TransformRotate(GLMesh* m, eAxis axis, float degrees) => MeshData.Of(m).Compose(Mat.Rotation(Unit(axis), degrees));
+        public static void GLMesh_TransformTranslate(GLMesh* m, eAxis axis, float value) => MeshData.Of(m).Compose(Mat.Translation(Unit(axis) * value));
         public static void GLMesh_TransformAlt(GLMesh* m, bool show) => MeshData.Of(m).PendingShown = show;
-
-        public static void GLMesh_TransformTranslate(GLMesh* m, eAxis axis, float value)
-        {
-            double[] v = new double[3];
-            v[(int)axis] = value;
-            MeshData.Of(m).Compose(Mat.Translation(v[0], v[1], v[2]));
-        }
+        private static Vec3 Unit(eAxis a) => new Vec3(a == eAxis.X ? 1 : 0, a == eAxis.Y ? 1 : 0, a == eAxis.Z ? 1 : 0);
 
         /// <summary>replace sets the pending transform to t, otherwise t is composed after it. The last flag is not used by the callers (always false) and has no effect.</summary>
         public static void GLMesh_TransformMatrix(GLMesh* m, GLTransform t, bool replace, bool unused)
@@ -150,11 +146,9 @@ namespace PL
 
         public static void GLMesh_TransformPlane(GLMesh* m, GLPlane source, GLPlane target)
         {
-            Mat.PlaneOriginNormal(source, out Vec3 os, out Vec3 ns);
-            Mat.PlaneOriginNormal(target, out Vec3 ot, out Vec3 nt);
-            double[] r = Mat.RotationBetween(ns, nt);
-            Vec3 ro = Mat.Apply(r, os);
-            MeshData.Of(m).Compose(Mat.Mul(Mat.Translation(ot.x - ro.x, ot.y - ro.y, ot.z - ro.z), r));
+            Pln s = Geo.FromGL(source), t = Geo.FromGL(target);
+            double[] r = Mat.RotationBetween(s.n, t.n);
+            MeshData.Of(m).Compose(Mat.Mul(Mat.Translation(t.o - Mat.Apply(r, s.o)), r));
         }
 
         public static void GLMesh_SetCompareModel(GLMesh* m, List<GLPoint3> points, List<GLFace> faces) => MeshData.Of(m).SetCompare(points, faces);
@@ -187,8 +181,8 @@ namespace PL
         public static void HideStandaloneProgressBar() => progressShown = false;
         public static void UpdateStandaloneProgressBar(int pos) => progressPos = pos;
         public static void GLRender_ShowProgressBar(GLRender* r) => ShowStandaloneProgressBar((HWND__*)RenderData.Of(r).Window);
-        public static void GLRender_HideProgressBar() => progressShown = false;
-        public static void GLRender_UpdateProgressBar(int pos) => progressPos = pos;
+        public static void GLRender_HideProgressBar() => HideStandaloneProgressBar();
+        public static void GLRender_UpdateProgressBar(int pos) => UpdateStandaloneProgressBar(pos);
 
         // ---- GLRender ----
 
@@ -280,10 +274,8 @@ namespace PL
 
         public static bool GLRender_BoundingBox(GLRender* r, ref GLSegment box)
         {
-            var pts = new List<GLPoint3>();
-            foreach (var s in RenderData.Of(r).Shown(true))
-                pts.AddRange(s.World);
-            if (!MeshData.Box(pts, out Vec3 lo, out Vec3 hi))
+            var (lo, hi) = Geo.Bounds(RenderData.Of(r).Shown(true).SelectMany(s => s.w));
+            if (lo.x > hi.x)
                 return false;
             box.p0 = lo;
             box.p1 = hi;
