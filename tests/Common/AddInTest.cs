@@ -21,6 +21,14 @@ namespace Tests
 		protected readonly SwAddin addin = new SwAddin();
 		private readonly List<string> files = new List<string>();
 
+		static AddInTest()
+		{
+			// Mono's file dialog opens in the folder it showed last, kept in the user's folder, and
+			// refuses every name while that folder is gone: the tests' dialogs open in the temp folder.
+			typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue")
+				.Invoke(null, new object[] { "FileDialog", "LastFolder", Path.GetTempPath() });
+		}
+
 		protected AddInTest()
 		{
 			Assert.True(addin.ConnectToSW(app, 1));

@@ -17,6 +17,7 @@ namespace Tests
 		public DialogResult Answer = DialogResult.Cancel;
 		public Func<Form, bool> Act;
 		private readonly Timer timer = new Timer { Interval = 30 };
+		private readonly HashSet<Form> acted = new HashSet<Form>();
 
 		public Dialogs()
 		{
@@ -34,11 +35,22 @@ namespace Tests
 				var text = f.Text + "|" + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f);
 				foreach (Control c in f.Controls) text += "|" + c.Text;
 				Seen.Add(text);
-				if (Act != null && Act(f)) return;
-				f.DialogResult = Answer;
-				f.Close();
+				// Act runs outside this tick, so that a dialog it opens in turn is answered too;
+				// a dialog still open after Act has had its turn is closed with Answer.
+				if (Act != null && acted.Add(f))
+				{
+					f.BeginInvoke((Action)(() => { if (!Act(f)) Close(f); }));
+					return;
+				}
+				Close(f);
 				return;
 			}
+		}
+
+		private void Close(Form f)
+		{
+			f.DialogResult = Answer;
+			f.Close();
 		}
 
 		public void Dispose()
