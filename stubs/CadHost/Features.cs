@@ -254,7 +254,6 @@ namespace SolidWorks.Interop.sldworks
 			return reference;
 		}
 		internal double[] ToModel(double[] p) => V.Add(o, V.Add(V.Mul(x, p[0]), V.Add(V.Mul(y, p[1]), V.Mul(n, p[2]))));
-		internal IEnumerable<SketchPoint> AllPoints => Points.Concat(Segments.SelectMany(s => s.Points));
 	}
 
 	public class SketchManager

@@ -73,7 +73,6 @@ namespace SolidWorks.Interop.sldworks
 		public bool Dirty { get; internal set; }
 		/// <summary>Loaded only as a component of an assembly.</summary>
 		public bool Hidden { get; internal set; }
-		public bool RefGeomVisible { get; private set; }
 		public object[] Selection => sel.items.Select(i => i.obj).ToArray();
 
 		public void GraphicsRedraw2() => view.GraphicsRedraw(null);
@@ -102,7 +101,7 @@ namespace SolidWorks.Interop.sldworks
 		public object GetActiveSketch2() => sketches.active;
 		public void SetSaveFlag() => Dirty = true;
 		public void ClearUndoList() => undo.Clear();
-		public void UnBlankRefGeom() => RefGeomVisible = true;
+		public void UnBlankRefGeom() { } // the stand-in never blanks reference geometry
 
 		/// <summary>Storing gives a fresh empty stream under the name; reading gives the stored one, or null.</summary>
 		public object IGet3rdPartyStorage(string StreamName, bool IsStoring)

@@ -27,8 +27,6 @@ namespace SolidWorks.Interop.sldworks
 		public event DModelViewEvents_BufferSwapNotifyEventHandler BufferSwapNotify;
 
 		public Mouse Mouse { get; }
-		public bool Shaded { get; private set; }
-		public int Repaints { get; private set; }
 
 		/// <summary>Repaints now on the host's thread; from another thread the repaint is posted to the host window, if there is one.</summary>
 		public void GraphicsRedraw(object RectData)
@@ -41,7 +39,7 @@ namespace SolidWorks.Interop.sldworks
 		public dynamic GetMouse() => Mouse;
 		public object GetModelDoc() => doc;
 		public int GetViewHWnd() => doc.app.ViewWindow != null ? doc.app.ViewWindow.Handle.ToInt32() : 0;
-		public void InitializeShading() => Shaded = true;
+		public void InitializeShading() { } // the stand-in has no shading to set up
 
 		/// <summary>Host action: the window repaints. A redraw asked for while painting repaints once more afterwards.</summary>
 		public void Repaint()
@@ -53,7 +51,6 @@ namespace SolidWorks.Interop.sldworks
 				for (int n = 0; n < 3; n++)
 				{
 					again = false;
-					Repaints++;
 					doc.app.Raise(this, nameof(RepaintNotify), 1);
 					doc.app.Raise(this, nameof(GraphicsRenderPostNotify));
 					doc.app.Raise(this, nameof(BufferSwapNotify));
@@ -116,10 +113,9 @@ namespace SolidWorks.Interop.sldworks
 		readonly DragArrowManipulator arrow;
 		internal Manipulator(ISwManipulatorHandler2 handler) { Handler = handler; arrow = new DragArrowManipulator(this); }
 		public bool Visible { get; set; }
-		public bool Shown { get; private set; }
 		public object GetSpecificManipulator() => arrow;
-		public bool Show(object ModelDoc) => Shown = true;
-		public void Remove() => Shown = false;
+		public bool Show(object ModelDoc) => true;
+		public void Remove() { }
 	}
 
 	public class DragArrowManipulator
