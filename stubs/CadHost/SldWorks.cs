@@ -141,8 +141,9 @@ namespace SolidWorks.Interop.sldworks
 		internal ModelDoc2 LoadComponent(string file, string assemblyDir)
 		{
 			if (!File.Exists(file)) file = Path.Combine(assemblyDir, Path.GetFileName(file));
-			var d = docs.FirstOrDefault(x => x.path == Path.GetFullPath(file));
-			if (d == null && File.Exists(file) && (d = ModelDoc2.ReadFile(this, Path.GetFullPath(file))) != null)
+			file = Path.GetFullPath(file);
+			var d = docs.FirstOrDefault(x => x.path == file);
+			if (d == null && File.Exists(file) && (d = ModelDoc2.ReadFile(this, file)) != null)
 			{
 				d.Hidden = true;
 				docs.Add(d);
