@@ -131,7 +131,8 @@ namespace CadHost
 		void RefreshWindow()
 		{
 			refreshing = true;
-			Text = "CAD host - " + (Doc?.GetTitle() ?? "no document");
+			var doc = Doc;
+			Text = "CAD host - " + (doc?.GetTitle() ?? "no document");
 			var items = app.CommandManager(cookie)?.Groups.Values.Where(g => g.Active).SelectMany(g => g.Items).ToList() ?? new System.Collections.Generic.List<CommandItem>();
 			if (commands.Controls.Count != items.Count)
 			{
@@ -144,12 +145,14 @@ namespace CadHost
 				}
 			}
 			foreach (Button b in commands.Controls) b.Enabled = Try(((CommandItem)b.Tag).Enabled);
+			// Read after the enable methods, as one of them may clear the selection.
+			var selection = doc?.Selection;
 			features.BeginUpdate();
 			features.Items.Clear();
-			foreach (var f in Doc?.Features ?? new System.Collections.Generic.List<Feature>())
+			foreach (var f in doc?.Features ?? new System.Collections.Generic.List<Feature>())
 			{
 				features.Items.Add(new Item { F = f });
-				if (Doc.Selection.Contains(f)) features.SetSelected(features.Items.Count - 1, true);
+				if (selection.Contains(f)) features.SetSelected(features.Items.Count - 1, true);
 			}
 			features.EndUpdate();
 			var shown = app.ActivePage;
