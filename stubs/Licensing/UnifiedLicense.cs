@@ -15,9 +15,9 @@ namespace Melraria
 		public static string key = "";
 		public static string purpose = "";
 
+		// No licence is ever loaded: the fields keep their initial values.
 		public static void Init(Software software)
 		{
-			Remove();
 		}
 
 		public static string CheckInstallationLicense()
@@ -45,11 +45,9 @@ namespace Melraria
 		{
 		}
 
+		// Nothing is ever installed, so there is nothing to remove.
 		public static void Remove()
 		{
-			features = new bool[8];
-			expiryDate = DateTime.MinValue;
-			token = name = key = purpose = "";
 		}
 	}
 }
