@@ -41,9 +41,9 @@ namespace PL
         // "Near" for fitting: within this share of the entity's size (segment length, radius).
         const double FitShare = 0.2;
 
-        double Diagonal()
+        static double Diagonal(List<(MeshData m, Vec3[] w)> shown)
         {
-            var all = Shown().SelectMany(s => s.w).ToList();
+            var all = shown.SelectMany(s => s.w).ToList();
             if (all.Count == 0) return 0;
             var (mn, mx) = Geo.Bounds(all);
             return (mx - mn).Length;
@@ -145,6 +145,7 @@ namespace PL
         public bool PlaneFromSelection(GLPlane g)
         {
             Pln? pl = null;
+            var shown = Shown();
             var picks = Picks.Select(p => (Vec3)p).ToList();
             if (picks.Count >= 3)
             {
@@ -156,7 +157,7 @@ namespace PL
             {
                 Vec3 best = new Vec3(), n = new Vec3();
                 double bestD = double.MaxValue;
-                foreach (var (m, w) in Shown())
+                foreach (var (m, w) in shown)
                     for (int t = 0; t + 2 < m.Triangles.Count; t += 3)
                     {
                         Vec3 a = w[m.Triangles[t]], b = w[m.Triangles[t + 1]], c = w[m.Triangles[t + 2]];
@@ -169,7 +170,7 @@ namespace PL
             {
                 var pts = new List<Vec3>();
                 var turn = new Vec3();
-                foreach (var (m, w) in Shown())
+                foreach (var (m, w) in shown)
                     foreach (int f in m.SelectedFaces)
                     {
                         Vec3 a = w[m.Triangles[3 * f]], b = w[m.Triangles[3 * f + 1]], c = w[m.Triangles[3 * f + 2]];
@@ -190,7 +191,7 @@ namespace PL
             Vec3 n1 = Geo.Rotate(p0.n, p0.u, SelectRotX), v1 = Geo.Rotate(p0.v, p0.u, SelectRotX);
             Vec3 n2 = Geo.Rotate(n1, v1, SelectRotY), u2 = Geo.Rotate(p0.u, v1, SelectRotY);
             var r = new Pln(o, n2, u2);
-            double size = Diagonal() / 4;
+            double size = Diagonal(shown) / 4;
             Geo.ToThreePoints(r, size > 0 ? size : 1, g);
             return true;
         }
@@ -219,11 +220,12 @@ namespace PL
         public GLPoint3 CenterOnPlane(GLPlane g)
         {
             var pl = Geo.FromGL(g);
-            var segs = Cut(pl);
+            var shown = Shown();
+            var segs = Cut(pl, shown);
             double len = segs.Sum(s => (s.b - s.a).Length);
             if (len > 0)
                 return (segs.Aggregate(new Vec3(), (c, s) => c + (s.a + s.b) * (0.5 * (s.b - s.a).Length)) * (1 / len)).G();
-            var pts = CloudSlice(pl);
+            var pts = CloudSlice(pl, shown, SlicePointWidth * Diagonal(shown));
             return (pts.Count > 0 ? Geo.Centroid(pts) : pl.o).G();
         }
 
@@ -231,32 +233,37 @@ namespace PL
             => new Pln(planePoint, normal).Project(point);
 
         // ---- slicing ----
-        List<(Vec3 a, Vec3 b)> Cut(Pln pl)
+        static List<(Vec3 a, Vec3 b)> Cut(Pln pl, List<(MeshData m, Vec3[] w)> shown)
         {
             var r = new List<(Vec3 a, Vec3 b)>();
-            foreach (var (m, w) in Shown())
+            foreach (var (m, w) in shown)
                 if (!m.IsPointCloud) r.AddRange(Geo.Cut(pl, w, m.Triangles));
             return r;
         }
 
-        /// <summary>Cloud points within SlicePointWidth x the bounding-box diagonal of the plane, projected onto it.</summary>
-        List<Vec3> CloudSlice(Pln pl)
+        /// <summary>Cloud points within width (SlicePointWidth x the bounding-box diagonal) of the plane, projected onto it.</summary>
+        static List<Vec3> CloudSlice(Pln pl, List<(MeshData m, Vec3[] w)> shown, double width)
         {
-            double width = SlicePointWidth * Diagonal();
-            return Shown().Where(s => s.m.IsPointCloud).SelectMany(s => s.w).Where(p => Math.Abs(pl.Dist(p)) <= width).Select(pl.Project).ToList();
+            return shown.Where(s => s.m.IsPointCloud).SelectMany(s => s.w).Where(p => Math.Abs(pl.Dist(p)) <= width).Select(pl.Project).ToList();
         }
 
-        public List<GLSegment> SliceSegments(GLPlane g) => Cut(Geo.FromGL(g)).Select(s => new GLSegment { p0 = s.a.G(), p1 = s.b.G() }).ToList();
+        public List<GLSegment> SliceSegments(GLPlane g) => Cut(Geo.FromGL(g), Shown()).Select(s => new GLSegment { p0 = s.a.G(), p1 = s.b.G() }).ToList();
 
-        public List<GLPoint3> SlicePoints(GLPlane g) => CloudSlice(Geo.FromGL(g)).Select(p => p.G()).ToList();
+        public List<GLPoint3> SlicePoints(GLPlane g)
+        {
+            var shown = Shown();
+            return CloudSlice(Geo.FromGL(g), shown, SlicePointWidth * Diagonal(shown)).Select(p => p.G()).ToList();
+        }
 
         /// <summary>Shows the slices of these planes; merge also stores them with the stored slices.</summary>
         public void SetPreviewPlanes(IEnumerable<Pln> planes, bool merge)
         {
             PreviewPlanes = planes.ToList();
             ClipPln = null;
-            RenderSegs = PreviewPlanes.SelectMany(Cut).ToList();
-            RenderPts = PreviewPlanes.SelectMany(CloudSlice).ToList();
+            var shown = Shown();
+            double width = SlicePointWidth * Diagonal(shown);
+            RenderSegs = PreviewPlanes.SelectMany(pl => Cut(pl, shown)).ToList();
+            RenderPts = PreviewPlanes.SelectMany(pl => CloudSlice(pl, shown, width)).ToList();
             if (merge) AddMemorySegments();
         }
 
@@ -322,7 +329,7 @@ namespace PL
         {
             var segs = RenderSegs.Concat(MemorySegs).Select(s => t == null ? s : (ToSketch(t.Value, s.a), ToSketch(t.Value, s.b))).ToList();
             var pts = RenderPts.Concat(MemoryPts).Select(p => t == null ? p : ToSketch(t.Value, p)).ToList();
-            double tol = PointSnapShare * Diagonal() * (t == null || t.Value.scale == 0 ? 1 : Math.Abs(t.Value.scale));
+            double tol = PointSnapShare * Diagonal(Shown()) * (t == null || t.Value.scale == 0 ? 1 : Math.Abs(t.Value.scale));
             bool any = false;
             for (int i = 0; i < points.Count; i++)
             {
