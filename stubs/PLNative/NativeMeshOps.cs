@@ -73,8 +73,10 @@ namespace PL
         /// <summary>Uniform filter of a point cloud: keeps the first point of each cube of spacing × mean point spacing.</summary>
         public void UniformFilter(int spacing)
         {
+            if (!IsPointCloud)
+                return;
             double c = spacing * MeanSpacing();
-            if (!IsPointCloud || c <= 0)
+            if (c <= 0)
                 return;
             int[] to = new int[Vertices.Count];
             Cluster(c, to);
