@@ -313,9 +313,10 @@ namespace PL
         // ---- snap / fit / project ----
         List<Vec3> SlicePts3D() => RenderSegs.Concat(MemorySegs).SelectMany(s => new[] { s.a, s.b }).Concat(RenderPts).Concat(MemoryPts).ToList();
 
-        static Vec3 ToSketch(GLTransform t, Vec3 p)
+        // tm is Mat.FromTransform of the sketch transform, built once by the caller.
+        static Vec3 ToSketch(double[] tm, Vec3 p)
         {
-            var q = Mat.Apply(Mat.FromTransform(t), p);
+            var q = Mat.Apply(tm, p);
             return new Vec3(q.x, q.y, 0);
         }
 
@@ -323,12 +324,17 @@ namespace PL
         static Vec3 In(GLTransform? t, GLPoint3 p) => t == null ? (Vec3)p : new Vec3(p.x, p.y, 0);
         static GLPoint3 Out(GLTransform? t, Vec3 q, GLPoint3 p) => t == null ? q.G() : new GLPoint3(q.x, q.y, p.z);
 
-        List<Vec3> SlicePts2D(GLTransform t) => SlicePts3D().Select(p => ToSketch(t, p)).ToList();
+        List<Vec3> SlicePts2D(GLTransform t)
+        {
+            var tm = Mat.FromTransform(t);
+            return SlicePts3D().Select(p => ToSketch(tm, p)).ToList();
+        }
 
         bool SnapPoints(List<GLPoint3> points, GLTransform? t)
         {
-            var segs = RenderSegs.Concat(MemorySegs).Select(s => t == null ? s : (ToSketch(t.Value, s.a), ToSketch(t.Value, s.b))).ToList();
-            var pts = RenderPts.Concat(MemoryPts).Select(p => t == null ? p : ToSketch(t.Value, p)).ToList();
+            var tm = t == null ? null : Mat.FromTransform(t.Value);
+            var segs = RenderSegs.Concat(MemorySegs).Select(s => t == null ? s : (ToSketch(tm, s.a), ToSketch(tm, s.b))).ToList();
+            var pts = RenderPts.Concat(MemoryPts).Select(p => t == null ? p : ToSketch(tm, p)).ToList();
             double tol = PointSnapShare * Diagonal(Shown()) * (t == null || t.Value.scale == 0 ? 1 : Math.Abs(t.Value.scale));
             bool any = false;
             for (int i = 0; i < points.Count; i++)
