@@ -440,7 +440,7 @@ namespace PL
 
         static void Recenter(MeshData m)
         {
-            var c = Geo.Centroid(m.Vertices.Select(p => (Vec3)p).ToList());
+            var c = Geo.Centroid(m.Pts());
             m.Vertices = m.Vertices.Select(p => ((Vec3)p - c).G()).ToList();
         }
 

@@ -79,7 +79,7 @@ namespace PL
         /// <summary>Vertices with the pending transform: while PendingShown (as displayed), or always.</summary>
         public Vec3[] Displayed(bool always = false)
         {
-            Vec3[] r = Vertices.ConvertAll(v => (Vec3)v).ToArray();
+            Vec3[] r = Pts();
             if (PendingShown || always)
                 for (int i = 0; i < r.Length; i++)
                     r[i] = Mat.Apply(Pending, r[i]);
