@@ -23,12 +23,9 @@ namespace PL
         int pressX, pressY;
 
         public Pln? SelectPlane;
-        public bool SelectPlaneShown;
         public float SelectOffset, SelectRotX, SelectRotY;
 
-        public bool Preview, SliceUsePointColor, ShowClipPreview, ShowClipCubePreview;
-        public int PreviewDirection;
-        public Pln? ClipPln;
+        public bool Preview, SliceUsePointColor;
         public List<Pln> PreviewPlanes = new List<Pln>();
         public List<(Vec3 a, Vec3 b)> RenderSegs = new List<(Vec3 a, Vec3 b)>(), MemorySegs = new List<(Vec3 a, Vec3 b)>();
         public List<Vec3> RenderPts = new List<Vec3>(), MemoryPts = new List<Vec3>();
@@ -259,7 +256,6 @@ namespace PL
         public void SetPreviewPlanes(IEnumerable<Pln> planes, bool merge)
         {
             PreviewPlanes = planes.ToList();
-            ClipPln = null;
             var shown = Shown();
             double width = SlicePointWidth * Diagonal(shown);
             RenderSegs = PreviewPlanes.SelectMany(pl => Cut(pl, shown)).ToList();

@@ -61,7 +61,6 @@ namespace PL
         public RenderMode Render = RenderMode.Normal;
         public ColorMode ColorMode = ColorMode.PerMesh;
         public bool ShowNormals;
-        public bool Selected;
         public List<GLPoint3> Vertices = new List<GLPoint3>();
         public List<GLPoint3> Normals = new List<GLPoint3>();     // empty or one per vertex
         public List<int> Colors = new List<int>();               // empty or one per vertex, 0xRRGGBB
@@ -94,12 +93,10 @@ namespace PL
             new Dictionary<(int DocId, string Guid, int MeshId), GLTransform>();
         public bool MeshesHidden;
         public float PointSize = 1.0f, LineWidth = 1.0f, SlicePointWidth = 0.0005f, ClipRadius = 1.0f, SelectedPointSize = 5.0f;
-        public bool TextureDisabled, FastMode, UsePreviousRendering, PointCloudUseMeshColor;
-        public MeshScale ImportScale = MeshScale.Millimeter, SystemScale = MeshScale.Meter;
+        public bool TextureDisabled, FastMode, UsePreviousRendering;
+        public MeshScale ImportScale = MeshScale.Millimeter;
         public float CustomScale = 1.0f;
-        public int NextMeshId;
         public SelectMode Mode = SelectMode.None;
-        public FilterMode Filter = FilterMode.None;
         public IntPtr Window;
         public int ClickedMeshId = -1;
         public OnPickingCallback Picking;

@@ -19,7 +19,8 @@ namespace PL
         public static bool GLRender_SetSelectMode(GLRender* r, eSelectMode mode) { R(r).Mode = (SelectMode)mode; return true; }
         public static bool GLRender_ClearSelect(GLRender* r) => R(r).ClearSelect();
         public static bool GLRender_DeleteLast(GLRender* r) => R(r).DeleteLast();
-        public static bool GLRender_SelectPlanePreview(GLRender* r, bool show) { R(r).SelectPlaneShown = show; return true; }
+        // Nothing is drawn, so showing or hiding the selection plane changes nothing.
+        public static bool GLRender_SelectPlanePreview(GLRender* r, bool show) => true;
         public static void GLRender_SelectPlaneOffset(GLRender* r, float offset) => R(r).SelectOffset = offset;
         public static void GLRender_SelectPlaneRotate(GLRender* r, eAxis axis, float degrees) => R(r).SelectPlaneRotate(axis, degrees);
         public static bool GLRender_ClipVolume(GLRender* r, float radius, float x, float y, float z, bool center) => R(r).ClipVolume(radius, x, y, z, center);
@@ -69,8 +70,9 @@ namespace PL
         public static void GLRender_GetClipCubeBaseLine(GLRender* r, ref GLPoint3 p1, ref GLPoint3 p2) { p1 = R(r).CubeP1; p2 = R(r).CubeP2; }
         public static void GLRender_GetClipCubePlaneHeight(GLRender* r, ref GLPoint3 p) => p = R(r).CubeLength;
         public static void GLRender_GetClipCubeCubeHeight(GLRender* r, ref GLPoint3 p) => p = R(r).CubeDepth;
-        public static void GLRender_SetShowClipCubePreview(GLRender* r, bool show) => R(r).ShowClipCubePreview = show;
-        public static void GLRender_SetShowClipPreview(GLRender* r, bool show) => R(r).ShowClipPreview = show;
+        // Display only (nothing is drawn): the clip previews are not kept.
+        public static void GLRender_SetShowClipCubePreview(GLRender* r, bool show) { }
+        public static void GLRender_SetShowClipPreview(GLRender* r, bool show) { }
         public static void GLRender_ProjectPointToPlane(GLRender* r, GLPoint3 normal, GLPoint3 planePoint, GLPoint3 point, ref GLPoint3 result)
             => result = RenderData.ProjectPointToPlane(normal, planePoint, point);
         public static void GLRender_AddTempRenderPoints(GLRender* r, List<GLPoint3> points) => R(r).TempPoints.AddRange(points);
@@ -83,15 +85,16 @@ namespace PL
         public static bool GLRender_PlaneFromSelection(GLRender* r, GLPlane plane) => R(r).PlaneFromSelection(plane);
         public static bool GLRender_IsSliceUsePointColor(GLRender* r) => R(r).SliceUsePointColor;
         public static void GLRender_SetSliceUsePointColor(GLRender* r, bool value) => R(r).SliceUsePointColor = value;
-        public static void GLRender_SetPreviewDirection(GLRender* r, int direction) => R(r).PreviewDirection = direction;
+        // Display only (nothing is drawn): the preview direction is not kept.
+        public static void GLRender_SetPreviewDirection(GLRender* r, int direction) { }
         public static void GLRender_SlicePreview(GLRender* r, GLPlane plane) => R(r).SetPreviewPlanes(new[] { Geo.FromGL(plane) }, false);
         public static void GLRender_SliceMultiplePreview(GLRender* r, List<GLPlane> planes) => R(r).SetPreviewPlanes(planes.ConvertAll(Geo.FromGL), false);
         public static void GLRender_SliceLinearPreview(GLRender* r, GLPlane plane, int count, float distance, bool merge) => R(r).SliceLinear(plane, count, distance, merge);
         public static void GLRender_SliceRotatePreview(GLRender* r, GLPlane plane, int count, float degrees, GLPoint3 axis, bool merge) => R(r).SliceRotate(plane, count, degrees, axis, merge);
         public static List<GLPoint3> GLRender_SlicePoints(GLRender* r, GLPlane plane) => R(r).SlicePoints(plane);
         public static List<GLSegment> GLRender_SliceSegments(GLRender* r, GLPlane plane) => R(r).SliceSegments(plane);
-        // Display only: the clip plane follows the slice arrow while it is dragged.
-        public static void GLRender_ClipPlane(GLRender* r, GLPlane plane) => R(r).ClipPln = Geo.FromGL(plane);
+        // Display only (nothing is drawn): the clip plane that follows the dragged slice arrow is not kept.
+        public static void GLRender_ClipPlane(GLRender* r, GLPlane plane) { }
         public static void GLRender_AlignThreePoints(GLRender* r, List<GLPoint3> meshPoints, List<GLPoint3> solidPoints, ref GLTransform t)
             => t = RenderData.AlignThreePoints(meshPoints, solidPoints);
 

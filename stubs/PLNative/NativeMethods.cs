@@ -12,9 +12,8 @@ namespace PL
 {
     internal static unsafe partial class NativeMethods
     {
-        private static bool initialized, progressShown;
-        private static int progressPos, colorIndex;
-        private static IntPtr progressWindow;
+        private static bool initialized;
+        private static int colorIndex;
         private static readonly int[] Palette = { 0xC0C0C0, 0x4F81BD, 0xC0504D, 0x9BBB59, 0x8064A2, 0x4BACC6, 0xF79646 };
 
         private static string Str(sbyte* s) => Marshal.PtrToStringAnsi((IntPtr)s);
@@ -115,7 +114,8 @@ namespace PL
         public static bool GLMesh_IsPointCloud(GLMesh* m) => MeshData.Of(m).IsPointCloud;
         public static int GLMesh_GetMeshColor(GLMesh* m) => MeshData.Of(m).Color;
         public static void GLMesh_SetMeshColor(GLMesh* m, int c) => MeshData.Of(m).Color = c;
-        public static void GLMesh_SetMeshSelect(GLMesh* m, bool v) => MeshData.Of(m).Selected = v;
+        // Selection only changes the drawing (nothing is drawn), so it is not kept.
+        public static void GLMesh_SetMeshSelect(GLMesh* m, bool v) { }
         public static void GLMesh_SetDisplayPointCloudNormal(GLMesh* m, bool v) => MeshData.Of(m).ShowNormals = v;
         public static bool GLMesh_GetDisplayPointCloudNormal(GLMesh* m) => MeshData.Of(m).ShowNormals;
         public static RenderMode GLMesh_GetRenderMode(GLMesh* m) => MeshData.Of(m).Render;
@@ -169,17 +169,11 @@ namespace PL
             MeshData.Of(m).ColorRange = new[] { innerMin, innerMax, min, max };
         }
 
-        // ---- progress bars (state only) ----
+        // ---- progress bars (nothing is shown) ----
 
-        public static void ShowStandaloneProgressBar(HWND__* wnd)
-        {
-            progressWindow = (IntPtr)wnd;
-            progressShown = true;
-            progressPos = 0;
-        }
-
-        public static void HideStandaloneProgressBar() => progressShown = false;
-        public static void UpdateStandaloneProgressBar(int pos) => progressPos = pos;
+        public static void ShowStandaloneProgressBar(HWND__* wnd) { }
+        public static void HideStandaloneProgressBar() { }
+        public static void UpdateStandaloneProgressBar(int pos) { }
         public static void GLRender_ShowProgressBar(GLRender* r) => ShowStandaloneProgressBar((HWND__*)RenderData.Of(r).Window);
         public static void GLRender_HideProgressBar() => HideStandaloneProgressBar();
         public static void GLRender_UpdateProgressBar(int pos) => UpdateStandaloneProgressBar(pos);
@@ -286,15 +280,12 @@ namespace PL
         public static bool GLRender_IsPointCloudLoaded(GLRender* r) => RenderData.Of(r).Meshes.Exists(m => m.IsPointCloud);
         public static void GLRender_HideMeshes(GLRender* r, bool hide) => RenderData.Of(r).MeshesHidden = hide;
 
-        public static void GLRender_SetMeshSelect(GLRender* r, bool v)
-        {
-            foreach (MeshData m in RenderData.Of(r).Meshes)
-                m.Selected = v;
-        }
-
-        public static void GLRender_SetNextMeshId(GLRender* r, int v) => RenderData.Of(r).NextMeshId = v;
-        public static void GLRender_SetFilterMode(GLRender* r, FilterMode v) => RenderData.Of(r).Filter = v;
-        public static void GLRender_SetPointCloudUseMeshColor(GLRender* r, bool v) => RenderData.Of(r).PointCloudUseMeshColor = v;
+        // Not kept: selection and point-cloud colouring only change the drawing (nothing is drawn), mesh ids
+        // come from GLMesh_SetMeshID and the import filter from GLMesh_ImportMesh's own arguments.
+        public static void GLRender_SetMeshSelect(GLRender* r, bool v) { }
+        public static void GLRender_SetNextMeshId(GLRender* r, int v) { }
+        public static void GLRender_SetFilterMode(GLRender* r, FilterMode v) { }
+        public static void GLRender_SetPointCloudUseMeshColor(GLRender* r, bool v) { }
 
         /// <summary>Metres per unit.</summary>
         public static float GLRender_GetScaleValue(GLRender* r, eMeshScale s)
@@ -321,7 +312,8 @@ namespace PL
         }
 
         public static float GLRender_GetImportMeshScale(GLRender* r) => GLRender_GetScaleValue(r, (eMeshScale)RenderData.Of(r).ImportScale);
-        public static void GLRender_SetSystemMeshScale(GLRender* r, eMeshScale s) => RenderData.Of(r).SystemScale = (MeshScale)s;
+        // Nothing here converts to the system scale, so it is not kept.
+        public static void GLRender_SetSystemMeshScale(GLRender* r, eMeshScale s) { }
 
         public static bool GLRender_DisableTextureColor(GLRender* r, bool v)
         {
