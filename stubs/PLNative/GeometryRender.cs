@@ -23,12 +23,9 @@ namespace PL
         int pressX, pressY;
 
         public Pln? SelectPlane;
-        public bool SelectPlaneShown;
         public float SelectOffset, SelectRotX, SelectRotY;
 
-        public bool Preview, SliceUsePointColor, ShowClipPreview, ShowClipCubePreview;
-        public int PreviewDirection;
-        public Pln? ClipPln;
+        public bool Preview, SliceUsePointColor;
         public List<Pln> PreviewPlanes = new List<Pln>();
         public List<(Vec3 a, Vec3 b)> RenderSegs = new List<(Vec3 a, Vec3 b)>(), MemorySegs = new List<(Vec3 a, Vec3 b)>();
         public List<Vec3> RenderPts = new List<Vec3>(), MemoryPts = new List<Vec3>();
@@ -41,9 +38,9 @@ namespace PL
         // "Near" for fitting: within this share of the entity's size (segment length, radius).
         const double FitShare = 0.2;
 
-        double Diagonal()
+        static double Diagonal(List<(MeshData m, Vec3[] w)> shown)
         {
-            var all = Shown().SelectMany(s => s.w).ToList();
+            var all = shown.SelectMany(s => s.w).ToList();
             if (all.Count == 0) return 0;
             var (mn, mx) = Geo.Bounds(all);
             return (mx - mn).Length;
@@ -145,6 +142,7 @@ namespace PL
         public bool PlaneFromSelection(GLPlane g)
         {
             Pln? pl = null;
+            var shown = Shown();
             var picks = Picks.Select(p => (Vec3)p).ToList();
             if (picks.Count >= 3)
             {
@@ -156,7 +154,7 @@ namespace PL
             {
                 Vec3 best = new Vec3(), n = new Vec3();
                 double bestD = double.MaxValue;
-                foreach (var (m, w) in Shown())
+                foreach (var (m, w) in shown)
                     for (int t = 0; t + 2 < m.Triangles.Count; t += 3)
                     {
                         Vec3 a = w[m.Triangles[t]], b = w[m.Triangles[t + 1]], c = w[m.Triangles[t + 2]];
@@ -169,7 +167,7 @@ namespace PL
             {
                 var pts = new List<Vec3>();
                 var turn = new Vec3();
-                foreach (var (m, w) in Shown())
+                foreach (var (m, w) in shown)
                     foreach (int f in m.SelectedFaces)
                     {
                         Vec3 a = w[m.Triangles[3 * f]], b = w[m.Triangles[3 * f + 1]], c = w[m.Triangles[3 * f + 2]];
@@ -190,7 +188,7 @@ namespace PL
             Vec3 n1 = Geo.Rotate(p0.n, p0.u, SelectRotX), v1 = Geo.Rotate(p0.v, p0.u, SelectRotX);
             Vec3 n2 = Geo.Rotate(n1, v1, SelectRotY), u2 = Geo.Rotate(p0.u, v1, SelectRotY);
             var r = new Pln(o, n2, u2);
-            double size = Diagonal() / 4;
+            double size = Diagonal(shown) / 4;
             Geo.ToThreePoints(r, size > 0 ? size : 1, g);
             return true;
         }
@@ -219,11 +217,12 @@ namespace PL
         public GLPoint3 CenterOnPlane(GLPlane g)
         {
             var pl = Geo.FromGL(g);
-            var segs = Cut(pl);
+            var shown = Shown();
+            var segs = Cut(pl, shown);
             double len = segs.Sum(s => (s.b - s.a).Length);
             if (len > 0)
                 return (segs.Aggregate(new Vec3(), (c, s) => c + (s.a + s.b) * (0.5 * (s.b - s.a).Length)) * (1 / len)).G();
-            var pts = CloudSlice(pl);
+            var pts = CloudSlice(pl, shown, SlicePointWidth * Diagonal(shown));
             return (pts.Count > 0 ? Geo.Centroid(pts) : pl.o).G();
         }
 
@@ -231,32 +230,36 @@ namespace PL
             => new Pln(planePoint, normal).Project(point);
 
         // ---- slicing ----
-        List<(Vec3 a, Vec3 b)> Cut(Pln pl)
+        static List<(Vec3 a, Vec3 b)> Cut(Pln pl, List<(MeshData m, Vec3[] w)> shown)
         {
             var r = new List<(Vec3 a, Vec3 b)>();
-            foreach (var (m, w) in Shown())
+            foreach (var (m, w) in shown)
                 if (!m.IsPointCloud) r.AddRange(Geo.Cut(pl, w, m.Triangles));
             return r;
         }
 
-        /// <summary>Cloud points within SlicePointWidth x the bounding-box diagonal of the plane, projected onto it.</summary>
-        List<Vec3> CloudSlice(Pln pl)
+        /// <summary>Cloud points within width (SlicePointWidth x the bounding-box diagonal) of the plane, projected onto it.</summary>
+        static List<Vec3> CloudSlice(Pln pl, List<(MeshData m, Vec3[] w)> shown, double width)
         {
-            double width = SlicePointWidth * Diagonal();
-            return Shown().Where(s => s.m.IsPointCloud).SelectMany(s => s.w).Where(p => Math.Abs(pl.Dist(p)) <= width).Select(pl.Project).ToList();
+            return shown.Where(s => s.m.IsPointCloud).SelectMany(s => s.w).Where(p => Math.Abs(pl.Dist(p)) <= width).Select(pl.Project).ToList();
         }
 
-        public List<GLSegment> SliceSegments(GLPlane g) => Cut(Geo.FromGL(g)).Select(s => new GLSegment { p0 = s.a.G(), p1 = s.b.G() }).ToList();
+        public List<GLSegment> SliceSegments(GLPlane g) => Cut(Geo.FromGL(g), Shown()).Select(s => new GLSegment { p0 = s.a.G(), p1 = s.b.G() }).ToList();
 
-        public List<GLPoint3> SlicePoints(GLPlane g) => CloudSlice(Geo.FromGL(g)).Select(p => p.G()).ToList();
+        public List<GLPoint3> SlicePoints(GLPlane g)
+        {
+            var shown = Shown();
+            return CloudSlice(Geo.FromGL(g), shown, SlicePointWidth * Diagonal(shown)).Select(p => p.G()).ToList();
+        }
 
         /// <summary>Shows the slices of these planes; merge also stores them with the stored slices.</summary>
         public void SetPreviewPlanes(IEnumerable<Pln> planes, bool merge)
         {
             PreviewPlanes = planes.ToList();
-            ClipPln = null;
-            RenderSegs = PreviewPlanes.SelectMany(Cut).ToList();
-            RenderPts = PreviewPlanes.SelectMany(CloudSlice).ToList();
+            var shown = Shown();
+            double width = SlicePointWidth * Diagonal(shown);
+            RenderSegs = PreviewPlanes.SelectMany(pl => Cut(pl, shown)).ToList();
+            RenderPts = PreviewPlanes.SelectMany(pl => CloudSlice(pl, shown, width)).ToList();
             if (merge) AddMemorySegments();
         }
 
@@ -306,9 +309,10 @@ namespace PL
         // ---- snap / fit / project ----
         List<Vec3> SlicePts3D() => RenderSegs.Concat(MemorySegs).SelectMany(s => new[] { s.a, s.b }).Concat(RenderPts).Concat(MemoryPts).ToList();
 
-        static Vec3 ToSketch(GLTransform t, Vec3 p)
+        // tm is Mat.FromTransform of the sketch transform, built once by the caller.
+        static Vec3 ToSketch(double[] tm, Vec3 p)
         {
-            var q = Mat.Apply(Mat.FromTransform(t), p);
+            var q = Mat.Apply(tm, p);
             return new Vec3(q.x, q.y, 0);
         }
 
@@ -316,13 +320,18 @@ namespace PL
         static Vec3 In(GLTransform? t, GLPoint3 p) => t == null ? (Vec3)p : new Vec3(p.x, p.y, 0);
         static GLPoint3 Out(GLTransform? t, Vec3 q, GLPoint3 p) => t == null ? q.G() : new GLPoint3(q.x, q.y, p.z);
 
-        List<Vec3> SlicePts2D(GLTransform t) => SlicePts3D().Select(p => ToSketch(t, p)).ToList();
+        List<Vec3> SlicePts2D(GLTransform t)
+        {
+            var tm = Mat.FromTransform(t);
+            return SlicePts3D().Select(p => ToSketch(tm, p)).ToList();
+        }
 
         bool SnapPoints(List<GLPoint3> points, GLTransform? t)
         {
-            var segs = RenderSegs.Concat(MemorySegs).Select(s => t == null ? s : (ToSketch(t.Value, s.a), ToSketch(t.Value, s.b))).ToList();
-            var pts = RenderPts.Concat(MemoryPts).Select(p => t == null ? p : ToSketch(t.Value, p)).ToList();
-            double tol = PointSnapShare * Diagonal() * (t == null || t.Value.scale == 0 ? 1 : Math.Abs(t.Value.scale));
+            var tm = t == null ? null : Mat.FromTransform(t.Value);
+            var segs = RenderSegs.Concat(MemorySegs).Select(s => t == null ? s : (ToSketch(tm, s.a), ToSketch(tm, s.b))).ToList();
+            var pts = RenderPts.Concat(MemoryPts).Select(p => t == null ? p : ToSketch(tm, p)).ToList();
+            double tol = PointSnapShare * Diagonal(Shown()) * (t == null || t.Value.scale == 0 ? 1 : Math.Abs(t.Value.scale));
             bool any = false;
             for (int i = 0; i < points.Count; i++)
             {
@@ -427,7 +436,7 @@ namespace PL
 
         static void Recenter(MeshData m)
         {
-            var c = Geo.Centroid(m.Vertices.Select(p => (Vec3)p).ToList());
+            var c = Geo.Centroid(m.Pts());
             m.Vertices = m.Vertices.Select(p => ((Vec3)p - c).G()).ToList();
         }
 
