@@ -1,21 +1,17 @@
-using System;
 using System.Drawing;
-using System.IO;
-using System.Resources;
 
 namespace jallaRen.Properties
 {
     /// <summary>
-    /// Button and picture images of the panels. Resources.resx holds each as a BMP file in base64
-    /// text, so the resources stay plain strings.
+    /// Button and picture images of the panels. Each is a BMP file in Icons/ (Icons/CreateEntity.bmp
+    /// and so on), embedded as resource "jallaRen.Icons." + file name by jallaRen.csproj, like the
+    /// toolbar images.
     /// </summary>
     internal static class Resources
     {
-        private static readonly ResourceManager resourceMan = new ResourceManager("jallaRen.Properties.Resources", typeof(Resources).Assembly);
-
         private static Bitmap GetBitmap(string name)
         {
-            return new Bitmap(new MemoryStream(Convert.FromBase64String(resourceMan.GetString(name))));
+            return new Bitmap(typeof(Resources).Assembly.GetManifestResourceStream("jallaRen.Icons." + name + ".bmp"));
         }
 
         internal static Bitmap CreateEntity => GetBitmap("CreateEntity");
