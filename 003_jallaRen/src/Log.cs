@@ -121,7 +121,7 @@ namespace jallaRen
 
         public void Write(string text)
         {
-            WriteFormattedLog(LogLevel.DEBUG, text);
+            Debug(text);
         }
 
 
