@@ -11,7 +11,6 @@ namespace jallaRen.Forms
     /// </summary>
     public class DecimateMesh : Form
     {
-        private SwAddin mAddin;
         private PLMesh mMesh;
 
         private Button Cancel;
@@ -22,7 +21,6 @@ namespace jallaRen.Forms
         public DecimateMesh(SwAddin addin, PLMesh aMesh)
         {
             InitializeComponent();
-            mAddin = addin;
             mMesh = aMesh;
         }
 
