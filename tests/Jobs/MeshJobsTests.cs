@@ -110,11 +110,9 @@ namespace Tests.Jobs
 			Assert.Equal("162", PageControl("lFaces").Text);
 			((ComboBox)PageControl("cbRenderMode")).SelectedItem = "Hide";
 			app.ActivePage.Ok();
-			// A click on a grid vertex ((0.5, 0.5) is at pixel (556, 444)) no longer selects the hidden mesh.
+			// A click on the grid vertex (0.5, 0.5) no longer selects the hidden mesh.
 			Doc.ClearSelection2(true);
-			var mouse = ((ModelView)Doc.ActiveView).Mouse;
-			mouse.Press(556, 444);
-			mouse.Release(556, 444);
+			Click(0.5, 0.5);
 			Assert.Empty(Doc.Selection);
 
 			PLMesh cloud = Import(".txt", "0 0 0\n1 0 0\n0 1 0\n1 1 1\n");

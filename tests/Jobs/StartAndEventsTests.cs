@@ -95,10 +95,9 @@ namespace Tests.Jobs
 		{
 			Import(".obj", Grid());
 			Doc.ClearSelection2(true);
-			// The grid's corner vertex (0, 0) lies at pixel (0, 1000) of the fitted pick view.
+			// A click on the grid's corner vertex: (0, 0) in the file, (-4.5, -4.5) once imported (centred).
 			ModelView view = Doc.ActiveView;
-			view.Mouse.Press(0, 1000);
-			view.Mouse.Release(0, 1000);
+			Click(-4.5, -4.5);
 			view.Repaint();
 			Assert.Equal(new object[] { Doc.Features.Last() }, Doc.Selection);
 		}
