@@ -53,13 +53,19 @@ namespace Tests
 			return f;
 		}
 
+		/// <summary>Selects the feature and gives the mesh the add-in finds selected.</summary>
+		protected PLMesh SelectFeature(Feature f)
+		{
+			Doc.Select(f);
+			return addin.GetSelectedMesh();
+		}
+
 		/// <summary>Imports the file's content as a mesh through the add-in and selects its feature.</summary>
 		protected PLMesh Import(string extension, string content)
 		{
 			var f = TempFile(extension, content);
 			addin.LoadMacroFeature(f, Path.GetFileName(f));
-			Doc.Select(Doc.Features.Last());
-			return addin.GetSelectedMesh();
+			return SelectFeature(Doc.Features.Last());
 		}
 
 		/// <summary>A 10 x 10 vertex grid in z = 0 (OBJ, quads), spacing 1.</summary>

@@ -31,12 +31,6 @@ namespace Tests.Jobs
 			return File.ReadLines(f).Where(l => l.StartsWith("v ")).Select(l => l.Substring(2).Split(' ').Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray()).ToList();
 		}
 
-		private PLMesh SelectFeature(Feature f)
-		{
-			Doc.Select(f);
-			return addin.GetSelectedMesh();
-		}
-
 		private void AssertBox(params double[] expected)
 		{
 			var b = Box();

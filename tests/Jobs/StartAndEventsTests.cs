@@ -52,8 +52,7 @@ namespace Tests.Jobs
 			Assert.Null(app.ActiveDoc);
 
 			app.OpenDoc(file);
-			Doc.Select(Doc.Features.Last());
-			PLMesh back = addin.GetSelectedMesh();
+			PLMesh back = SelectFeature(Doc.Features.Last());
 			Assert.Equal(id, back.GetMeshID());
 			Assert.Equal(100, back.NumVertices());
 
