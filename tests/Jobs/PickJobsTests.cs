@@ -66,7 +66,7 @@ namespace Tests.Jobs
 				((CheckBox)PageControl("cbCloseLoop")).Checked = false;
 				pick3();
 				Press("bCreate");
-				Doc.Select(Doc.Features.First(f => f.Name == "Top Plane"));
+				Doc.Select(Doc.FeatureByName("Top Plane"));
 				type.SelectedIndex = 3;
 				app.ActivePage.Ok();
 			}
@@ -84,13 +84,12 @@ namespace Tests.Jobs
 		private static void AssertPlane(Feature plane, double[] normal, params double[][] through)
 		{
 			Assert.Equal("RefPlane", plane.GetTypeName2());
-			var c = ((object[])plane.GetSpecificFeature2().CornerPoints).Select(p => (double[])((MathPoint)p).ArrayData).ToArray();
-			double[] a = c[1].Zip(c[0], (x, y) => x - y).ToArray(), b = c[3].Zip(c[0], (x, y) => x - y).ToArray();
-			var n = new[] { a[1] * b[2] - a[2] * b[1], a[2] * b[0] - a[0] * b[2], a[0] * b[1] - a[1] * b[0] };
-			Func<double[], double[], double> dot = (x, y) => x.Zip(y, (u, v) => u * v).Sum();
-			if (normal != null) Assert.Equal(1, Math.Abs(dot(n, normal)) / Math.Sqrt(dot(n, n) * dot(normal, normal)), 4);
+			Func<double[], Vec3> v = p => new Vec3(p[0], p[1], p[2]);
+			var c = ((object[])plane.GetSpecificFeature2().CornerPoints).Select(p => v((double[])((MathPoint)p).ArrayData)).ToArray();
+			Vec3 n = Vec3.Cross(c[1] - c[0], c[3] - c[0]);
+			if (normal != null) Assert.Equal(1, Math.Abs(Vec3.Dot(n, v(normal))) / Math.Sqrt(Vec3.Dot(n, n) * Vec3.Dot(v(normal), v(normal))), 4);
 			foreach (var p in through)
-				Assert.Equal(0, dot(p.Zip(c[0], (x, y) => x - y).ToArray(), n) / Math.Sqrt(dot(n, n)), 3);
+				Assert.Equal(0, Vec3.Dot(v(p) - c[0], n) / n.Length, 3);
 		}
 
 		[Fact]
@@ -122,7 +121,7 @@ namespace Tests.Jobs
 			mouse.Release(x0 + 450, y0);
 			AssertPlane(create(), meshNormal, new[] { 0.0, 0, 0 });
 			type.SelectedIndex = 4;
-			Doc.Select(Doc.Features.First(f => f.Name == "Top Plane"));
+			Doc.Select(Doc.FeatureByName("Top Plane"));
 			((NumericUpDown)PageControl("Offset")).Value = 2;
 			AssertPlane(create(), new double[] { 0, 1, 0 }, new[] { 0.0, 2, 0 });
 			type.SelectedIndex = 3;

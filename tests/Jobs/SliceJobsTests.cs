@@ -38,7 +38,7 @@ namespace Tests.Jobs
 			Doc.ClearSelection2(true);
 		}
 
-		Feature TopPlane => Doc.Features.First(f => f.Name == "Top Plane");
+		Feature TopPlane => Doc.FeatureByName("Top Plane");
 
 		/// <summary>Runs a step that may show a message box; gives what was shown.</summary>
 		static string Boxes(Action step)
