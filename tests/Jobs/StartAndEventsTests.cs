@@ -52,8 +52,7 @@ namespace Tests.Jobs
 			Assert.Null(app.ActiveDoc);
 
 			app.OpenDoc(file);
-			Doc.Select(Doc.Features.Last());
-			PLMesh back = addin.GetSelectedMesh();
+			PLMesh back = SelectFeature(Doc.Features.Last());
 			Assert.Equal(id, back.GetMeshID());
 			Assert.Equal(100, back.NumVertices());
 
@@ -95,10 +94,9 @@ namespace Tests.Jobs
 		{
 			Import(".obj", Grid());
 			Doc.ClearSelection2(true);
-			// The grid's corner vertex (0, 0) lies at pixel (0, 1000) of the fitted pick view.
+			// A click on the grid's corner vertex: (0, 0) in the file, (-4.5, -4.5) once imported (centred).
 			ModelView view = Doc.ActiveView;
-			view.Mouse.Press(0, 1000);
-			view.Mouse.Release(0, 1000);
+			Click(-4.5, -4.5);
 			view.Repaint();
 			Assert.Equal(new object[] { Doc.Features.Last() }, Doc.Selection);
 		}
