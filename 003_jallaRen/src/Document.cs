@@ -616,7 +616,7 @@ namespace jallaRen
         }
         /// <summary>
         /// The mesh gets an ID only after a successful import; failed imports consume no ID. The
-        /// importer is always called with centering on, and centerMesh then applies a further
+        /// importer centres only when centerMesh is set, and centerMesh then applies a further
         /// centering transform.
         /// </summary>
         public bool ImportMesh(string fileName, float meshScale, bool centerMesh, bool doFilter, int uniformFilterSpacing, bool doNormalEstimation, ref int meshId)
@@ -627,7 +627,7 @@ namespace jallaRen
 
             bool importResult;
 
-            importResult = plMesh.ImportMesh(mDocumentGUID, fileName, meshScale, true, doFilter, uniformFilterSpacing, doNormalEstimation);
+            importResult = plMesh.ImportMesh(mDocumentGUID, fileName, meshScale, centerMesh, doFilter, uniformFilterSpacing, doNormalEstimation);
 
             HidePLMeshProgressBar();
 

@@ -52,6 +52,7 @@ namespace Tests.Jobs
 					return true;
 				if (f.Text != "Mesh Import") return false;
 				((ComboBox)f.Controls["cbFileUnits"]).SelectedIndex = (int)MeshScale.Millimeter;
+				((CheckBox)f.Controls["cbCenterOnImport"]).Checked = false;
 				((Button)f.Controls["buttonFileImportOK"]).PerformClick();
 				return true;
 			};
@@ -72,8 +73,8 @@ namespace Tests.Jobs
 			Assert.Equal(4, SelectFeature(added[1]).NumVertices());
 			var p = Points(SelectFeature(added[0]));
 			Assert.Equal(3, p.Count);
-			Assert.Equal(0.010, p.Max(v => v[0]) - p.Min(v => v[0]), 6);
-			Assert.Equal(0.020, p.Max(v => v[1]) - p.Min(v => v[1]), 6);
+			// Uncentred, the triangle keeps its place: (0, 0, 0) (10, 0, 0) (0, 20, 0) in mm.
+			Assert.Equal(new[] { 0.0, 0.010, 0.0, 0.020 }, new[] { p.Min(v => v[0]), p.Max(v => v[0]), p.Min(v => v[1]), p.Max(v => v[1]) }.Select(d => Math.Round(d, 6)));
 		}
 
 		[Fact]
