@@ -39,8 +39,8 @@ namespace jallaRen
         /// </summary>
         public string mDocumentGUID { get; private set; }
         /// <summary>
-        /// Set on import; OnSaveToStorage writes nothing while it is false, so any change to
-        /// mDocumentMeshes that must persist has to set it.
+        /// Set on import and deletion; OnSaveToStorage writes nothing while it is false, so any
+        /// change to mDocumentMeshes that must persist has to set it.
         /// </summary>
         public bool mDocumentMeshModified = false;
         /// <summary>
@@ -326,8 +326,7 @@ namespace jallaRen
         }
 
         /// <summary>
-        /// Saves only when meshes changed on import. Deletion through the feature tree sets the
-        /// save flag but not mDocumentMeshModified.
+        /// Saves only when meshes changed, on import or on deletion through the feature tree.
         /// </summary>
         public virtual int OnSaveToStorage()
         {
@@ -716,6 +715,7 @@ namespace jallaRen
             data.GetIntegerByName("MeshId", out meshId);
             RemoveMeshFromRenders(meshId);
             DeleteMesh(meshId);
+            mDocumentMeshModified = true;
 
             SwAddin.I.UpdateVisibleBox();
 

@@ -44,6 +44,7 @@ namespace Tests.Jobs
 		[Fact]
 		public void MeshesComeBackWhenThePartIsSavedClosedAndOpened()
 		{
+			Import(".obj", Grid());
 			PLMesh mesh = Import(".obj", Grid());
 			int id = mesh.GetMeshID();
 			string file = TempFile(".prt");
@@ -55,6 +56,14 @@ namespace Tests.Jobs
 			PLMesh back = SelectFeature(Doc.Features.Last());
 			Assert.Equal(id, back.GetMeshID());
 			Assert.Equal(100, back.NumVertices());
+
+			// A mesh deleted after the open stays deleted through the next save and open.
+			Doc.Select(Doc.Features.Last());
+			Assert.True(Doc.Delete());
+			Assert.True(Doc.Save(file));
+			Doc.Close();
+			app.OpenDoc(file);
+			Assert.Single(ActiveDocument.GetDocumentMeshes());
 
 			// In an assembly the component's mesh is drawn at the component's placement (0.5 along x).
 			float x0 = Box().p0.x;
