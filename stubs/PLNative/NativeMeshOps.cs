@@ -117,6 +117,8 @@ namespace PL
 
         public bool DeleteSelectedFaces()
         {
+            if (IsPointCloud)
+                return DeleteSelectedPoints();
             if (SelectedFaces.Count == 0)
                 return false;
             var gone = new HashSet<int>(SelectedFaces);

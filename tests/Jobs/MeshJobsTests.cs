@@ -134,6 +134,17 @@ namespace Tests.Jobs
 			Press("bDeleteSelect");
 			Assert.Equal(160, mesh.NumFaces());
 			app.ActivePage.Ok();
+
+			// On a cloud of 6 points, centred into x -1..1 and y -0.5..0.5, the brush picks the
+			// points at (-1, -0.5) and (0, -0.5).
+			PLMesh cloud = Import(".txt", "0 0 0\n1 0 0\n2 0 0\n0 1 0\n1 1 0\n2 1 0\n");
+			addin.EditMesh();
+			mouse.Press(389, 556);
+			mouse.Move(500, 556);
+			mouse.Release(500, 556);
+			Press("bDeleteSelect");
+			Assert.Equal(4, cloud.NumVertices());
+			app.ActivePage.Ok();
 		}
 
 		[Fact]
