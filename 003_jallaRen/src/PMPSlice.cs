@@ -11,11 +11,7 @@ namespace jallaRen
     {
 
         private SwAddin mAddin;
-        /// <summary>
-        /// Static, so it is shared by every panel instance. It is created once and keeps the addin
-        /// and form it was first built with.
-        /// </summary>
-        private static MultiSlice mMultiSlice;
+        private MultiSlice mMultiSlice;
         private bool mMultiSliceEnabled;
 
         public PMPSlice()
