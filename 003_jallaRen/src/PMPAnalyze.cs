@@ -134,7 +134,7 @@ namespace jallaRen
     {
       // Inverse of GetInnerMin: SetInnerMin(0.1f) puts the slider at 90. The fraction must be
       // 0..1, since TrackBar.Value throws outside 0..Maximum.
-      this.tbInnerMin.Value = (int) ((double) this.tbInnerMin.Maximum * (1.0 - (double) aValue));
+      this.tbInnerMin.Value = (int) Math.Round((double) this.tbInnerMin.Maximum * (1.0 - (double) aValue));
     }
 
     private float GetMax()
@@ -154,7 +154,7 @@ namespace jallaRen
 
     private void SetMin(float aValue)
     {
-      this.tbMin.Value = (int) ((double) this.tbMin.Maximum * (1.0 - (double) aValue));
+      this.tbMin.Value = (int) Math.Round((double) this.tbMin.Maximum * (1.0 - (double) aValue));
     }
 
     private void tb_Scroll(object sender, EventArgs e)
