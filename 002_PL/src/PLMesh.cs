@@ -63,7 +63,7 @@ namespace PL
         /// <summary>
         /// The destructor runs before the memory is returned, because the object must be torn down
         /// while its storage is still valid. The null check lets a mesh whose allocation failed be
-        /// disposed.
+        /// disposed, and glMesh is cleared so that a second Dispose releases nothing.
         /// </summary>
         private unsafe void DestroyGLMesh()
         {
@@ -73,6 +73,7 @@ namespace PL
                 GLMesh* ptr2 = ptr1;
                 NativeMethods.GLMesh_Destruct(ptr2);
                 NativeMethods.OperatorDelete((void*)ptr2, 384UL);
+                glMesh = (GLMesh*)0;
             }
 
             GC.KeepAlive((object)this);

@@ -177,6 +177,7 @@ namespace Tests.PL
 			Assert.Equal(4, l.NumVertices());
 			Assert.Equal(2, l.NumFaces());
 			l.Dispose();
+			l.Dispose();   // a second Dispose releases nothing
 
 			byte[] bad = (byte[])saved.Clone();
 			bad[bad.Length - 4] = 99;     // last triangle index out of range
