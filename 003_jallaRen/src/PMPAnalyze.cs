@@ -53,6 +53,7 @@ namespace jallaRen
       if (!((ModelDoc2) this.mAddin.SwApp.ActiveDoc is PartDoc))
       {
         MessageBox.Show("Assembly Bodies cannot be used for Deviation.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        this.mAddin.mUserPage.Close(false);
       }
       else
       {

@@ -296,6 +296,7 @@ namespace jallaRen
             labelCubeWidth.Text = "None";
             labelCubeLength.Text = "None";
             labelCubeDepth.Text = "None";
+            EnableCubeOnlyFeatures(false);
 
             ResetClipVolume();
         }
@@ -310,7 +311,8 @@ namespace jallaRen
         
         /// <summary>
         /// Erasing is permanent, so it is offered only while points are clipped and only after a
-        /// Yes. The checkbox decides whether the remaining points are recentred.
+        /// Yes. The checkbox decides whether the remaining points are recentred. The page closes
+        /// afterwards.
         /// </summary>
         private void bSaveChanges_Click(object sender, EventArgs e)
         {
@@ -320,7 +322,7 @@ namespace jallaRen
                 {
                     mAddin.Render.EraseClippedPoints(cbCenterClip.Checked);
                     ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
-                    PMPClose();
+                    mAddin.mUserPage.Close(true);
                 }
             }
             else

@@ -153,7 +153,7 @@ namespace jallaRen
                 {
                     mAddin.Render.EraseClippedPoints(cbCenterClip.Checked);
                     ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
-                    PMPClose();
+                    mAddin.mUserPage.Close(true);
                 }
             }
             else

@@ -316,6 +316,7 @@ namespace jallaRen
 
         private void cbPointAttenuation_CheckedChanged(object sender, EventArgs e)
         {
+            mAddin.mSettings.mS.mPointAttenuation = cbPointAttenuation.Checked;
             IModelDoc2 modelDoc = mAddin.SwApp.ActiveDoc;
             modelDoc.GraphicsRedraw2();
         }

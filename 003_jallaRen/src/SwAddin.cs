@@ -558,10 +558,9 @@ namespace jallaRen
 
 			if (openFileDialog.ShowDialog() != DialogResult.OK)
 				return;
-			// Paths with any character above code 255 are rejected before the import settings
-			// dialog opens.
-			if (openFileDialog.FileName != null && openFileDialog.FileName.Length > 0 &&
-				ContainsUnicodeCharacter(openFileDialog.FileName))
+			// The selection is refused when any of its paths has a character above code 255,
+			// before the import settings dialog opens.
+			if (openFileDialog.FileNames.Any(ContainsUnicodeCharacter))
 			{
 				MessageBox.Show("We don't support Unicode character on the path. Please change the name of your file " +
 						"with only english characters",
@@ -1633,6 +1632,8 @@ namespace jallaRen
 						}
 						else
 						{
+							// Taken before a deletion below, which leaves swFeat out of the tree.
+							Feature swNext = (Feature)swFeat.GetNextFeature();
 							MacroFeatureData mfData;
 							if (IsJALLARENFeature(swFeat, out mfData))
 							{
@@ -1658,7 +1659,7 @@ namespace jallaRen
 									numCorrect += 1;
 								}
 							}
-							swFeat = (Feature)swFeat.GetNextFeature();
+							swFeat = swNext;
 						}
 					}
 				}

@@ -69,7 +69,6 @@ namespace Tests.Jobs
 			var centre = new GLPoint3(-0.5, -0.5, 0);
 			Assert.Equal(13, Points(cloud).Count);
 			Assert.All(Points(cloud), p => Assert.InRange(Dist(p, centre), 0, 2.0001));
-			app.ActivePage.Ok();
 		}
 
 		private static double Dist(GLPoint3 a, GLPoint3 b) => Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z));
@@ -95,7 +94,6 @@ namespace Tests.Jobs
 			// width x 2..5, widened by the right plane to 6; length y 2..4; depth z 0..1 (grid units; the import centres by -4.5)
 			Assert.Equal(5 * 3, Points(cloud).Count);
 			Assert.All(Points(cloud), p => { Assert.InRange(p.x + 4.5, 1.999, 6.001); Assert.InRange(p.y + 4.5, 1.999, 4.001); });
-			app.ActivePage.Ok();
 		}
 
 		[Fact]
@@ -116,12 +114,20 @@ namespace Tests.Jobs
 			Assert.Equal(0.0005, range[1], 6);
 			Assert.Equal(0.001, range[3], 6);
 			app.ActivePage.Ok();
+
+			app.NewAssembly();
+			using (var d = new Dialogs())
+			{
+				addin.Deviation();
+				Assert.Contains("Assembly Bodies cannot be used for Deviation.", d.All);
+			}
+			Assert.Null(app.ActivePage);
 		}
 
 		[Fact]
 		public void SettingsPointSizeSyncReportAndExportCad()
 		{
-			int meshId = Import(".obj", Grid()).GetMeshID();
+			int meshId = Import(".obj", Grid()).GetMeshID(), secondId = Import(".obj", Grid()).GetMeshID();
 			((PartDoc)Doc).AddBody(new double[] { 0, 0, 0, 0.01, 0, 0, 0, 0.02, 0 });
 			string part = TempFile(".sldprt");
 			Doc.Save(part);
@@ -133,17 +139,20 @@ namespace Tests.Jobs
 			size.Value = (decimal)v;
 			Assert.Equal(v, addin.mSettings.mS.mPointSize);
 			Assert.Equal(v, addin.Render.GetPointRenderSize());
+			((CheckBox)PageControl("cbPointAttenuation")).Checked = true;
+			Assert.True(addin.mSettings.mS.mPointAttenuation);
 
-			// the mesh gone from the render: Sync deletes its feature and reports it
+			// both meshes gone from the render: Sync deletes their features and reports them
 			Document doc = SwAddin.mDocumentManager.GetActiveDocument();
 			addin.Render.DeleteMesh(doc.mDocumentId, doc.mDocumentGUID, meshId);
+			addin.Render.DeleteMesh(doc.mDocumentId, doc.mDocumentGUID, secondId);
 			int features = Doc.Features.Count();
 			using (var d = new Dialogs())
 			{
 				Press("bSyncMeshes");
-				Assert.Contains("Mesh Sync Report|Missing Meshes on Document : 1", d.All);
+				Assert.Contains("Mesh Sync Report|Missing Meshes on Document : 2", d.All);
 			}
-			Assert.Equal(features - 1, Doc.Features.Count());
+			Assert.Equal(features - 2, Doc.Features.Count());
 
 			string file = TempFile(".obj");
 			using (var d = new Dialogs { Act = f => FileDialog(f, file) })
