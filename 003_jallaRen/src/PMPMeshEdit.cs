@@ -71,8 +71,8 @@ namespace jallaRen
         {
             // ShowDialog blocks until the dialog closes. The document is then marked modified
             // however the dialog was closed.
-            var vForm = new DecimateMesh(mAddin, mMesh);
-            vForm.ShowDialog();
+            using (var vForm = new DecimateMesh(mAddin, mMesh))
+                vForm.ShowDialog();
             SwAddin.mDocumentManager.SetActiveDocumentModified();
             ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }

@@ -45,7 +45,9 @@ namespace Tests.Jobs
 			string stl = TempFile(".stl", "solid t\nfacet normal 0 0 1\nouter loop\nvertex 0 0 0\nvertex 10 0 0\nvertex 0 20 0\nendloop\nendfacet\nendsolid t\n");
 			string cloud = TempFile(".txt", "0 0 0\n1 0 0\n0 1 0\n0 0 1\n");
 			string broken = TempFile(".stl", "solid t\nvertex a b c\n");
-			int before = Doc.Features.Count;
+			int before = Doc.Features.Count, level = -1;
+			addin.mSettings.mS.mDoNormalEstimation = true;
+			addin.mSettings.mS.mUniformFilterSpacing = 10;
 			boxes.Act = f =>
 			{
 				if (FileDialog(f, string.Join(" ", new[] { stl, cloud, broken }.Select(s => "\"" + s + "\""))))
@@ -53,12 +55,19 @@ namespace Tests.Jobs
 				if (f.Text != "Mesh Import") return false;
 				((ComboBox)f.Controls["cbFileUnits"]).SelectedIndex = (int)MeshScale.Millimeter;
 				((CheckBox)f.Controls["cbCenterOnImport"]).Checked = false;
+				var decimation = (ComboBox)f.Controls.Find("comboBoxDecimationLevel", true)[0];
+				level = decimation.SelectedIndex;
+				decimation.SelectedIndex = 3;   // Custom Steps, the spinner showing 3
 				((Button)f.Controls["buttonFileImportOK"]).PerformClick();
 				return true;
 			};
 			addin.ImportMesh();
 			Assert.Contains("Mesh Import|", boxes.All);
 			Assert.Contains("Failed to Import Mesh", boxes.All);
+			// The dialog opened on the stored settings: High (10) and normal estimation kept.
+			Assert.Equal(0, level);
+			Assert.True(addin.mSettings.mS.mDoNormalEstimation);
+			Assert.Equal(3, addin.mSettings.mS.mUniformFilterSpacing);
 
 			var added = Doc.Features.Skip(before).ToList();
 			Assert.Equal(new[] { stl, cloud }.Select(Path.GetFileNameWithoutExtension), added.Select(f => f.Name));

@@ -97,10 +97,13 @@ namespace jallaRen.Forms
          {
             lUnitsLength.Text = "Length Units: " + sUnitLength[(int)unitLength];
          }
-         // This fires the SelectedIndexChanged handler, so decimationSteps becomes 5 (Medium)
-         // whenever the dialog opens, replacing the field's initial 3; the level itself is not
-         // restored from settings.
-         comboBoxDecimationLevel.SelectedIndex = 1;
+         // The level is restored from the stored spacing; any other count is shown as Custom
+         // Steps. This fires the SelectedIndexChanged handler, which sets decimationSteps.
+         int spacing = addin.mSettings.mS.mUniformFilterSpacing;
+         int level = Array.IndexOf(new[] { 10, 5, 3 }, spacing);
+         if (level < 0)
+            decimationCustomSteps.Value = spacing;
+         comboBoxDecimationLevel.SelectedIndex = level < 0 ? 3 : level;
 
          mAddin = addin;
          mModelDoc = model;
@@ -116,6 +119,7 @@ namespace jallaRen.Forms
          // designer leaves it disabled.
          chkFilterPointCloud.Checked = mAddin.mSettings.mS.mFilterPointCloud;
          cbDoNotShow.Checked = mAddin.mSettings.mS.mDefaultImportSettings;
+         checkBoxGenerateNormals.Checked = mAddin.mSettings.mS.mDoNormalEstimation;
          // This writes to the settings before the dialog is shown, so it still holds if the user
          // cancels.
          if (!chkFilterPointCloud.Checked)
@@ -206,7 +210,7 @@ namespace jallaRen.Forms
          {
             decimationCustomSteps.Visible = true;
             labelCustomSteps.Visible = true;
-            // nothing, wait
+            decimationSteps = decimal.ToInt32(decimationCustomSteps.Value);
          }
       }
 
