@@ -179,11 +179,17 @@ public partial class PMPSection : System.Windows.Forms.Form, PMPInterface
             }
             // if no sketch is active then we instert a new one, if we are in a sketch already we add it there
             Sketch myLocated = (Sketch)aModel.GetActiveSketch2();
-            // The open sketch is reused; a new 2D sketch is started only when none is open.
+            // The open sketch is reused; a new 2D sketch is started only when none is open. It
+            // needs a selected plane or face to start on.
             if (myLocated == null)
             {
                 myManager.InsertSketch(true);
                 myLocated = (Sketch)aModel.GetActiveSketch2();
+            }
+            if (myLocated == null)
+            {
+                System.Windows.Forms.MessageBox.Show("Select a plane or face for the 2D sketch", "No Plane or Sketch Selected", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
             // is it a 3D sketch, then this make no sense for poly lines
             if (myLocated.Is3D())

@@ -123,6 +123,14 @@ namespace Tests.Jobs
 			Assert.Equal(4, s2.Segments.Count);
 			Assert.All(Ends(s2), e => Assert.True(OnCorners(e.a.X, e.a.Y, e.b.X, e.b.Y) && e.a.Z == 0 && e.b.Z == 0));
 			Assert.Null(Doc.SketchManager.ActiveSketch);
+
+			// 2D with no sketch open and nothing selected to open one on
+			SliceTopPlane();
+			Press("ConvertSlice");
+			((CheckBox)PageControl("CB3DSketch")).Checked = false;
+			Doc.ClearSelection2(true);
+			Assert.Contains("No Plane or Sketch Selected", Boxes(app.ActivePage.Ok));
+			Assert.Equal(2, Doc.Features.OfType<Sketch>().Count());
 		}
 
 		[Fact]

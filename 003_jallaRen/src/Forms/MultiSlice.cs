@@ -46,7 +46,13 @@ namespace jallaRen.Forms
 
         private void Ok_Click(object sender, EventArgs e)
         {
-            DoMultiSlice();
+            // A slice that found no plane or axis keeps the dialog open (the button's own
+            // DialogResult would close it).
+            if (!DoMultiSlice())
+            {
+                this.DialogResult = DialogResult.None;
+                return;
+            }
             // Only Ok marks the document changed; Apply just previews.
             SwAddin.mDocumentManager.SetActiveDocumentModified();
             this.DialogResult = DialogResult.OK;
@@ -69,9 +75,9 @@ namespace jallaRen.Forms
 
         /// <summary>
         /// Shared by Ok and Apply. The slice count control sits outside the tabs, so both modes use
-        /// it.
+        /// it. False when no plane preview or no axis was found.
         /// </summary>
-        public void DoMultiSlice()
+        public bool DoMultiSlice()
         {
             var r = mAddin.Render;
 
@@ -82,7 +88,7 @@ namespace jallaRen.Forms
             {
                 MessageBox.Show("Unable to find an existing plane", "No Plane or Sketch Selected",
                                 MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                return;
+                return false;
             }
 
             if (tcSliceMode.SelectedIndex == 0)                     // Linear Slicing
@@ -110,7 +116,7 @@ namespace jallaRen.Forms
                 {
                     MessageBox.Show("Please select an axis to rotate around", "No Axis Selected",
                                     MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                    return;
+                    return false;
                 }
                 double[] rapos = refAxis.GetRefAxisParams();
 
@@ -128,6 +134,7 @@ namespace jallaRen.Forms
             // Redraw so the new preview appears.
             IModelDoc2 swModel = (IModelDoc2)mAddin.SwApp.ActiveDoc;
             swModel.GraphicsRedraw2();
+            return true;
         }
 
         private void MultiSlice_Shown(object sender, EventArgs e)
