@@ -485,14 +485,17 @@ namespace jallaRen
 
         /// <summary>
         /// The button toggles. The first click starts capture and the second stores the face.
-        /// Clicking it during second-face capture stores that face first, then starts this one.
+        /// Clicking it during second-face capture stores that face first, then starts this one;
+        /// during a centre-point pick it ends that pick and starts this one.
         /// </summary>
         private void btnCreateFirstPlane_Click(object sender, EventArgs e)
         {
             BuildSearchTree();
 
-            if (mCurrentMode == PlaneMode.None)
+            // A pending centre-point pick is dropped, as in PlaneMode.None.
+            if (mCurrentMode == PlaneMode.None || mCurrentMode == PlaneMode.CenterPoint)
             {
+                btnCreatePlaneCenter.Text = createCenterPointLabel;
                 EnableFirstPlaneMode(true);
             }
             else if (mCurrentMode == PlaneMode.FirstPlane)
@@ -517,8 +520,10 @@ namespace jallaRen
         {
             BuildSearchTree();
 
-            if (mCurrentMode == PlaneMode.None)
+            // A pending centre-point pick is dropped, as in PlaneMode.None.
+            if (mCurrentMode == PlaneMode.None || mCurrentMode == PlaneMode.CenterPoint)
             {
+                btnCreatePlaneCenter.Text = createCenterPointLabel;
                 EnableSecondPlaneMode(true);
             }
             else if (mCurrentMode == PlaneMode.FirstPlane)

@@ -61,8 +61,7 @@ namespace jallaRen
 
         public void PMPOpen()
         {
-            // Captured at open so ResetPlaneSettings can put texture colour back when the panel
-            // closes.
+            // Captured at open so that closing can put texture colour back.
             prevDisableTextureColor = mAddin.Render.IsDisableTextureColor();
             cbSelectType.SelectedIndex = 0;
             // Setting Checked raises CheckedChanged, which pushes the same state back to the
@@ -83,10 +82,13 @@ namespace jallaRen
 
         /// <summary>
         /// OK and Cancel reset the render the same way. Planes already created stay in the model.
+        /// Texture colour is switched back on only when it was on at open; otherwise the current
+        /// setting is kept.
         /// </summary>
         public void PMPCloseOk()
         {
             ResetPlaneSettings();
+            if(prevDisableTextureColor == false) mAddin.Render.DisableTextureColor(prevDisableTextureColor);
             ((IModelDoc2) mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
 
@@ -94,6 +96,7 @@ namespace jallaRen
         public void PMPCloseCancel()
         {
             ResetPlaneSettings();
+            if(prevDisableTextureColor == false) mAddin.Render.DisableTextureColor(prevDisableTextureColor);
             ((IModelDoc2) mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
 
@@ -106,9 +109,6 @@ namespace jallaRen
             r.SelectPlaneRotate(Axis.X, 0);
             r.SelectPlaneRotate(Axis.Y, 0);
             r.SetSelectMode(SelectMode.None);
-            // Texture colour is switched back on only when it was on at open; otherwise the
-            // current setting is kept.
-            if(prevDisableTextureColor == false) r.DisableTextureColor(prevDisableTextureColor);
         }
 
         public void ApplyPlaneSettings()

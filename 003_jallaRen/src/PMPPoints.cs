@@ -108,6 +108,7 @@ namespace jallaRen
             mFeatureSketch = null;
             mAddin.Render.ClearSelect();
             mAddin.Render.SetSelectMode(PL.SelectMode.None);
+            mAddin.Render.SelectPlanePreview(false);
             // Restores the state only when texture colour was enabled at open. If it was already
             // disabled, whatever the checkbox set last is kept.
             if (prevDisableTextureColor == false)
@@ -273,7 +274,9 @@ namespace jallaRen
         private void cbEntityType_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Mode 0 picks points, modes 1 and 2 pick lines, and mode 3 picks nothing but uses the
-            // selected plane. Close loop applies only to lines and splines.
+            // selected plane, the only mode with the plane preview. Close loop applies only to
+            // lines and splines.
+            mAddin.Render.SelectPlanePreview(false);
             if (cbEntityType.SelectedIndex == 0)
             {
                 mAddin.Render.SetSelectMode(PL.SelectMode.Point);

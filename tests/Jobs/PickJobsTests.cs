@@ -107,9 +107,11 @@ namespace Tests.Jobs
 
 			addin.CreatePlane();
 			var type = (ComboBox)PageControl("cbSelectType");
+			((CheckBox)PageControl("checkBoxDisableTextureColor")).Checked = true;
 			Click(-3.5, -3.5); Click(2.5, -3.5); Click(-3.5, 3.5);
 			AssertPlane(create(), meshNormal, new[] { -3.5, -3.5, -3.5 }, new[] { 2.5, -3.5, 2.5 });
 			type.SelectedIndex = 1;
+			Assert.True(addin.Render.IsDisableTextureColor());   // a mode switch keeps the ticked box
 			Click(1.5, 0.5);
 			AssertPlane(create(), meshNormal, new[] { 1.5, 0.5, 1.5 });
 			type.SelectedIndex = 2;
