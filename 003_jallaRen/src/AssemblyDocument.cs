@@ -59,9 +59,9 @@ namespace jallaRen
 
                     ModelDoc2 modDoc = component.GetModelDoc2();
 
-                    // Components with no registered document are skipped, so their meshes stay
-                    // where they are.
-                    var document = (Document)SwAddin.mDocumentManager.mDocs[modDoc];
+                    // Components with no model document (suppressed or lightweight) or no
+                    // registered one are skipped, so their meshes stay where they are.
+                    var document = modDoc == null ? null : (Document)SwAddin.mDocumentManager.mDocs[modDoc];
                     if (document != null)
                     {
                         var meshes = document.GetDocumentMeshes();
@@ -186,9 +186,8 @@ namespace jallaRen
                         // mSuccesfullyLoadedComponents.
                         return 0; // NOTE! FAILED TO LOAD COMPONENTS
                     }
-                    // Because iRetVal starts at 0, AND-ing keeps it at 0 whatever each load
-                    // returns.
-                    iRetVal &= document.LoadDocumentMeshes(component.GetID());
+                    // OR-ing keeps any non-zero failure code a load returns.
+                    iRetVal |= document.LoadDocumentMeshes(component.GetID());
                     document.AttachView(mOwnedView);
                     AttachDocumentMeshesToDependentViews(document);
 

@@ -203,20 +203,19 @@ namespace jallaRen
         }
         public int OnFileNew(object newDoc, int docType, string templateName)
         {
-            // The view is set up before the new document is added, so a document not yet tracked
-            // gets no root view from this call.
-            UpdateParentDocumentView();
+            // The new document is added first, so that it gets its root view from this call.
             ModelDoc2 _newDoc = newDoc as ModelDoc2;
             AddNewDocument(_newDoc);
+            UpdateParentDocumentView();
             return 0;
         }
         void UpdateParentDocumentView()
         {
             if (mNeedToResetParentDocument)
             {
-                // Hashtable lookup by the COM object returns null when the active document is not
-                // tracked yet, and that case is skipped.
-                Document doc = (Document)mDocs[(SolidWorks.Interop.sldworks.IModelDoc2)swApp.ActiveDoc];
+                // Null when no document is active or the active one is not tracked yet, and that
+                // case is skipped.
+                Document doc = GetActiveDocument();
                 // A root view is created only once per document; documents that already own a view
                 // keep it.
                 if (doc != null && doc.mOwnedView == null)
