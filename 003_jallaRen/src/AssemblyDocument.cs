@@ -160,10 +160,10 @@ namespace jallaRen
             int iRetVal = 0; // OK.
             int componentCount = components.Length;
 
-            // Integer division, so with 3 components each step is 33 and the bar ends at 99. With
-            // more than 100 components the step is 0 and the bar never moves.
-            int progressbar_increment = 100 / componentCount;
-            int prev_progress = 0;
+            // Each component moves the bar by an equal share of 100, also with more than 100
+            // components.
+            double progressbar_increment = 100.0 / componentCount;
+            double prev_progress = 0;
 
             ShowPLMeshProgressBar();
 
@@ -192,7 +192,7 @@ namespace jallaRen
                     AttachDocumentMeshesToDependentViews(document);
 
                     prev_progress += progressbar_increment;
-                    UpdatePLMeshProgressBar(prev_progress);
+                    UpdatePLMeshProgressBar((int)prev_progress);
                     // Redrawing after each component makes meshes appear as they load.
                     mSwModelDoc.GraphicsRedraw2();
                 }
@@ -245,7 +245,7 @@ namespace jallaRen
 
         /// <summary>
         /// Runs at most once per arming. The flag is cleared before loading so a throwing load is
-        /// not retried, and the exception is only logged.
+        /// not retried; the exception is logged and the progress bar hidden.
         /// </summary>
         public void AssemblyLazyLoadComponents()
         {
@@ -263,6 +263,7 @@ namespace jallaRen
             catch (Exception e)
             {
                 Log.I.Error(e.Message);
+                HidePLMeshProgressBar();
             }
         }
 

@@ -161,8 +161,14 @@ namespace jallaRen
                     mSwModelDoc.IRelease3rdPartyStorage(mStorageID);
                     throw new Exception("Mesh Storage Stream was null when retrieving to save a mesh");
                 }
-                PLMesh.SaveMeshesToStream(mDocumentMeshes, meshStorage);
-                mSwModelDoc.IRelease3rdPartyStorage(mStorageID);
+                try
+                {
+                    PLMesh.SaveMeshesToStream(mDocumentMeshes, meshStorage);
+                }
+                finally
+                {
+                    mSwModelDoc.IRelease3rdPartyStorage(mStorageID);
+                }
                 mDocumentMeshModified = false;
             }
             catch (Exception e)

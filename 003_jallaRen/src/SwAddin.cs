@@ -672,6 +672,7 @@ namespace jallaRen
 			catch (Exception e)
 			{
 				Log.I.Error(e.Message);
+				MessageBox.Show("Failed to Import Mesh\n\n" + e.Message, @"Import Mesh", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 
@@ -1754,7 +1755,8 @@ namespace jallaRen
 			string savePath = jallaRen.Settings.mConfigPath + ((uint)meshColor).ToString() + saveName;
 			if (File.Exists(savePath))
 				return savePath;
-			Bitmap saveBmp = new Bitmap(this.GetType().Assembly.GetManifestResourceStream(bitmap));
+			Stream bmpStream = this.GetType().Assembly.GetManifestResourceStream(bitmap);
+			Bitmap saveBmp = new Bitmap(bmpStream);
 			Graphics bmpGraphics = Graphics.FromImage(saveBmp);
 			SolidBrush meshPen = new SolidBrush(Color.FromArgb(meshColor));
 			SolidBrush blackPen = new SolidBrush(Color.Black);
@@ -1767,6 +1769,11 @@ namespace jallaRen
 
 			bmpGraphics.FillEllipse(meshPen, circle);
 			saveBmp.Save(savePath, System.Drawing.Imaging.ImageFormat.Bmp);
+			meshPen.Dispose();
+			blackPen.Dispose();
+			bmpGraphics.Dispose();
+			saveBmp.Dispose();
+			bmpStream.Dispose();
 			return savePath;
 		}
 
