@@ -114,7 +114,7 @@ namespace License
                 }
                 else
                 {
-                    MessageBox.Show((string)result["error"]);
+                    MessageBox.Show(error);
                 }
             }
         }
@@ -128,7 +128,7 @@ namespace License
             JObject result = UnifiedLicense.ReleaseDevice();
             if ((bool)result["valid"])
             {
-                MessageBox.Show("Device has been deactivated", string.Format("{0}", Properties.Settings.Default.Software_Name));
+                MessageBox.Show("Device has been deactivated", Properties.Settings.Default.Software_Name);
                 Close();
             }
             else
@@ -232,7 +232,7 @@ namespace License
                 "\nYou should only delete the license under one of the circumstances below:" +
                 "\n\n"+" \u2022"+" You get a new computer and won't be using the old one permanently"+
                 "\n\n"+" \u2022"+" You obtained a new license code because the old one is no longer valid" +
-                "\n\n\nAre you sure you wish to proceed?", $"Delete License from machine", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+                "\n\n\nAre you sure you wish to proceed?", "Delete License from machine", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
             
             if (confirm_uninstall_dialogResult == System.Windows.Forms.DialogResult.Yes)
             {
@@ -436,8 +436,7 @@ namespace License
             {
                 // The details box is 100 high plus an 8-pixel gap, so each toggle moves the form
                 // height by 108: 180 to 288 and back.
-                int height;
-                height = details.Height + 8;
+                int height = details.Height + 8;
                 // This branch reads the old visibility; Visible is flipped only afterwards.
                 if (details.Visible)
                 {
