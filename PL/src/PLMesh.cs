@@ -23,41 +23,41 @@ namespace PL
 
         {
             glMesh = mesh;
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe PLMesh()
         {
-            glMesh = (GLMesh*)0;
+            glMesh = null;
             // The 384-byte size must match the size given to OperatorDelete here and in
             // DestroyGLMesh. Change all three together, or a block is freed with the wrong size.
             GLMesh* ptr = (GLMesh*)NativeMethods.OperatorNew(384UL);
             // Stays false only if GLMesh_Construct throws. In that case the finally block returns
             // the raw 384 bytes, so a failed construction does not leak. On success the block
             // belongs to glMesh from then on.
-            bool flag = false;
+            bool constructed = false;
             try
             {
-                if ((IntPtr) ptr != IntPtr.Zero)
+                if (ptr != null)
                 {
                     glMesh = NativeMethods.GLMesh_Construct(ptr);
-                    flag = true;
+                    constructed = true;
                 }
                 else
                 {
                     // A null allocation leaves glMesh null without throwing, and every later
                     // member then passes a null mesh pointer to the native side.
-                    glMesh = (GLMesh*)0;
-                    flag = true;
+                    glMesh = null;
+                    constructed = true;
                 }
             }
             finally
             {
-                if (!flag)
-                    NativeMethods.OperatorDelete((void*)ptr, 384UL);
+                if (!constructed)
+                    NativeMethods.OperatorDelete(ptr, 384UL);
             }
 
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -67,34 +67,33 @@ namespace PL
         /// </summary>
         private unsafe void DestroyGLMesh()
         {
-            GLMesh* ptr1 = glMesh;
-            if ((IntPtr)ptr1 != IntPtr.Zero)
+            GLMesh* mesh = glMesh;
+            if (mesh != null)
             {
-                GLMesh* ptr2 = ptr1;
-                NativeMethods.GLMesh_Destruct(ptr2);
-                NativeMethods.OperatorDelete((void*)ptr2, 384UL);
-                glMesh = (GLMesh*)0;
+                NativeMethods.GLMesh_Destruct(mesh);
+                NativeMethods.OperatorDelete(mesh, 384UL);
+                glMesh = null;
             }
 
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe int GetMeshID()
         {
             // GLMesh_MeshID hands back a pointer into the native mesh. It is dereferenced at once,
             // so only the copied int leaves this method.
-            int num = *NativeMethods.GLMesh_MeshID(glMesh);
+            int result = *NativeMethods.GLMesh_MeshID(glMesh);
             // Keeps the wrapper reachable until the native call has returned.
-            GC.KeepAlive((object)this);
-            return num;
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool SetMeshID(int id)
         {
-            int num1 = NativeMethods.GLMesh_SetMeshID(glMesh, id) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLMesh_SetMeshID(glMesh, id);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -104,41 +103,41 @@ namespace PL
             // cannot represent do not reach the native exporter intact. A null path becomes a null
             // pointer. The buffer is freed as soon as the native call returns.
             sbyte *ptr = (sbyte*)Marshal.StringToHGlobalAnsi(filePath).ToPointer();
-            int num1 = NativeMethods.GLMesh_Export(glMesh, ptr, true) ? 1 : 0;
-            Marshal.FreeHGlobal((IntPtr)(void*)ptr);
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLMesh_Export(glMesh, ptr, true);
+            Marshal.FreeHGlobal((IntPtr)ptr);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ExportCompareMesh(string filePath)
         {
             sbyte *ptr = (sbyte*)Marshal.StringToHGlobalAnsi(filePath).ToPointer();
-            int num1 = NativeMethods.GLMesh_ExportCompare(glMesh, ptr) ? 1 : 0;
-            Marshal.FreeHGlobal((IntPtr)(void*)ptr);
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLMesh_ExportCompare(glMesh, ptr);
+            Marshal.FreeHGlobal((IntPtr)ptr);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe int NumFaces()
         {
-            int num = NativeMethods.GLMesh_NumFaces(glMesh);
-            GC.KeepAlive((object)this);
-            return num;
+            int result = NativeMethods.GLMesh_NumFaces(glMesh);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe int NumVertices()
         {
-            int num = (int)NativeMethods.GLMesh_NumVertices(glMesh);
-            GC.KeepAlive((object)this);
-            return num;
+            int result = (int)NativeMethods.GLMesh_NumVertices(glMesh);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe int NumNormals()
         {
-            int num = NativeMethods.GLMesh_NumNormals(glMesh);
-            GC.KeepAlive((object)this);
-            return num;
+            int result = NativeMethods.GLMesh_NumNormals(glMesh);
+            GC.KeepAlive(this);
+            return result;
         }
 
         /// <summary>
@@ -146,9 +145,9 @@ namespace PL
         /// </summary>
         public unsafe int MeshColor()
         {
-            int num = NativeMethods.GLMesh_GetMeshColor(glMesh);
-            GC.KeepAlive((object)this);
-            return num;
+            int result = NativeMethods.GLMesh_GetMeshColor(glMesh);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void SetMeshSelect([MarshalAs(UnmanagedType.U1)] bool aValue)
@@ -159,23 +158,23 @@ namespace PL
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool DeleteSelectedFaces()
         {
-            int num1 = NativeMethods.GLMesh_DeleteSelectedFaces(glMesh) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLMesh_DeleteSelectedFaces(glMesh);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool DeleteSelectedPoints()
         {
-            int num1 = NativeMethods.GLMesh_DeleteSelectedPoints(glMesh) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLMesh_DeleteSelectedPoints(glMesh);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void DoNormalEstimation()
         {
             NativeMethods.GLMesh_DoNormalEstimation(glMesh);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void Decimate(float aPercent)
@@ -186,13 +185,13 @@ namespace PL
         public unsafe void TransformApply()
         {
             NativeMethods.GLMesh_TransformApply(glMesh);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void TransformReset()
         {
             NativeMethods.GLMesh_TransformReset(glMesh);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void TransformCenterMesh()
@@ -203,7 +202,7 @@ namespace PL
         public unsafe void TransformScale(float aScale)
         {
             NativeMethods.GLMesh_TransformScale(glMesh, aScale);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void TransformRotate(Axis aAxis, float aValue)
@@ -222,22 +221,22 @@ namespace PL
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool IsPointCloud()
         {
-            int num1 = NativeMethods.GLMesh_IsPointCloud(glMesh) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLMesh_IsPointCloud(glMesh);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void SetDisplayPointCloudNormal([MarshalAs(UnmanagedType.U1)] bool aValue)
         {
             NativeMethods.GLMesh_SetDisplayPointCloudNormal(glMesh, aValue);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe int GetMeshColor()
         {
-            int num = NativeMethods.GLMesh_GetMeshColor(glMesh);
-            GC.KeepAlive((object)this);
-            return num;
+            int result = NativeMethods.GLMesh_GetMeshColor(glMesh);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void SetMeshColor(int c)
@@ -257,7 +256,7 @@ namespace PL
             float aMax)
         {
             NativeMethods.GLMesh_SetColorMinMax(glMesh, aInnerMin, aInnerMax, aMin, aMax);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -299,13 +298,13 @@ namespace PL
         public void Dispose()
         {
             this.Dispose(true);
-            GC.SuppressFinalize((object)this);
+            GC.SuppressFinalize(this);
         }
 
         public unsafe void FineAlignment(ref List<GLPoint3> solidPoints)
         {
             NativeMethods.GLMesh_FineAlignment(glMesh, solidPoints);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -314,58 +313,58 @@ namespace PL
         {
             sbyte* guid = (sbyte*)Marshal.StringToHGlobalAnsi(documentGuid).ToPointer();
             sbyte* file = (sbyte*)Marshal.StringToHGlobalAnsi(fileName).ToPointer();
-            int num1 = NativeMethods.GLMesh_ImportMesh(glMesh, guid, file, meshScale, center, doFilter, filterSpacing, doNormalEstimation) ? 1 : 0;
-            Marshal.FreeHGlobal((IntPtr)(void*)guid);
-            Marshal.FreeHGlobal((IntPtr)(void*)file);
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLMesh_ImportMesh(glMesh, guid, file, meshScale, center, doFilter, filterSpacing, doNormalEstimation);
+            Marshal.FreeHGlobal((IntPtr)guid);
+            Marshal.FreeHGlobal((IntPtr)file);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe string DocumentGUID()
         {
             string guid = NativeMethods.GLMesh_DocumentGUID(glMesh);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
             return guid;
         }
 
         public unsafe RenderMode GetRenderMode()
         {
             RenderMode mode = NativeMethods.GLMesh_GetRenderMode(glMesh);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
             return mode;
         }
 
         public unsafe void SetRenderMode(RenderMode aMode)
         {
             NativeMethods.GLMesh_SetRenderMode(glMesh, aMode);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe ColorMode GetColorMode()
         {
             ColorMode mode = NativeMethods.GLMesh_GetColorMode(glMesh);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
             return mode;
         }
 
         public unsafe void SetColorMode(ColorMode aMode)
         {
             NativeMethods.GLMesh_SetColorMode(glMesh, aMode);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool GetDisplayPointCloudNormal()
         {
-            int num1 = NativeMethods.GLMesh_GetDisplayPointCloudNormal(glMesh) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLMesh_GetDisplayPointCloudNormal(glMesh);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void SetCompareModel(ref List<GLPoint3> aPoints, ref List<GLFace> aFaces)
         {
             NativeMethods.GLMesh_SetCompareModel(glMesh, aPoints, aFaces);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -374,41 +373,41 @@ namespace PL
         public unsafe void GetCompareStats(ref float aNegative, ref float aPositive)
         {
             NativeMethods.GLMesh_GetCompareStats(glMesh, ref aNegative, ref aPositive);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void TransformPlane(GLPlane aSource, GLPlane aTarget)
         {
             NativeMethods.GLMesh_TransformPlane(glMesh, aSource, aTarget);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void TransformAlt([MarshalAs(UnmanagedType.U1)] bool aValue)
         {
             NativeMethods.GLMesh_TransformAlt(glMesh, aValue);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void TransformMatrix(GLTransform aTransform, [MarshalAs(UnmanagedType.U1)] bool aReplace, [MarshalAs(UnmanagedType.U1)] bool aUnused)
         {
             NativeMethods.GLMesh_TransformMatrix(glMesh, aTransform, aReplace, aUnused);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ExportRawMesh(ref List<GLPoint3> aPoints, ref List<GLFace> aFaces, string filePath, float aScale)
         {
             sbyte* ptr = (sbyte*)Marshal.StringToHGlobalAnsi(filePath).ToPointer();
-            int num1 = NativeMethods.GLMesh_ExportRaw(glMesh, aPoints, aFaces, ptr, aScale) ? 1 : 0;
-            Marshal.FreeHGlobal((IntPtr)(void*)ptr);
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLMesh_ExportRaw(glMesh, aPoints, aFaces, ptr, aScale);
+            Marshal.FreeHGlobal((IntPtr)ptr);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public static unsafe void SaveMeshesToStream(List<PLMesh> meshes, IStream stream)
         {
             NativeMethods.GLMesh_SaveMeshesToStream(meshes.ConvertAll(m => (IntPtr)m.GetGLMesh()).ToArray(), stream);
-            GC.KeepAlive((object)meshes);
+            GC.KeepAlive(meshes);
         }
 
         /// <summary>
@@ -418,11 +417,11 @@ namespace PL
         {
             sbyte* guid = (sbyte*)Marshal.StringToHGlobalAnsi(documentGuid).ToPointer();
             List<IntPtr> created = new List<IntPtr>();
-            int num = NativeMethods.GLMesh_LoadMeshesFromStream(guid, stream, created);
-            Marshal.FreeHGlobal((IntPtr)(void*)guid);
+            int result = NativeMethods.GLMesh_LoadMeshesFromStream(guid, stream, created);
+            Marshal.FreeHGlobal((IntPtr)guid);
             foreach (IntPtr p in created)
                 meshes.Add(new PLMesh((GLMesh*)p));
-            return num;
+            return result;
         }
     }
 
@@ -453,9 +452,9 @@ namespace PL
         public unsafe bool AddMesh(PLMesh mesh)
         {
             // A null mesh throws NullReferenceException before any native call is made.
-            int num1 = NativeMethods.GLRender_AddMesh(this.glRender, mesh.GetGLMesh()) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_AddMesh(this.glRender, mesh.GetGLMesh());
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void DeleteAllMeshes()
@@ -470,9 +469,9 @@ namespace PL
 
         public unsafe float GetImportMeshScale()
         {
-            float num = NativeMethods.GLRender_GetImportMeshScale(this.glRender);
-            GC.KeepAlive((object)this);
-            return num;
+            float result = NativeMethods.GLRender_GetImportMeshScale(this.glRender);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void SetSystemMeshScale(MeshScale meshScale)
@@ -482,9 +481,9 @@ namespace PL
 
         public unsafe float GetScaleValue(MeshScale meshScale)
         {
-            float num = NativeMethods.GLRender_GetScaleValue(this.glRender, (eMeshScale) meshScale);
-            GC.KeepAlive((object)this);
-            return num;
+            float result = NativeMethods.GLRender_GetScaleValue(this.glRender, (eMeshScale) meshScale);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void ResetNextMeshId()
@@ -500,9 +499,9 @@ namespace PL
 
         public unsafe int NumMeshes()
         {
-            int num = NativeMethods.GLRender_NumMeshes(this.glRender);
-            GC.KeepAlive((object)this);
-            return num;
+            int result = NativeMethods.GLRender_NumMeshes(this.glRender);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void HideMeshes([MarshalAs(UnmanagedType.U1)] bool aHide)
@@ -521,78 +520,78 @@ namespace PL
             // The render pointer is reinterpreted as a GLRenderSystem pointer. This relies on the
             // native render object being usable as a GLRenderSystem at the same address, and
             // AttachGLWindow and CleanupGL make the same cast.
-            int num1 = NativeMethods.GLRenderSystem_InitGLWindow((GLRenderSystem *)this.glRender, (HWND__*)wnd.ToPointer()) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRenderSystem_InitGLWindow((GLRenderSystem *)this.glRender, (HWND__*)wnd.ToPointer());
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool AttachGLWindow(IntPtr wnd)
         {
-            int num1 = NativeMethods.GLRenderSystem_AttachGLWindow((GLRenderSystem *)this.glRender, (HWND__*)wnd.ToPointer()) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRenderSystem_AttachGLWindow((GLRenderSystem *)this.glRender, (HWND__*)wnd.ToPointer());
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool CleanupGL()
         {
-            int num1 = NativeMethods.GLRenderSystem_CleanupGL((GLRenderSystem*)this.glRender) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRenderSystem_CleanupGL((GLRenderSystem*)this.glRender);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe int Draw()
         {
-            int num = NativeMethods.GLRender_Draw(this.glRender);
-            GC.KeepAlive((object)this);
-            return num;
+            int result = NativeMethods.GLRender_Draw(this.glRender);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void ForceGLMeshRenderUpdates()
         {
             NativeMethods.GLRender_ForceGLMeshRenderUpdates(this.glRender);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool IsDisableTextureColor()
         {
-            int num1 = NativeMethods.GLRender_IsDisableTextureColor(this.glRender) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_IsDisableTextureColor(this.glRender);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool DisableTextureColor([MarshalAs(UnmanagedType.U1)] bool disable)
         {
-            int num1 = NativeMethods.GLRender_DisableTextureColor(this.glRender, disable) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_DisableTextureColor(this.glRender, disable);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool SetRenderFastMode([MarshalAs(UnmanagedType.U1)] bool enable)
         {
-            int num1 = NativeMethods.GLRender_SetRenderFastMode(this.glRender, enable) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_SetRenderFastMode(this.glRender, enable);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool MouseWheel(float delta)
         {
-            int num1 = NativeMethods.GLRender_MouseWheel(this.glRender, delta) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_MouseWheel(this.glRender, delta);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool MouseMove(int x, int y, int button)
         {
-            int num1 = NativeMethods.GLRender_MouseMove(this.glRender, x, y, button) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_MouseMove(this.glRender, x, y, button);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -606,9 +605,9 @@ namespace PL
             // and true is returned, and the coordinates and button are not used in either case.
             if (useFastRendering)
             {
-                int num = NativeMethods.GLRender_SetRenderFastMode(this.glRender, true) ? 1 : 0;
-                GC.KeepAlive((object)this);
-                return num != 0;
+                bool result = NativeMethods.GLRender_SetRenderFastMode(this.glRender, true);
+                GC.KeepAlive(this);
+                return result;
             }
 
             return true;
@@ -618,86 +617,86 @@ namespace PL
         public unsafe bool MouseMUp(int x, int y, int button)
         {
             // Always turns fast mode off, whether or not the matching MouseMDown turned it on.
-            int num1 = NativeMethods.GLRender_SetRenderFastMode(this.glRender, false) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_SetRenderFastMode(this.glRender, false);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool MouseUp(int x, int y, int button)
         {
-            int num1 = NativeMethods.GLRender_MouseUp(this.glRender, x, y, button) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_MouseUp(this.glRender, x, y, button);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool MouseDown(int x, int y, int button)
         {
-            int num1 = NativeMethods.GLRender_MouseDown(this.glRender, x, y, button) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_MouseDown(this.glRender, x, y, button);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ButtonUp(int button)
         {
-            int num1 = NativeMethods.GLRender_ButtonUp(this.glRender, button) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_ButtonUp(this.glRender, button);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ButtonDown(int button)
         {
-            int num1 = NativeMethods.GLRender_ButtonDown(this.glRender, button) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_ButtonDown(this.glRender, button);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool SetSelectMode(SelectMode selectMode)
         {
-            int num1 = NativeMethods.GLRender_SetSelectMode(this.glRender, (eSelectMode) selectMode) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_SetSelectMode(this.glRender, (eSelectMode) selectMode);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool SelectPlanePreview(
             [MarshalAs(UnmanagedType.U1)] bool planePreview)
         {
-            int num1 = NativeMethods.GLRender_SelectPlanePreview(this.glRender, planePreview) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_SelectPlanePreview(this.glRender, planePreview);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void SelectPlaneOffset(float aOffset)
         {
             NativeMethods.GLRender_SelectPlaneOffset(this.glRender, aOffset);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void SelectPlaneRotate(Axis aAxis, float aValue)
         {
             NativeMethods.GLRender_SelectPlaneRotate(this.glRender, (eAxis) aAxis, aValue);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ClearSelect()
         {
-            int num1 = NativeMethods.GLRender_ClearSelect(this.glRender) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_ClearSelect(this.glRender);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool DeleteLast()
         {
-            int num1 = NativeMethods.GLRender_DeleteLast(this.glRender) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_DeleteLast(this.glRender);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public List<GLSegment> Slice(GLPlane aPlane)
@@ -713,9 +712,9 @@ namespace PL
             float z,
             [MarshalAs(UnmanagedType.U1)] bool center)
         {
-            int num1 = NativeMethods.GLRender_ClipVolume(this.glRender, radius, x, y, z, center) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_ClipVolume(this.glRender, radius, x, y, z, center);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void ResetClipVolumes()
@@ -726,9 +725,9 @@ namespace PL
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ClipCube()
         {
-            int num1 = NativeMethods.GLRender_ClipCube(this.glRender) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_ClipCube(this.glRender);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void EraseClippedPoints(
@@ -740,7 +739,7 @@ namespace PL
         public unsafe void ShowProgressBar()
         {
             NativeMethods.GLRender_ShowProgressBar(this.glRender);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -750,13 +749,13 @@ namespace PL
         public void HideProgressBar()
         {
             NativeMethods.GLRender_HideProgressBar();
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public void UpdateProgressBar(int tick)
         {
             NativeMethods.GLRender_UpdateProgressBar(tick);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void AddMemorySegments()
@@ -767,7 +766,7 @@ namespace PL
         public unsafe void DeleteSegments(SegmentType aSegmentType)
         {
             NativeMethods.GLRender_DeleteSegments(this.glRender, (eSegmentType) aSegmentType);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void ResetClipCube()
@@ -778,37 +777,37 @@ namespace PL
         public unsafe void MoveClipCubeBottomPlane(float dist)
         {
             NativeMethods.GLRender_MoveClipCubeBottomPlane(this.glRender, dist);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void MoveClipCubeTopPlane(float dist)
         {
             NativeMethods.GLRender_MoveClipCubeTopPlane(this.glRender, dist);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void MoveClipCubeFrontPlane(float dist)
         {
             NativeMethods.GLRender_MoveClipCubeFrontPlane(this.glRender, dist);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void MoveClipCubeBackPlane(float dist)
         {
             NativeMethods.GLRender_MoveClipCubeBackPlane(this.glRender, dist);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void MoveClipCubeLeftPlane(float dist)
         {
             NativeMethods.GLRender_MoveClipCubeLeftPlane(this.glRender, dist);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void MoveClipCubeRightPlane(float dist)
         {
             NativeMethods.GLRender_MoveClipCubeRightPlane(this.glRender, dist);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void BuildPointSearchTree()
@@ -824,23 +823,23 @@ namespace PL
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool GetUsePreviousRendering()
         {
-            int num1 = NativeMethods.GLRender_GetUsePreviousRendering(this.glRender) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_GetUsePreviousRendering(this.glRender);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool IsPointCloudLoaded()
         {
-            int num1 = NativeMethods.GLRender_IsPointCloudLoaded(this.glRender) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_IsPointCloudLoaded(this.glRender);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void ClearTempRenderPoints()
         {
             NativeMethods.GLRender_ClearTempRenderPoints(this.glRender);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public unsafe void SetSlicePointWidth(float aPointSnap)
@@ -850,9 +849,9 @@ namespace PL
 
         public unsafe float GetSlicePointWidth()
         {
-            float num = NativeMethods.GLRender_GetSlicePointWidth(this.glRender);
-            GC.KeepAlive((object)this);
-            return num;
+            float result = NativeMethods.GLRender_GetSlicePointWidth(this.glRender);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void SetClipRadius(float aRadius)
@@ -862,9 +861,9 @@ namespace PL
 
         public unsafe float GetClipRadius()
         {
-            float num = NativeMethods.GLRender_GetClipRadius(this.glRender);
-            GC.KeepAlive((object)this);
-            return num;
+            float result = NativeMethods.GLRender_GetClipRadius(this.glRender);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void SetSelectedPointSize(float aPointSize)
@@ -874,9 +873,9 @@ namespace PL
 
         public unsafe float GetSelectedPointSize()
         {
-            float num = NativeMethods.GLRender_GetSelectedPointSize(this.glRender);
-            GC.KeepAlive((object)this);
-            return num;
+            float result = NativeMethods.GLRender_GetSelectedPointSize(this.glRender);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void SetLineWidth(float aLineWidth)
@@ -886,9 +885,9 @@ namespace PL
 
         public unsafe float GetLineWidth()
         {
-            float num = NativeMethods.GLRender_GetLineWidth(this.glRender);
-            GC.KeepAlive((object)this);
-            return num;
+            float result = NativeMethods.GLRender_GetLineWidth(this.glRender);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void SetPointRenderSize(float aPointSize)
@@ -898,9 +897,9 @@ namespace PL
 
         public unsafe float GetPointRenderSize()
         {
-            float num = NativeMethods.GLRender_GetPointRenderSize(this.glRender);
-            GC.KeepAlive((object)this);
-            return num;
+            float result = NativeMethods.GLRender_GetPointRenderSize(this.glRender);
+            GC.KeepAlive(this);
+            return result;
         }
 
         /// <summary>
@@ -922,7 +921,7 @@ namespace PL
 
         public void RemovePickingHandler()
         {
-            this.pickingCallbackHandler = (OnPickingCallback) null;
+            this.pickingCallbackHandler = null;
         }
 
         /// <summary>
@@ -937,7 +936,7 @@ namespace PL
         public void Dispose()
         {
             this.Dispose(true);
-            GC.SuppressFinalize((object)this);
+            GC.SuppressFinalize(this);
         }
     }
 }
