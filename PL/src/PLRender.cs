@@ -12,7 +12,7 @@ namespace PL
             // and so the handler set through SetPickingHandler.
             pickingCallback = new OnPickingCallback(OnPicking);
             glRender = NativeMethods.GLRender_Construct(pickingCallback);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace PL
             if ((IntPtr)glRender != IntPtr.Zero)
                 NativeMethods.GLRender_Destruct(glRender);
             glRender = (GLRender*)0;
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         public static string Version()
@@ -34,7 +34,7 @@ namespace PL
         public unsafe void SetFilterMode(FilterMode aMode)
         {
             NativeMethods.GLRender_SetFilterMode(this.glRender, aMode);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -43,27 +43,27 @@ namespace PL
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool BoundingBox(ref GLSegment aBox)
         {
-            int num1 = NativeMethods.GLRender_BoundingBox(this.glRender, ref aBox) ? 1 : 0;
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_BoundingBox(this.glRender, ref aBox);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ContainsMesh(int documentId, string documentGuid, int meshId)
         {
             sbyte* ptr = (sbyte*)Marshal.StringToHGlobalAnsi(documentGuid).ToPointer();
-            int num1 = NativeMethods.GLRender_ContainsMesh(this.glRender, documentId, ptr, meshId) ? 1 : 0;
-            Marshal.FreeHGlobal((IntPtr)(void*)ptr);
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_ContainsMesh(this.glRender, documentId, ptr, meshId);
+            Marshal.FreeHGlobal((IntPtr)ptr);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void DeleteMesh(int documentId, string documentGuid, int meshId)
         {
             sbyte* ptr = (sbyte*)Marshal.StringToHGlobalAnsi(documentGuid).ToPointer();
             NativeMethods.GLRender_DeleteMesh(this.glRender, documentId, ptr, meshId);
-            Marshal.FreeHGlobal((IntPtr)(void*)ptr);
-            GC.KeepAlive((object)this);
+            Marshal.FreeHGlobal((IntPtr)ptr);
+            GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -73,18 +73,18 @@ namespace PL
         public unsafe bool DeleteUnreferencedMeshes(int documentId, string documentGuid, List<int> referenced, ref List<int> deleted)
         {
             sbyte* ptr = (sbyte*)Marshal.StringToHGlobalAnsi(documentGuid).ToPointer();
-            int num1 = NativeMethods.GLRender_DeleteUnreferencedMeshes(this.glRender, documentId, ptr, referenced, deleted) ? 1 : 0;
-            Marshal.FreeHGlobal((IntPtr)(void*)ptr);
-            GC.KeepAlive((object)this);
-            return num1 != 0;
+            bool result = NativeMethods.GLRender_DeleteUnreferencedMeshes(this.glRender, documentId, ptr, referenced, deleted);
+            Marshal.FreeHGlobal((IntPtr)ptr);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void GetAllMeshIDs(int documentId, string documentGuid, List<int> ids)
         {
             sbyte* ptr = (sbyte*)Marshal.StringToHGlobalAnsi(documentGuid).ToPointer();
             NativeMethods.GLRender_GetAllMeshIDs(this.glRender, documentId, ptr, ids);
-            Marshal.FreeHGlobal((IntPtr)(void*)ptr);
-            GC.KeepAlive((object)this);
+            Marshal.FreeHGlobal((IntPtr)ptr);
+            GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -94,14 +94,14 @@ namespace PL
         {
             sbyte* ptr = (sbyte*)Marshal.StringToHGlobalAnsi(documentGuid).ToPointer();
             NativeMethods.GLRender_MeshTransform(this.glRender, documentId, ptr, meshId, aTransform);
-            Marshal.FreeHGlobal((IntPtr)(void*)ptr);
-            GC.KeepAlive((object)this);
+            Marshal.FreeHGlobal((IntPtr)ptr);
+            GC.KeepAlive(this);
         }
 
         public unsafe void SetPointCloudUseMeshColor([MarshalAs(UnmanagedType.U1)] bool aValue)
         {
             NativeMethods.GLRender_SetPointCloudUseMeshColor(this.glRender, aValue);
-            GC.KeepAlive((object)this);
+            GC.KeepAlive(this);
         }
     }
 }
