@@ -638,7 +638,7 @@ namespace jallaRen
 				paramValue[0] = "1";
 				paramValue[1] = meshId.ToString();
 				paramValue[2] = "1.0";
-				int stateThing = 0;
+				int featureOptions = 0;
 				Assembly thisAssembly = Assembly.GetAssembly(this.GetType());
 				BitmapHandler iBmp = new BitmapHandler();
 				string[] dummyPixMapNames = new string[3];
@@ -659,7 +659,7 @@ namespace jallaRen
 																	null,//const LPVARIANT variant,
 																	null,//const LPVARIANT variant,
 																	dummyPixMapNames,
-																	stateThing
+																	featureOptions
 																	);
 
 				if (mSettings.mS.mReorderOnImport)
@@ -1475,7 +1475,7 @@ namespace jallaRen
 		/// This walks the feature tree and selects the first add-in feature whose MeshId matches.
 		/// It returns false if there is none.
 		/// </summary>
-		public bool SelectMeshId(int MeshId)
+		public bool SelectMeshId(int aMeshId)
 		{
 			ModelDoc2 Doc = (ModelDoc2)SwApp.ActiveDoc;
 			Feature swFeat = (Feature)Doc.FirstFeature();
@@ -1486,7 +1486,7 @@ namespace jallaRen
 				{
 					int meshId = -1;
 					mfData.GetIntegerByName("MeshId", out meshId);
-					if (meshId == MeshId)
+					if (meshId == aMeshId)
 					{
 						swFeat.Select(true);
 						return true;
@@ -1758,19 +1758,19 @@ namespace jallaRen
 			Stream bmpStream = this.GetType().Assembly.GetManifestResourceStream(bitmap);
 			Bitmap saveBmp = new Bitmap(bmpStream);
 			Graphics bmpGraphics = Graphics.FromImage(saveBmp);
-			SolidBrush meshPen = new SolidBrush(Color.FromArgb(meshColor));
-			SolidBrush blackPen = new SolidBrush(Color.Black);
+			SolidBrush meshBrush = new SolidBrush(Color.FromArgb(meshColor));
+			SolidBrush blackBrush = new SolidBrush(Color.Black);
 			// A 9x9 black disc is drawn, then shrunk by one pixel on each side and filled with the
 			// mesh colour. This leaves a one-pixel black ring.
 			Rectangle circle = new Rectangle(3, 3, 9, 9);
-			bmpGraphics.FillEllipse(blackPen, circle);
+			bmpGraphics.FillEllipse(blackBrush, circle);
 			circle.Inflate(-1, -1);
 
 
-			bmpGraphics.FillEllipse(meshPen, circle);
+			bmpGraphics.FillEllipse(meshBrush, circle);
 			saveBmp.Save(savePath, System.Drawing.Imaging.ImageFormat.Bmp);
-			meshPen.Dispose();
-			blackPen.Dispose();
+			meshBrush.Dispose();
+			blackBrush.Dispose();
 			bmpGraphics.Dispose();
 			saveBmp.Dispose();
 			bmpStream.Dispose();
@@ -1817,7 +1817,7 @@ namespace jallaRen
 			int numFacets = meshTess.GetFacetCount();
 
 			int numFacetFace;
-			int[] faceFacets, finCount, finVertices;
+			int[] faceFacets, facetFins, finVertices;
 			double[] coords;
 
 			// The offset is the number of vertices already in aVerts. New vertices are appended
@@ -1848,11 +1848,11 @@ namespace jallaRen
 					{
 						// Each facet has three fins. The first vertex of each fin is taken as one
 						// triangle corner, so the three fins give the three corners in order.
-						finCount = meshTess.GetFacetFins(faceFacets[j]);
+						facetFins = meshTess.GetFacetFins(faceFacets[j]);
 
 						for (var k = 0; k < 3; k++)
 						{
-							finVertices = meshTess.GetFinVertices(finCount[k]);
+							finVertices = meshTess.GetFinVertices(facetFins[k]);
 							vFace[k] = pointsOffset + finVertices[0];
 						}
 						aFaces.Add(new GLFace(vFace[0], vFace[1], vFace[2]));
