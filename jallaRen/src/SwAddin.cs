@@ -390,7 +390,7 @@ namespace jallaRen
 			{
 				// An existing tab with this title is removed and rebuilt so that it always matches
 				// the current command list.
-				var cmdTab = iCmdMgr.GetCommandTab((int)(doctype), title);
+				var cmdTab = iCmdMgr.GetCommandTab(doctype, title);
 				if (cmdTab != null)
 				{
 					iCmdMgr.RemoveCommandTab(cmdTab);
@@ -399,7 +399,7 @@ namespace jallaRen
 
 				if (cmdTab == null)
 				{
-					cmdTab = iCmdMgr.AddCommandTab((int)(doctype), title);
+					cmdTab = iCmdMgr.AddCommandTab(doctype, title);
 
 					CommandTabBox cmdBox = cmdTab.AddCommandTabBox();
 					// Both arrays are sized to the 21 command items registered above, so
@@ -921,7 +921,7 @@ namespace jallaRen
 			for (int i = 0; i < swSelMgr.GetSelectedObjectCount2(-1); i++)
 			{
 				// Selection indices are 1-based, hence 1 + i.
-				int objType = (int)swSelMgr.GetSelectedObjectType3(1 + i, -1);
+				int objType = swSelMgr.GetSelectedObjectType3(1 + i, -1);
 
 				if (objType == (int)swSelectType_e.swSelSKETCHPOINTS)
 				{
@@ -1809,7 +1809,7 @@ namespace jallaRen
 			meshTess.SurfacePlaneTolerance = tolerance;
 			// The facet width limit scales with the body's bounding-box diagonal. A 200-unit
 			// diagonal gives a maximum facet width of 1.0.
-			double maxFacetWidth = (double)boxSize * 0.005;
+			double maxFacetWidth = boxSize * 0.005;
 			meshTess.MaxFacetWidth = maxFacetWidth;
 			meshTess.Tessellate();
 
@@ -1881,7 +1881,7 @@ namespace jallaRen
 			double tolerance = meshTess.SurfacePlaneTolerance;
 			meshTess.SurfacePlaneAngleTolerance = angle / 4;
 			meshTess.SurfacePlaneTolerance = tolerance;
-			double maxFacetWidth = (double)boxSize * 0.005;
+			double maxFacetWidth = boxSize * 0.005;
 			meshTess.MaxFacetWidth = maxFacetWidth;
 			meshTess.Tessellate();
 
