@@ -306,13 +306,11 @@ namespace jallaRen
 		public void AddCommandMgr()
 		{
 			BitmapHandler iBmp = new BitmapHandler();
-			Assembly thisAssembly;
-			thisAssembly = Assembly.GetAssembly(this.GetType());
+			Assembly thisAssembly = Assembly.GetAssembly(this.GetType());
 			int cmdGroupErr = 0;
 			string title = Properties.Settings.Default.Software_Name;
 
 
-			int cmdIndex0;
 			int[] cmdIndexes = new int[21];
 
 			// API help says any size could be passed in, but in reality the image 
@@ -335,7 +333,7 @@ namespace jallaRen
 			cmdGroup.SmallMainIcon = iBmp.CreateFileFromResourceBitmap("jallaRen.Icons.jallaRen.bmp", thisAssembly);
 
 			int menuToolbarOption = (int)(swCommandItemType_e.swMenuItem | swCommandItemType_e.swToolbarItem);
-			cmdIndex0 = 0;
+			int cmdIndex0 = 0;
 			// The callback and enable names are method names on this class, resolved by name. An
 			// enable method that returns 0 disables the item.
 			cmdIndexes[cmdIndex0] = cmdGroup.AddCommandItem2("ImportMesh", -1, "Import Mesh or Point Cloud", "Import", cmdIndex0, "ImportMesh", "LicenseEnable", cmdIndex0, menuToolbarOption);
@@ -1455,8 +1453,7 @@ namespace jallaRen
 		{
 			if (aFeature.GetTypeName2() == "MacroFeature")
 			{
-				MacroFeatureData mfData = null;
-				mfData = aFeature.GetDefinition();
+				MacroFeatureData mfData = aFeature.GetDefinition();
 				if (mfData != null)
 				{
 					int isJALLAREN = -1;
