@@ -64,13 +64,12 @@ namespace jallaRen
 
             // Second resolution: two sessions started within the same second share one file.
             logFilename = logDir + DateTime.Now.ToString("jallaren_yyyy-MM-dd-HH-mm-ss") + FILE_EXT;   // Start time (Like jallaren_2018-02-12-15-30-20.log)
-            string file_text = logFilename + " is created.";
 
             if (!File.Exists(logFilename))
             {
                 // The first line is written without append, so it creates the file or overwrites
                 // an existing one of the same name.
-                WriteLine(DateTime.Now.ToString(datetimeFormat) + " " + file_text);
+                WriteLine(DateTime.Now.ToString(datetimeFormat) + " " + logFilename + " is created.");
             }
         }
 
