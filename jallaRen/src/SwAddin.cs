@@ -311,7 +311,7 @@ namespace jallaRen
 			string title = Properties.Settings.Default.Software_Name;
 
 
-			int[] cmdIndexes = new int[21];
+			int[] cmdIndexes = new int[(int)MenuItemIds.IDEnd];
 
 			// API help says any size could be passed in, but in reality the image 
 			// height must be 16, 20, 24, 32, 40, 64, 96, or 128
@@ -402,13 +402,13 @@ namespace jallaRen
 					CommandTabBox cmdBox = cmdTab.AddCommandTabBox();
 					// Both arrays are sized to the 21 command items registered above, so
 					// cmdIndexes[i] lines up with the i-th AddCommandItem2 call. Adding or
-					// removing a command means updating 21 here, at cmdIndexes and in the loop
-					// bound.
-					var cmdIDSw = new int[21];
-					int[] tabTextDisplayStyleBoth = new int[21];
+					// removing a command means updating MenuItemIds, which gives these sizes
+					// and the loop bound.
+					var cmdIDSw = new int[(int)MenuItemIds.IDEnd];
+					int[] tabTextDisplayStyleBoth = new int[(int)MenuItemIds.IDEnd];
 
 					// or use toolbar + text
-					for (var i = 0; i < 21; i++)
+					for (var i = 0; i < (int)MenuItemIds.IDEnd; i++)
 					{
 						cmdIDSw[i] = cmdGroup.get_CommandID(cmdIndexes[i]);
 						tabTextDisplayStyleBoth[i] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextHorizontal;
