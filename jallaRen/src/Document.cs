@@ -112,13 +112,11 @@ namespace jallaRen
             {
                 #region Part Document
                 case swDocumentTypes_e.swDocPART:
-                    PartDocument partDoc = new PartDocument(_doc);
-                    return partDoc;
+                    return new PartDocument(_doc);
                 #endregion
                 #region Assembly Document
                 case swDocumentTypes_e.swDocASSEMBLY:
-                    AssemblyDocument assyDoc = new AssemblyDocument(_doc);
-                    return assyDoc;
+                    return new AssemblyDocument(_doc);
                 #endregion
                 #region NOT-IMPLEMENTED DOCUMENT CASES
                 //These are all different types of documents that aren't implemented
@@ -432,8 +430,7 @@ namespace jallaRen
                 return "";
             try
             {
-                string docName = mSwModelDoc.GetTitle();
-                return docName;
+                return mSwModelDoc.GetTitle();
             }
             catch (Exception e)
             {
@@ -486,9 +483,7 @@ namespace jallaRen
 
         protected string GenerateGUIDString()
         {
-            Guid uniqueGUID = Guid.NewGuid();
-            string guidString = uniqueGUID.ToString();
-            return guidString;
+            return Guid.NewGuid().ToString();
         }
 
 
@@ -630,9 +625,7 @@ namespace jallaRen
 
             ShowPLMeshProgressBar();
 
-            bool importResult;
-
-            importResult = plMesh.ImportMesh(mDocumentGUID, fileName, meshScale, centerMesh, doFilter, uniformFilterSpacing, doNormalEstimation);
+            bool importResult = plMesh.ImportMesh(mDocumentGUID, fileName, meshScale, centerMesh, doFilter, uniformFilterSpacing, doNormalEstimation);
 
             HidePLMeshProgressBar();
 
