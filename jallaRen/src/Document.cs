@@ -223,8 +223,6 @@ namespace jallaRen
             HidePLMeshProgressBar();
             if (result != 0)
             {
-                string filePath = mSwModelDoc.GetPathName();
-                string partName = mSwModelDoc.GetTitle();
                 MessageBox.Show("This Document has corrupted mesh data", "Import Mesh Failed", MessageBoxButtons.OKCancel, MessageBoxIcon.Error);
                 mSwModelDoc.IRelease3rdPartyStorage(mStorageID);
                 return false;
@@ -491,7 +489,6 @@ namespace jallaRen
         {
             foreach (PLMesh m in mDocumentMeshes)
             {
-                int id = m.GetMeshID();
                 if (m.GetMeshID() == meshId)
                     return m;
             }
@@ -506,7 +503,6 @@ namespace jallaRen
         {
             foreach (PLMesh m in mDocumentMeshes)
             {
-                int id = m.GetMeshID();
                 if (m.GetMeshID() == meshId)
                 {
                     mDocumentMeshes.Remove(m);
