@@ -187,16 +187,16 @@ namespace jallaRen
         {
             //We need to ensure that the mDocumentGUID can be read from the document.  However when we save the GUID the meshIds will no longer be relavent to mDocumentGUID.
             //We should avoid making the file too confusing to fix these problems.
-            IStream meshStorage = (IStream)mSwModelDoc.IGet3rdPartyStorage(mDocumentGUIDStorageID, true);
-            if (meshStorage == null)
+            IStream guidStorage = (IStream)mSwModelDoc.IGet3rdPartyStorage(mDocumentGUIDStorageID, true);
+            if (guidStorage == null)
             {
                 mSwModelDoc.IRelease3rdPartyStorage(mDocumentGUIDStorageID);
                 throw new Exception("GUID Storage Stream was null when retrieving to save a mesh");
             }
-            if (meshStorage != null)
+            if (guidStorage != null)
             {
                 byte[] docGUID = System.Text.Encoding.ASCII.GetBytes(mDocumentGUID);
-                meshStorage.Write(docGUID, docGUID.Length, (IntPtr)(0));
+                guidStorage.Write(docGUID, docGUID.Length, (IntPtr)(0));
             }
             mSwModelDoc.IRelease3rdPartyStorage(mDocumentGUIDStorageID);
         }
@@ -240,11 +240,11 @@ namespace jallaRen
         private void LoadGUID()
         {
             //Data will be saved into SolidWorks storage area
-            IStream meshStorage = (IStream)mSwModelDoc.IGet3rdPartyStorage(mDocumentGUIDStorageID, false);
-            if (meshStorage != null)
+            IStream guidStorage = (IStream)mSwModelDoc.IGet3rdPartyStorage(mDocumentGUIDStorageID, false);
+            if (guidStorage != null)
             {
                 byte[] guidChars = new byte[Encoding.ASCII.GetBytes(Guid.NewGuid().ToString()).Length];
-                meshStorage.Read(guidChars, guidChars.Length, (IntPtr)(0));
+                guidStorage.Read(guidChars, guidChars.Length, (IntPtr)(0));
                 mDocumentGUID = System.Text.Encoding.ASCII.GetString(guidChars);
                 Log.I.Info("Loading the existing GUID data : " + mDocumentGUID);
             }
@@ -278,14 +278,14 @@ namespace jallaRen
                 //If that hasn't happened then OnSaveToStorage will call LoadDocumentMeshes.  This function will then load the GUID if it exists, because a document is closing
                 //it will remove it from the list of docs and if it doesn't and was just closed then it is likely that we are opening that same document again so we want to generate another GUID.
                 //Finding a Doc in Doc_List with the same GUID means that we need to generate another one and we are going to assume that the GUID hasn't been initilized yet!
-                foreach (Document existingDocs in SwAddin.mDocumentManager.mDocs.Values.Cast<Document>().ToList())
+                foreach (Document existingDoc in SwAddin.mDocumentManager.mDocs.Values.Cast<Document>().ToList())
                 {
-                    if (existingDocs != null)
+                    if (existingDoc != null)
                     {
-                        if (existingDocs.mDocumentGUID == mDocumentGUID)
+                        if (existingDoc.mDocumentGUID == mDocumentGUID)
                         {
                             //if document's absolute path is not identical to existing document's, generate new GUID
-                            if (SwAddin.mDocumentManager.isModelDocSame(existingDocs.mSwModelDoc, mSwModelDoc) == false)
+                            if (SwAddin.mDocumentManager.isModelDocSame(existingDoc.mSwModelDoc, mSwModelDoc) == false)
                             {
                                 mDocumentGUID = GenerateGUIDString();
                             }
@@ -468,15 +468,15 @@ namespace jallaRen
         /// <returns></returns>
         public string GetDocumentGUID(ModelDoc2 doc)
         {
-            // This local hides the property; the result comes from whatever document the manager
+            // The result comes from whatever document the manager
             // maps to doc, and is empty if none is mapped.
-            string mDocumentGUID = "";
+            string documentGUID = "";
             Document document = (Document)SwAddin.mDocumentManager.mDocs[doc];
             if (document != null)
             {
-                mDocumentGUID = document.mDocumentGUID;
+                documentGUID = document.mDocumentGUID;
             }
-            return mDocumentGUID;
+            return documentGUID;
         }
 
         protected string GenerateGUIDString()
