@@ -258,7 +258,7 @@ namespace jallaRen
                     mRender.SetRenderFastMode(true);
                 }
 
-                if (mRender.MouseMove(x, y, (int)WParam))
+                if (mRender.MouseMove(x, y, WParam))
                 {
                     view.GraphicsRedraw(null);
                 }
