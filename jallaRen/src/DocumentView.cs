@@ -188,9 +188,9 @@ namespace jallaRen
             }
             if (modelDoc.GetType() == (int)swDocumentTypes_e.swDocASSEMBLY)
             {
-                AssemblyDoc mSwAssemblyDoc = (AssemblyDoc)modelDoc;
+                AssemblyDoc assemblyDoc = (AssemblyDoc)modelDoc;
 
-                var components = (object[])mSwAssemblyDoc.GetComponents(true);
+                var components = (object[])assemblyDoc.GetComponents(true);
                 if (components != null)
                 {
                     foreach (IComponent2 component in components)
@@ -272,7 +272,7 @@ namespace jallaRen
         public bool ShowSliceArrow(GLPlane glPlane)
         {
             IModelDoc2 activeDoc = (IModelDoc2)SwAddin.I.SwApp.ActiveDoc;
-            ModelViewManager modelView = activeDoc.ModelViewManager;
+            ModelViewManager viewManager = activeDoc.ModelViewManager;
 
             if (mPlaneHandler == null)
             {
@@ -284,8 +284,8 @@ namespace jallaRen
                 HideSliceArrow();
             }
 
-            mManipulator = modelView.CreateManipulator((int)swManipulatorType_e.swDragArrowManipulator,
-                                                        mPlaneHandler);
+            mManipulator = viewManager.CreateManipulator((int)swManipulatorType_e.swDragArrowManipulator,
+                                                          mPlaneHandler);
             mPlaneHandler.SetHeightWidth(glPlane);
             mPlaneHandler.Reset();
 
