@@ -204,8 +204,7 @@ namespace jallaRen
         public int OnFileNew(object newDoc, int docType, string templateName)
         {
             // The new document is added first, so that it gets its root view from this call.
-            ModelDoc2 _newDoc = newDoc as ModelDoc2;
-            AddNewDocument(_newDoc);
+            AddNewDocument(newDoc as ModelDoc2);
             UpdateParentDocumentView();
             return 0;
         }
