@@ -298,7 +298,7 @@ namespace jallaRen
 
             // The default render mode is used for visible components, and the hidden mode for
             // hidden ones.
-            var renderMode = new RenderMode();
+            var renderMode = RenderMode.Normal;
             if (component.IsHidden(true))
             {
                 renderMode = RenderMode.Hidden;
