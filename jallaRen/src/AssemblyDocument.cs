@@ -42,7 +42,6 @@ namespace jallaRen
             }
             else if (EntityType == (int)swNotifyEntityType_e.swNotifyComponent)
             {
-                var count = doc.GetComponentCount(false);
                 object[] components = doc.GetComponents(false);
                 // With no components there is nothing to remove, so deletion proceeds with 0.
                 if (components == null || components.Length == 0)
