@@ -95,9 +95,7 @@ namespace jallaRen
         /// </summary>
         public void UpdateSliceRender(Manipulator pManipulator, bool ClipPlane)
         {
-            Manipulator myManipulator = pManipulator;
-
-            DragArrowManipulator dtArrow = (DragArrowManipulator)myManipulator.GetSpecificManipulator();
+            DragArrowManipulator dtArrow = (DragArrowManipulator)pManipulator.GetSpecificManipulator();
 
             if (mAddin.Render.IsPreview())
             {
@@ -117,10 +115,9 @@ namespace jallaRen
         }
         public void OnEndDrag(object pManipulator, int handleIndex)
         {
-            Manipulator myManipulator = pManipulator as Manipulator;
             // The slice preview comes after the drag ends, before the redraw, so the redraw shows
             // the final plane.
-            UpdateSliceRender(myManipulator, false);
+            UpdateSliceRender(pManipulator as Manipulator, false);
             dynamic doc = mAddin.SwApp.ActiveDoc;
             doc.GraphicsRedraw2();
         }
