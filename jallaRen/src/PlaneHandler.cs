@@ -33,11 +33,11 @@ namespace jallaRen
             MathPoint mp3 = (MathPoint)mp[2];
             MathPoint mp4 = (MathPoint)mp[3];
 
-            MathVector mv = (MathVector)mp2.Subtract(mp1);
-            MathVector mv1 = (MathVector)mp4.Subtract(mp1);
+            MathVector widthEdge = (MathVector)mp2.Subtract(mp1);
+            MathVector heightEdge = (MathVector)mp4.Subtract(mp1);
             
-            mWidth = (float)mv.GetLength();
-            mHeight = (float)mv1.GetLength();
+            mWidth = (float)widthEdge.GetLength();
+            mHeight = (float)heightEdge.GetLength();
         }
         public void SetHeightWidth(PL.GLPlane glPlane)
         {
