@@ -154,7 +154,7 @@ namespace jallaRen
                 if (sel.GetSelectedObjectType3(1 + cnt, -1) == (int)swSelectType_e.swSelAXES)
                 {
                     aFeature = (Feature)sel.GetSelectedObject6(1 + cnt, -1);
-                    aRefAxis = (RefAxis)aFeature.GetSpecificFeature2() as RefAxis;
+                    aRefAxis = (RefAxis)aFeature.GetSpecificFeature2();
                     return true;
                 }
             }
@@ -182,7 +182,7 @@ namespace jallaRen
                 {
                     case swSelectType_e.swSelDATUMPLANES:
                         Feature feature = (Feature)sel.GetSelectedObject6(1 + cnt, -1);
-                        RefPlane plane = (RefPlane)feature.GetSpecificFeature2() as RefPlane;
+                        RefPlane plane = (RefPlane)feature.GetSpecificFeature2();
                         glPlane = new GLPlane();
                         MathUtil.RefPlaneToGlPlane(plane, ref glPlane);
                         aPlanes.Add(glPlane);
@@ -191,7 +191,7 @@ namespace jallaRen
                     // sketches and unsupported references are silently dropped.
                     case swSelectType_e.swSelSKETCHES:
                         feature = (Feature)sel.GetSelectedObject6(1 + cnt, -1);
-                        Sketch sketch = (Sketch)feature.GetSpecificFeature2() as Sketch;
+                        Sketch sketch = (Sketch)feature.GetSpecificFeature2();
                         if (PlaneFromSketch(sketch, out glPlane))
                             aPlanes.Add(glPlane);
                         break;
@@ -220,7 +220,7 @@ namespace jallaRen
                 if (sel.GetSelectedObjectType3(1 + cnt, -1) == (int)swSelectType_e.swSelDATUMPLANES)
                 {
                     Feature feature = (Feature)sel.GetSelectedObject6(1 + cnt, -1);
-                    refPlane = (RefPlane)feature.GetSpecificFeature2() as RefPlane;
+                    refPlane = (RefPlane)feature.GetSpecificFeature2();
                     aPlanes.Add(refPlane);
                     // Names are added alongside planes so that names[i] always belongs to
                     // aPlanes[i].
