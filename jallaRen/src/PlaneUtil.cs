@@ -142,12 +142,12 @@ namespace jallaRen
             aFeature = null;
             aRefAxis = null;
 
-            int num = sel.GetSelectedObjectCount2(-1);
-            if (num == 0)
+            int selectedCount = sel.GetSelectedObjectCount2(-1);
+            if (selectedCount == 0)
             {
                 return false;
             }
-            for (int cnt = 0; cnt < num; cnt++)
+            for (int cnt = 0; cnt < selectedCount; cnt++)
             {
                 // Selection indices are one-based in the selection manager, hence 1 + cnt; -1
                 // means any mark.
@@ -170,12 +170,12 @@ namespace jallaRen
             GLPlane glPlane = null;
             ModelDoc2 doc = (ModelDoc2)mSwApp.ActiveDoc;
             SelectionMgr sel = (SelectionMgr)doc.SelectionManager;
-            int num = sel.GetSelectedObjectCount2(-1);
-            if (num == 0)
+            int selectedCount = sel.GetSelectedObjectCount2(-1);
+            if (selectedCount == 0)
             {
                 return false;
             }
-            for (int cnt = 0; cnt < num; cnt++)
+            for (int cnt = 0; cnt < selectedCount; cnt++)
             {
                 swSelectType_e type = (swSelectType_e)sel.GetSelectedObjectType3(1 + cnt, -1);
                 switch (type)
@@ -210,12 +210,12 @@ namespace jallaRen
             RefPlane refPlane = null;
             ModelDoc2 doc = (ModelDoc2)mSwApp.ActiveDoc;
             SelectionMgr sel = (SelectionMgr)doc.SelectionManager;
-            int num = sel.GetSelectedObjectCount2(-1);
-            if (num == 0)
+            int selectedCount = sel.GetSelectedObjectCount2(-1);
+            if (selectedCount == 0)
             {
                 return false;
             }
-            for (int cnt = 0; cnt < num; cnt++)
+            for (int cnt = 0; cnt < selectedCount; cnt++)
             {
                 if (sel.GetSelectedObjectType3(1 + cnt, -1) == (int)swSelectType_e.swSelDATUMPLANES)
                 {
@@ -235,12 +235,12 @@ namespace jallaRen
         {
             ModelDoc2 doc = (ModelDoc2)mSwApp.ActiveDoc;
             SelectionMgr sel = (SelectionMgr)doc.SelectionManager;
-            int num = sel.GetSelectedObjectCount2(-1);
-            if (num == 0)
+            int selectedCount = sel.GetSelectedObjectCount2(-1);
+            if (selectedCount == 0)
             {
                 return null;
             }
-            for (int cnt = 0; cnt < num; cnt++)
+            for (int cnt = 0; cnt < selectedCount; cnt++)
             {
                 if (sel.GetSelectedObjectType3(1 + cnt, -1) == (int)swSelectType_e.swSelFACES)
                 {
