@@ -187,8 +187,7 @@ namespace jallaRen
         {
             // Corner points 0, 1 and 3 are stored and point 2 is not read. This needs at least
             // four corners, since index 3 is read.
-            object[] corners;
-            corners = (object[])refPlane.CornerPoints;
+            object[] corners = (object[])refPlane.CornerPoints;
             MathPoint[] cornerPoints = new MathPoint[4];
             double[] coordinate;
             // The loop copies every corner the plane returns into a fixed array of four.
@@ -221,10 +220,9 @@ namespace jallaRen
             // With no tessellation triangles, glPlane is left exactly as passed in.
             if (face.GetTessTriangleCount() >= 1)
             {
-                float[] vertices;
                 // Each triangle takes nine floats, x y z for three vertices. Only the first
                 // triangle is used.
-                vertices = face.GetTessTriangles(true);
+                float[] vertices = face.GetTessTriangles(true);
                 // The vertices are stored in reverse, so the first vertex goes to the x2 slot and
                 // the third to the x0 slot.
                 glPlane.x2 = vertices[0];
