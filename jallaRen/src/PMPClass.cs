@@ -25,7 +25,7 @@ namespace jallaRen
 
         public PropertyManagerPageSelectionbox pm_Selection;
 
-        IPropertyManagerPageWindowFromHandle dotnet1;
+        IPropertyManagerPageWindowFromHandle formHost;
 
         public PMPClass(SwAddin addin)
         {
@@ -47,7 +47,7 @@ namespace jallaRen
 
             handler = new PMPHandler(mAddin);
             // The page is built once per PMPClass and reused by every Show; if creation or
-            // AddControls fails, dotnet1 stays null and Show will throw.
+            // AddControls fails, formHost stays null and Show will throw.
             swPropertyPage = (IPropertyManagerPage2)iSwApp.CreatePropertyManagerPage(Properties.Settings.Default.Software_Name, options, handler, ref errors);
 
             // Did we successfully instantiate a PropertyManager page?
@@ -75,12 +75,12 @@ namespace jallaRen
             mPMPInterface.SetAddin(this.mAddin);
             var form = this.mPMPInterface.GetForm();
             // The panel control takes the form's height so the hosted form is not clipped.
-            dotnet1.Height = form.Height;
+            formHost.Height = form.Height;
             form.TopLevel = false;
             form.Show();
             // The panel control hosts the form by its native window handle, so the form must be
             // non-top-level and shown first, which creates the handle.
-            dotnet1.SetWindowHandle(form.Handle.ToInt32());
+            formHost.SetWindowHandle(form.Handle.ToInt32());
             swPropertyPage.Show();
             // The Cancel button is re-enabled or disabled on every Show, since the same page
             // object is shared by all callers.
@@ -164,14 +164,14 @@ namespace jallaRen
             int options = (int)(swAddControlOptions_e.swControlOptions_Enabled
                               | swAddControlOptions_e.swControlOptions_Visible
                               | swAddControlOptions_e.swControlOptions_SmallGapAbove);
-            dotnet1 = (IPropertyManagerPageWindowFromHandle)swPropertyPage.AddControl(
+            formHost = (IPropertyManagerPageWindowFromHandle)swPropertyPage.AddControl(
                 (short)eControlIDs.DotNet1ID,
                 (short)swPropertyManagerPageControlType_e.swControlType_WindowFromHandle,
                 "Mesh Control",
                 (short)swPropertyManagerPageControlLeftAlign_e.swControlAlign_LeftEdge,
                 options,
                 "Main Control");
-            _ = ((IPropertyManagerPageControl)dotnet1).BackgroundColor;
+            _ = ((IPropertyManagerPageControl)formHost).BackgroundColor;
         }
 
         protected void AddSelectionControl()
