@@ -176,9 +176,8 @@ namespace jallaRen
 
         protected void AddSelectionControl()
         {
-            string s = "JALLAREN Group";
             short controlType = (short)swPropertyManagerPageControlType_e.swControlType_Selectionbox;
-            s = "Select Targret Plane";
+            string caption = "Select Targret Plane";
             short leftAlign = (short)swPropertyManagerPageControlLeftAlign_e.swControlAlign_LeftEdge;
             int options = (int)(swAddControlOptions_e.swControlOptions_Enabled | swAddControlOptions_e.swControlOptions_Visible);
             string hint = "Select target plane";
@@ -186,7 +185,7 @@ namespace jallaRen
             pm_Selection = (PropertyManagerPageSelectionbox)swPropertyPage.AddControl(
                 (short)eControlIDs.SelectionID,
                 controlType,
-                s,
+                caption,
                 leftAlign,
                 options,
                 hint);
