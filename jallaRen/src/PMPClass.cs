@@ -142,8 +142,8 @@ namespace jallaRen
             // shown inside an assembly, so part-only operations refuse it.
             if (mesh.DocumentGUID() != guid)
             {
-                MessageBox.Show(string.Format(
-                    "Cannot operate this on Assembly components. Please operate on the original file."),
+                MessageBox.Show(
+                    "Cannot operate this on Assembly components. Please operate on the original file.",
                     "Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.Close(true);
