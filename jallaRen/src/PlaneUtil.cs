@@ -274,7 +274,7 @@ namespace jallaRen
         {
             RefPlane refPlane = null;
             ModelDoc2 doc = (ModelDoc2)mSwApp.ActiveDoc;
-            // Only the Box format carries the three corner points needed for a fixed plane; any
+            // Only the ThreePoints format carries the three points needed for a fixed plane; any
             // other format or null returns null without touching the model.
             if (glPlane != null && glPlane.format == PlaneFormat.ThreePoints)
             {
