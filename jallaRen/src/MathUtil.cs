@@ -139,17 +139,17 @@ namespace jallaRen
         /// (0,0,0), direction (0,0,1) and length 0.05 give (0,0,0.05). With flip, only the normal
         /// is reversed; the tip stays the same.
         /// </summary>
-        public static void ArrowManipulatorToGlPlane(DragArrowManipulator plane, bool flip, float height, float width, ref GLPlane glPlane)
+        public static void ArrowManipulatorToGlPlane(DragArrowManipulator arrow, bool flip, float height, float width, ref GLPlane glPlane)
         {
-            MathVector vector = plane.Direction.Scale(plane.Length);
-            MathPoint point = plane.Origin.AddVector(vector);
-            MathVector normal = plane.Direction;
+            MathVector vector = arrow.Direction.Scale(arrow.Length);
+            MathPoint point = arrow.Origin.AddVector(vector);
+            MathVector normal = arrow.Direction;
             if (flip)
                 normal = normal.Scale(-1);
             PointNormalToGlPlane(point, normal, height, width, ref glPlane);
             // This must come after PointNormalToGlPlane, which sets z2 to 0. Here z2 keeps the
             // arrow length.
-            glPlane.z2 = (float)plane.Length;
+            glPlane.z2 = (float)arrow.Length;
         }
         /*
         * Convert Center and Normal points from Solidworks to a world plane representation
