@@ -79,8 +79,6 @@ namespace jallaRen.Forms
         /// </summary>
         public bool DoMultiSlice()
         {
-            var r = mAddin.Render;
-
             PL.GLPlane plane = new PL.GLPlane();
 
             // Both modes need a plane preview; without one nothing is sliced or redrawn.
@@ -105,7 +103,7 @@ namespace jallaRen.Forms
                 // Angle between neighbouring slices, so the first and last are the full total
                 // apart: 180 degrees over 5 slices gives 45. The slice count's minimum of 2 keeps
                 // num - 1 from being zero.
-                float degs = (float)(float)udDegrees.Value / (num - 1);
+                float degs = (float)udDegrees.Value / (num - 1);
 
                 Feature axisFeature;
                 RefAxis refAxis;
@@ -132,8 +130,7 @@ namespace jallaRen.Forms
             }
 
             // Redraw so the new preview appears.
-            IModelDoc2 swModel = (IModelDoc2)mAddin.SwApp.ActiveDoc;
-            swModel.GraphicsRedraw2();
+            ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
             return true;
         }
 
