@@ -91,19 +91,19 @@ namespace jallaRen.Forms
 
             if (tcSliceMode.SelectedIndex == 0)                     // Linear Slicing
             {
-                int num = (int)udNumSlices.Value;
+                int sliceCount = (int)udNumSlices.Value;
                 float dist = (float)udDistance.Value;
 
-                mAddin.Render.SliceLinearPreview(plane, num, dist, cbMergeSlices.Checked);
+                mAddin.Render.SliceLinearPreview(plane, sliceCount, dist, cbMergeSlices.Checked);
             }
 
             else if (tcSliceMode.SelectedIndex == 1)                // Rotational Slicing
             {
-                int num = (int)udNumSlices.Value;
+                int sliceCount = (int)udNumSlices.Value;
                 // Angle between neighbouring slices, so the first and last are the full total
                 // apart: 180 degrees over 5 slices gives 45. The slice count's minimum of 2 keeps
-                // num - 1 from being zero.
-                float degs = (float)udDegrees.Value / (num - 1);
+                // sliceCount - 1 from being zero.
+                float degs = (float)udDegrees.Value / (sliceCount - 1);
 
                 Feature axisFeature;
                 RefAxis refAxis;
@@ -126,7 +126,7 @@ namespace jallaRen.Forms
                 MathVector mv = pt2.Subtract(pt1);
                 PL.GLPoint3 pt = MathUtil.GLPointFromMathPoint(mv.ConvertToPoint());
 
-                mAddin.Render.SliceRotatePreview(plane, num, degs, pt, cbMergeSlices.Checked);
+                mAddin.Render.SliceRotatePreview(plane, sliceCount, degs, pt, cbMergeSlices.Checked);
             }
 
             // Redraw so the new preview appears.
