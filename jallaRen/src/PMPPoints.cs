@@ -58,7 +58,6 @@ namespace jallaRen
 
         public void PMPOpen()
         {
-            ModelDoc2 modelDoc = (ModelDoc2)mAddin.SwApp.ActiveDoc;
             // Passing true also closes an active sketch. Setting either radio fires
             // UpdateSketchTarget.
             if (GetActiveOrSelectedSketch(true) == null)
@@ -139,8 +138,7 @@ namespace jallaRen
         private void Create3DEntity()
         {
             ModelDoc2 modelDoc = (ModelDoc2)mAddin.SwApp.ActiveDoc;
-            SelectionMgr selectMgr = (SelectionMgr)modelDoc.SelectionManager;
-            SketchManager sketchMgr = (SketchManager)modelDoc.SketchManager;
+            SketchManager sketchMgr = modelDoc.SketchManager;
             List<PL.GLPoint3> points = null;
             // Index 3 (Center of Mesh on Plane) needs no picked points, so it carries on even when
             // GetPoints fails; points may then be null, and only case 3 runs, which never reads
@@ -309,7 +307,7 @@ namespace jallaRen
         public Sketch GetActiveOrSelectedSketch(bool aCloseActive)
         {
             ModelDoc2 modelDoc = (ModelDoc2) mAddin.SwApp.ActiveDoc;
-            SketchManager sketchMgr = (SketchManager) modelDoc.SketchManager;
+            SketchManager sketchMgr = modelDoc.SketchManager;
             SelectionMgr selectMgr = (SelectionMgr) modelDoc.SelectionManager;
             Sketch skf = sketchMgr.ActiveSketch;
             if (skf != null && aCloseActive)
@@ -327,7 +325,7 @@ namespace jallaRen
             int n = selectMgr.GetSelectedObjectCount2(-1);
             for (int i = 0; i< n; i++)
             {
-                if ((int)selectMgr.GetSelectedObjectType3(1+i, -1) == (int)swSelectType_e.swSelSKETCHES)
+                if (selectMgr.GetSelectedObjectType3(1+i, -1) == (int)swSelectType_e.swSelSKETCHES)
                 {
                     Feature f = (Feature)selectMgr.GetSelectedObject6(1 + i, -1);
                     skf = f.GetSpecificFeature2();
