@@ -251,14 +251,14 @@ namespace jallaRen
                     }
                 case 3:
                     {
-                        PL.GLPlane l0 = new PL.GLPlane();
-                        PL.GLPoint3 f0 = new PL.GLPoint3();
+                        PL.GLPlane plane = new PL.GLPlane();
+                        PL.GLPoint3 center = new PL.GLPoint3();
                         // When no plane comes from the selection, case 3 adds nothing to the
                         // sketch.
-                        if (mAddin.Render.PlaneFromSelection(l0))
+                        if (mAddin.Render.PlaneFromSelection(plane))
                         {
-                            mAddin.Render.FindCenterPointOnPlane(l0, ref f0);
-                            sketchMgr.CreatePoint(f0.x, f0.y, f0.z);
+                            mAddin.Render.FindCenterPointOnPlane(plane, ref center);
+                            sketchMgr.CreatePoint(center.x, center.y, center.z);
                         }
                     }
                     break;
