@@ -227,10 +227,10 @@ namespace jallaRen
             swSelectType_e selType = (swSelectType_e) swSelMgr.GetSelectedObjectType3(1, -1);
             if (selType == swSelectType_e.swSelSKETCHSEGS || selType == swSelectType_e.swSelEXTSKETCHSEGS)
             {
-                SketchSegment obj = (SketchSegment) swSelMgr.GetSelectedObject6(1, -1);
-                if (obj.GetType() != (int) swSketchSegments_e.swSketchSPLINE) return;
+                SketchSegment segment = (SketchSegment) swSelMgr.GetSelectedObject6(1, -1);
+                if (segment.GetType() != (int) swSketchSegments_e.swSketchSPLINE) return;
                 
-                SketchSpline spline = (SketchSpline) obj;
+                SketchSpline spline = (SketchSpline) segment;
                 int count = spline.GetPointCount();
                 dynamic oPoints = spline.GetPoints2();
                 if (oPoints == null || count == 0) return;
@@ -246,7 +246,7 @@ namespace jallaRen
                 {
                     // Passing false clears the selection, so each plane uses only the spline and
                     // this one point, the point appended with mark 1.
-                    obj.Select2(false, 0);
+                    segment.Select2(false, 0);
                     ((SketchPoint) oPoints[i]).Select2(true, 1);
                     RefPlane feat = swFeatMgr.InsertRefPlane(2, 0, 4, 0, 0, 0);
                 }
