@@ -248,7 +248,7 @@ namespace jallaRen
                     // this one point, the point appended with mark 1.
                     segment.Select2(false, 0);
                     ((SketchPoint) oPoints[i]).Select2(true, 1);
-                    RefPlane feat = swFeatMgr.InsertRefPlane(2, 0, 4, 0, 0, 0);
+                    swFeatMgr.InsertRefPlane(2, 0, 4, 0, 0, 0);
                 }
 
                 swSketchMgr.AddToDB = false;
