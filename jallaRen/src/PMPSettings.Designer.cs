@@ -471,7 +471,7 @@ namespace jallaRen
             this.checkDisableImportPrompt.TabIndex = 34;
             this.checkDisableImportPrompt.Text = "Disable Import Prompt";
             this.checkDisableImportPrompt.UseVisualStyleBackColor = true;
-            this.checkDisableImportPrompt.CheckedChanged += new System.EventHandler(this.checkBox2_CheckedChanged);
+            this.checkDisableImportPrompt.CheckedChanged += new System.EventHandler(this.checkDisableImportPrompt_CheckedChanged);
             // 
             // buttonOpenPluginManual
             // 

@@ -359,7 +359,7 @@ namespace jallaRen
             modelDoc.GraphicsRedraw2();
         }
 
-        private void checkBox2_CheckedChanged(object sender, EventArgs e)
+        private void checkDisableImportPrompt_CheckedChanged(object sender, EventArgs e)
         {
             this.mAddin.mSettings.mS.mDefaultImportSettings = this.checkDisableImportPrompt.Checked;
             IModelDoc2 modelDoc = mAddin.SwApp.ActiveDoc;
