@@ -63,7 +63,7 @@ namespace jallaRen
             lVersion.Text = Assembly.GetExecutingAssembly().GetName().Version.ToString();
             lPath.Text = Assembly.GetExecutingAssembly().Location;
 
-            lDLLVersion.Text = PL.PLRender. Version();
+            lDLLVersion.Text = PL.PLRender.Version();
 
             // Setting Value outside the designer range throws ArgumentOutOfRangeException. Stored
             // settings must fit 0.1–20 for point size, 0.5–5 for line width and 1–20 for selected
