@@ -80,7 +80,7 @@ namespace jallaRen
 			this.buttonSetSourcePlane.TabIndex = 33;
 			this.buttonSetSourcePlane.Text = "Assign to Source Plane";
 			this.buttonSetSourcePlane.UseVisualStyleBackColor = true;
-			this.buttonSetSourcePlane.Click += new System.EventHandler(this.buttonSetSourceEntities_Click);
+			this.buttonSetSourcePlane.Click += new System.EventHandler(this.buttonSetSourcePlane_Click);
 			// 
 			// label3
 			// 

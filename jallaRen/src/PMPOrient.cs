@@ -187,7 +187,7 @@ namespace jallaRen
 			return null;
 		}
 
-		private void buttonSetSourceEntities_Click( object sender, EventArgs e )
+		private void buttonSetSourcePlane_Click( object sender, EventArgs e )
 		{
 			GLPlane plane = GetSelectedPlane();
 			if (plane == null)
