@@ -92,8 +92,8 @@ namespace jallaRen
 					mAddin.Render.SetSelectPlane(plane);
 				}
 
-				IModelDoc2 model1 = (IModelDoc2)mAddin.SwApp.ActiveDoc;
-				model1.GraphicsRedraw2();
+				IModelDoc2 model = (IModelDoc2)mAddin.SwApp.ActiveDoc;
+				model.GraphicsRedraw2();
 			}
 		}
 
