@@ -161,7 +161,7 @@ namespace jallaRen
 			this.buttonChooseMeshColor.TabIndex = 13;
 			this.buttonChooseMeshColor.Text = "Change Mesh Color";
 			this.buttonChooseMeshColor.UseVisualStyleBackColor = true;
-			this.buttonChooseMeshColor.Click += new System.EventHandler(this.button1_Click);
+			this.buttonChooseMeshColor.Click += new System.EventHandler(this.buttonChooseMeshColor_Click);
 			// 
 			// pictureBoxMeshColor
 			// 

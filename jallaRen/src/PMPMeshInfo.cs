@@ -127,7 +127,7 @@ namespace jallaRen
 
 
 
-		private void button1_Click(object sender, EventArgs e)
+		private void buttonChooseMeshColor_Click(object sender, EventArgs e)
 		{
 			ColorDialog		tDialog	=	new ColorDialog();
 
