@@ -79,7 +79,7 @@ namespace jallaRen
 
 			buttonGenerateNormals.Enabled	=	mMesh.IsPointCloud() && tNormals == 0;
 
-			Color	tColor					=	Color.FromArgb((int)mMesh.GetMeshColor());
+			Color	tColor					=	Color.FromArgb(mMesh.GetMeshColor());
 			pictureBoxMeshColor.BackColor	=	tColor;
 		}
 
