@@ -79,8 +79,7 @@ namespace jallaRen
 
 			buttonGenerateNormals.Enabled	=	mMesh.IsPointCloud() && tNormals == 0;
 
-			Color	tColor					=	Color.FromArgb(mMesh.GetMeshColor());
-			pictureBoxMeshColor.BackColor	=	tColor;
+			pictureBoxMeshColor.BackColor	=	Color.FromArgb(mMesh.GetMeshColor());
 		}
 
 		private void cbRenderMode_SelectedIndexChanged(object sender, EventArgs e)
@@ -137,8 +136,7 @@ namespace jallaRen
 			}
 			// This also runs on cancel and writes back the current swatch colour. ToArgb
 			// round-trips the Color.FromArgb read in UpdateMeshInfo.
-			int		tColor	=	pictureBoxMeshColor.BackColor.ToArgb();
-			mMesh.SetMeshColor(tColor);
+			mMesh.SetMeshColor(pictureBoxMeshColor.BackColor.ToArgb());
 
 			((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
 		}
