@@ -75,9 +75,6 @@ namespace jallaRen
 			{
 				lCoordinate.Text = tCSFeature.Name;
 
-				MathUtility	tMU	=	(MathUtility)mAddin.SwApp.GetMathUtility();
-
-				MathTransform	tMT	=	tCSFeatureData.Transform;
 				GLTransform		tMat	=	MathUtil.GLTransformFromMT(tCSFeatureData.Transform);
 
 				mMesh.TransformMatrix(tMat, true, false);
