@@ -223,7 +223,6 @@ namespace jallaRen
 			mAddin.Render.ShowProgressBar();
 
 			ModelDoc2 swModelDoc = (ModelDoc2)mAddin.SwApp.ActiveDoc;
-			SelectionMgr swSelectionMgr = (SelectionMgr)swModelDoc.SelectionManager;
 
 			List<GLPoint3> points = new List<GLPoint3>();
 
