@@ -305,7 +305,7 @@ namespace jallaRen
             this.checkboxUseMeshTextureColor.TabIndex = 25;
             this.checkboxUseMeshTextureColor.Text = "Use Mesh Texture Color";
             this.checkboxUseMeshTextureColor.UseVisualStyleBackColor = true;
-            this.checkboxUseMeshTextureColor.CheckedChanged += new System.EventHandler(this.cbUseMeshColor_CheckedChanged);
+            this.checkboxUseMeshTextureColor.CheckedChanged += new System.EventHandler(this.checkboxUseMeshTextureColor_CheckedChanged);
             // 
             // label6
             // 

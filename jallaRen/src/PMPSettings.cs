@@ -298,7 +298,7 @@ namespace jallaRen
             modelDoc.GraphicsRedraw2();
         }
 
-        private void cbUseMeshColor_CheckedChanged(object sender, EventArgs e)
+        private void checkboxUseMeshTextureColor_CheckedChanged(object sender, EventArgs e)
         {
             // Checked means texture color is used, so the disable flag gets the negation.
             mAddin.Render.DisableTextureColor(!((CheckBox)sender).Checked);
