@@ -170,9 +170,9 @@ namespace jallaRen
       // While false, ud_ValueChanged returns at once, so writing the number fields below does not
       // start a second round of clamping.
       this.mUpdateTextValues = false;
-      float aCompareMax = 0.0f;
-      float aCompareMin = 0.0f;
-      this.mMesh.GetCompareStats(ref aCompareMax, ref aCompareMin);
+      float mostNegative = 0.0f;
+      float mostPositive = 0.0f;
+      this.mMesh.GetCompareStats(ref mostNegative, ref mostPositive);
       // After these checks the inner fraction never exceeds the outer one on either side, keeping
       // the tolerance band inside the limits.
       if ((double) this.GetInnerMin() > (double) this.GetMin())
@@ -185,10 +185,10 @@ namespace jallaRen
         this.SetMax(this.GetInnerMax());
       // Fractions become deviations. udInnerMin and udMin accept only -100000..0, udInnerMax and
       // udMax only 0..100000; a value outside that range throws.
-      float num1 = this.GetInnerMin() * aCompareMax;
-      float num2 = this.GetInnerMax() * aCompareMin;
-      float num3 = this.GetMin() * aCompareMax;
-      float num4 = this.GetMax() * aCompareMin;
+      float num1 = this.GetInnerMin() * mostNegative;
+      float num2 = this.GetInnerMax() * mostPositive;
+      float num3 = this.GetMin() * mostNegative;
+      float num4 = this.GetMax() * mostPositive;
       this.udInnerMax.Value = (Decimal) num2;
       this.udInnerMin.Value = (Decimal) num1;
       this.udMax.Value = (Decimal) num4;
@@ -203,19 +203,19 @@ namespace jallaRen
       if (!this.mUpdateTextValues)
         return;
       this.mUpdateBarValues = false;
-      float aCompareMax = 0.0f;
-      float aCompareMin = 0.0f;
-      this.mMesh.GetCompareStats(ref aCompareMax, ref aCompareMin);
+      float mostNegative = 0.0f;
+      float mostPositive = 0.0f;
+      this.mMesh.GetCompareStats(ref mostNegative, ref mostPositive);
       // The fields are first held to the compare stats, then the inner band is held inside the
       // outer limits.
-      if ((double) (float) this.udInnerMin.Value < (double) aCompareMax)
-        this.udInnerMin.Value = (Decimal) aCompareMax;
-      if ((double) (float) this.udMin.Value < (double) aCompareMax)
-        this.udMin.Value = (Decimal) aCompareMax;
-      if ((double) (float) this.udInnerMax.Value > (double) aCompareMin)
-        this.udInnerMax.Value = (Decimal) aCompareMin;
-      if ((double) (float) this.udMax.Value > (double) aCompareMin)
-        this.udMax.Value = (Decimal) aCompareMin;
+      if ((double) (float) this.udInnerMin.Value < (double) mostNegative)
+        this.udInnerMin.Value = (Decimal) mostNegative;
+      if ((double) (float) this.udMin.Value < (double) mostNegative)
+        this.udMin.Value = (Decimal) mostNegative;
+      if ((double) (float) this.udInnerMax.Value > (double) mostPositive)
+        this.udInnerMax.Value = (Decimal) mostPositive;
+      if ((double) (float) this.udMax.Value > (double) mostPositive)
+        this.udMax.Value = (Decimal) mostPositive;
       if (this.udInnerMin.Value < this.udMin.Value)
         this.udInnerMin.Value = this.udMin.Value;
       if (this.udInnerMax.Value > this.udMax.Value)
@@ -225,7 +225,7 @@ namespace jallaRen
       if (this.udMax.Value < this.udInnerMax.Value)
         this.udMax.Value = this.udInnerMax.Value;
       // A zero stat would divide by zero, so both sliders on that side go to 0 instead.
-      if ((double) aCompareMax == 0.0)
+      if ((double) mostNegative == 0.0)
       {
         this.SetInnerMin(0.0f);
         this.SetMin(0.0f);
@@ -233,18 +233,18 @@ namespace jallaRen
       else
       {
         // A field of 0.5 against a stat of 2 gives 0.25, which sets tbMin to 75 and tbMax to 25.
-        this.SetInnerMin((float) this.udInnerMin.Value / aCompareMax);
-        this.SetMin((float) this.udMin.Value / aCompareMax);
+        this.SetInnerMin((float) this.udInnerMin.Value / mostNegative);
+        this.SetMin((float) this.udMin.Value / mostNegative);
       }
-      if ((double) aCompareMin == 0.0)
+      if ((double) mostPositive == 0.0)
       {
         this.SetInnerMax(0.0f);
         this.SetMax(0.0f);
       }
       else
       {
-        this.SetInnerMax((float) this.udInnerMax.Value / aCompareMin);
-        this.SetMax((float) this.udMax.Value / aCompareMin);
+        this.SetInnerMax((float) this.udInnerMax.Value / mostPositive);
+        this.SetMax((float) this.udMax.Value / mostPositive);
       }
       this.mMesh.SetColorMinMax((float) this.udInnerMin.Value, (float) this.udInnerMax.Value, (float) this.udMin.Value, (float) this.udMax.Value);
       this.mUpdateBarValues = true;
