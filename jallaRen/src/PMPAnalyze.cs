@@ -185,15 +185,15 @@ namespace jallaRen
         this.SetMax(this.GetInnerMax());
       // Fractions become deviations. udInnerMin and udMin accept only -100000..0, udInnerMax and
       // udMax only 0..100000; a value outside that range throws.
-      float num1 = this.GetInnerMin() * mostNegative;
-      float num2 = this.GetInnerMax() * mostPositive;
-      float num3 = this.GetMin() * mostNegative;
-      float num4 = this.GetMax() * mostPositive;
-      this.udInnerMax.Value = (Decimal) num2;
-      this.udInnerMin.Value = (Decimal) num1;
-      this.udMax.Value = (Decimal) num4;
-      this.udMin.Value = (Decimal) num3;
-      this.mMesh.SetColorMinMax(num1, num2, num3, num4);
+      float innerMin = this.GetInnerMin() * mostNegative;
+      float innerMax = this.GetInnerMax() * mostPositive;
+      float min = this.GetMin() * mostNegative;
+      float max = this.GetMax() * mostPositive;
+      this.udInnerMax.Value = (Decimal) innerMax;
+      this.udInnerMin.Value = (Decimal) innerMin;
+      this.udMax.Value = (Decimal) max;
+      this.udMin.Value = (Decimal) min;
+      this.mMesh.SetColorMinMax(innerMin, innerMax, min, max);
       this.mUpdateTextValues = true;
       ((IModelDoc2) this.mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
     }
