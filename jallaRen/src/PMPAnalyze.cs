@@ -74,15 +74,15 @@ namespace jallaRen
           SelectionMgr selectionMgr = (SelectionMgr) target.SelectionManager;
           PartDoc partDoc = (PartDoc) target;
           // -1 asks for every body type; true keeps only visible bodies.
-          object[] array1 = (object[]) partDoc.GetBodies2(-1, true);
-          if (array1 == null)
+          object[] bodies = (object[]) partDoc.GetBodies2(-1, true);
+          if (bodies == null)
             return;
           List<GLPoint3> pointsGL = new List<GLPoint3>();
           List<GLFace> facesGL = new List<GLFace>();
-          for (int index = 0; index < array1.Length; ++index)
+          for (int index = 0; index < bodies.Length; ++index)
           {
-            Body2 myBody = (Body2) array1[index];
-            this.mAddin.AddBodyToPointFaces(myBody, ref pointsGL, ref facesGL);
+            Body2 body = (Body2) bodies[index];
+            this.mAddin.AddBodyToPointFaces(body, ref pointsGL, ref facesGL);
           }
           // With no bodies or points the compare model is not set and no colours are drawn.
           if (pointsGL.Count == 0)
@@ -272,23 +272,23 @@ namespace jallaRen
       // facets.
       tessellation.MaxFacetWidth = (double) boxDiagonal * 0.0075;
       tessellation.Tessellate();
-      int num1 = (int) tessellation.GetVertexCount();
-      int num2 = (int) tessellation.GetFacetCount();
+      int vertexCount = (int) tessellation.GetVertexCount();
+      int facetCount = (int) tessellation.GetFacetCount();
       List<GLPoint3> pointsGL = new List<GLPoint3>();
       List<GLPoint3> pointsTo = new List<GLPoint3>();
-      pointsTo.Capacity = num1;
-      for (int index = 0; index < num1; ++index)
+      pointsTo.Capacity = vertexCount;
+      for (int index = 0; index < vertexCount; ++index)
       {
-        double[] numArray1 = (double[]) tessellation.GetVertexPoint(index);
-        pointsTo.Add(new GLPoint3(numArray1[0], numArray1[1], numArray1[2]));
+        double[] vertexPoint = (double[]) tessellation.GetVertexPoint(index);
+        pointsTo.Add(new GLPoint3(vertexPoint[0], vertexPoint[1], vertexPoint[2]));
       }
       List<GLFace> facesTo = new List<GLFace>();
-      facesTo.Capacity = num2;
-      Face2 face2_1 = (Face2) swBody.GetFirstFace();
-      int[] numArray2 = new int[3];
-      while (face2_1 != null)
+      facesTo.Capacity = facetCount;
+      Face2 face = (Face2) swBody.GetFirstFace();
+      int[] corners = new int[3];
+      while (face != null)
       {
-        int[] faceFacets = (int[]) tessellation.GetFaceFacets(face2_1);
+        int[] faceFacets = (int[]) tessellation.GetFaceFacets(face);
         int length1 = faceFacets.Length;
         for (int index1 = 0; index1 < length1; ++index1)
         {
@@ -297,13 +297,13 @@ namespace jallaRen
           for (int index2 = 0; index2 < 3; ++index2)
           {
             int[] finVertices = (int[]) tessellation.GetFinVertices(facetFins[index2]);
-            double[] numArray3 = (double[]) tessellation.GetVertexPoint(finVertices[0]);
-            pointsGL.Add(new GLPoint3(numArray3[0], numArray3[1], numArray3[2]));
-            numArray2[index2] = finVertices[0];
+            double[] cornerPoint = (double[]) tessellation.GetVertexPoint(finVertices[0]);
+            pointsGL.Add(new GLPoint3(cornerPoint[0], cornerPoint[1], cornerPoint[2]));
+            corners[index2] = finVertices[0];
           }
-          facesTo.Add(new GLFace(numArray2[0], numArray2[1], numArray2[2]));
+          facesTo.Add(new GLFace(corners[0], corners[1], corners[2]));
         }
-        face2_1 = (Face2) face2_1.GetNextFace();
+        face = (Face2) face.GetNextFace();
       }
       // When the body has no facets, the compare model is left unchanged.
       if (pointsGL.Count == 0)
