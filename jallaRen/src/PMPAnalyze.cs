@@ -36,7 +36,7 @@ namespace jallaRen
 
     public Form GetForm()
     {
-      return (Form) this;
+      return this;
     }
 
     public void SetAddin(SwAddin aAddin)
@@ -128,14 +128,14 @@ namespace jallaRen
 
     private void SetInnerMax(float aValue)
     {
-      this.tbInnerMax.Value = (int) ((double) this.tbInnerMax.Maximum * (double) aValue);
+      this.tbInnerMax.Value = (int) ((double) this.tbInnerMax.Maximum * aValue);
     }
 
     private void SetInnerMin(float aValue)
     {
       // Inverse of GetInnerMin: SetInnerMin(0.1f) puts the slider at 90. The fraction must be
       // 0..1, since TrackBar.Value throws outside 0..Maximum.
-      this.tbInnerMin.Value = (int) Math.Round((double) this.tbInnerMin.Maximum * (1.0 - (double) aValue));
+      this.tbInnerMin.Value = (int) Math.Round(this.tbInnerMin.Maximum * (1.0 - aValue));
     }
 
     private float GetMax()
@@ -150,12 +150,12 @@ namespace jallaRen
 
     private void SetMax(float aValue)
     {
-      this.tbMax.Value = (int) ((double) this.tbMax.Maximum * (double) aValue);
+      this.tbMax.Value = (int) ((double) this.tbMax.Maximum * aValue);
     }
 
     private void SetMin(float aValue)
     {
-      this.tbMin.Value = (int) Math.Round((double) this.tbMin.Maximum * (1.0 - (double) aValue));
+      this.tbMin.Value = (int) Math.Round(this.tbMin.Maximum * (1.0 - aValue));
     }
 
     private void tb_Scroll(object sender, EventArgs e)
@@ -175,13 +175,13 @@ namespace jallaRen
       this.mMesh.GetCompareStats(ref mostNegative, ref mostPositive);
       // After these checks the inner fraction never exceeds the outer one on either side, keeping
       // the tolerance band inside the limits.
-      if ((double) this.GetInnerMin() > (double) this.GetMin())
+      if (this.GetInnerMin() > this.GetMin())
         this.SetInnerMin(this.GetMin());
-      if ((double) this.GetInnerMax() > (double) this.GetMax())
+      if (this.GetInnerMax() > this.GetMax())
         this.SetInnerMax(this.GetMax());
-      if ((double) this.GetMin() < (double) this.GetInnerMin())
+      if (this.GetMin() < this.GetInnerMin())
         this.SetMin(this.GetInnerMin());
-      if ((double) this.GetMax() < (double) this.GetInnerMax())
+      if (this.GetMax() < this.GetInnerMax())
         this.SetMax(this.GetInnerMax());
       // Fractions become deviations. udInnerMin and udMin accept only -100000..0, udInnerMax and
       // udMax only 0..100000; a value outside that range throws.
@@ -208,13 +208,13 @@ namespace jallaRen
       this.mMesh.GetCompareStats(ref mostNegative, ref mostPositive);
       // The fields are first held to the compare stats, then the inner band is held inside the
       // outer limits.
-      if ((double) (float) this.udInnerMin.Value < (double) mostNegative)
+      if ((float) this.udInnerMin.Value < mostNegative)
         this.udInnerMin.Value = (Decimal) mostNegative;
-      if ((double) (float) this.udMin.Value < (double) mostNegative)
+      if ((float) this.udMin.Value < mostNegative)
         this.udMin.Value = (Decimal) mostNegative;
-      if ((double) (float) this.udInnerMax.Value > (double) mostPositive)
+      if ((float) this.udInnerMax.Value > mostPositive)
         this.udInnerMax.Value = (Decimal) mostPositive;
-      if ((double) (float) this.udMax.Value > (double) mostPositive)
+      if ((float) this.udMax.Value > mostPositive)
         this.udMax.Value = (Decimal) mostPositive;
       if (this.udInnerMin.Value < this.udMin.Value)
         this.udInnerMin.Value = this.udMin.Value;
@@ -225,7 +225,7 @@ namespace jallaRen
       if (this.udMax.Value < this.udInnerMax.Value)
         this.udMax.Value = this.udInnerMax.Value;
       // A zero stat would divide by zero, so both sliders on that side go to 0 instead.
-      if ((double) mostNegative == 0.0)
+      if (mostNegative == 0.0f)
       {
         this.SetInnerMin(0.0f);
         this.SetMin(0.0f);
@@ -236,7 +236,7 @@ namespace jallaRen
         this.SetInnerMin((float) this.udInnerMin.Value / mostNegative);
         this.SetMin((float) this.udMin.Value / mostNegative);
       }
-      if ((double) mostPositive == 0.0)
+      if (mostPositive == 0.0f)
       {
         this.SetInnerMax(0.0f);
         this.SetMax(0.0f);
@@ -253,7 +253,7 @@ namespace jallaRen
 
     public void CompareBodyMesh(PLMesh mesh, Body2 swBody)
     {
-      Tessellation tessellation = (Tessellation) swBody.GetTessellation((object) null);
+      Tessellation tessellation = (Tessellation) swBody.GetTessellation(null);
       double[] bodyBox = (double[]) swBody.GetBodyBox();
       MathPoint boxCorner1 = MathUtil.MPFromReal(bodyBox[0], bodyBox[1], bodyBox[2]);
       MathPoint boxCorner2 = MathUtil.MPFromReal(bodyBox[3], bodyBox[4], bodyBox[5]);
@@ -270,10 +270,10 @@ namespace jallaRen
       tessellation.SurfacePlaneTolerance = surfacePlaneTolerance;
       // Facets are at most 0.75% of the bounding-box diagonal, so a 200 mm diagonal gives 1.5 mm
       // facets.
-      tessellation.MaxFacetWidth = (double) boxDiagonal * 0.0075;
+      tessellation.MaxFacetWidth = boxDiagonal * 0.0075;
       tessellation.Tessellate();
-      int vertexCount = (int) tessellation.GetVertexCount();
-      int facetCount = (int) tessellation.GetFacetCount();
+      int vertexCount = tessellation.GetVertexCount();
+      int facetCount = tessellation.GetFacetCount();
       List<GLPoint3> pointsGL = new List<GLPoint3>();
       List<GLPoint3> pointsTo = new List<GLPoint3>();
       pointsTo.Capacity = vertexCount;
