@@ -1,5 +1,6 @@
 using PL;
 using SolidWorks.Interop.sldworks;
+using SolidWorks.Interop.swconst;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -73,8 +74,8 @@ namespace jallaRen
           ModelDoc2 target = (ModelDoc2) this.mAddin.SwApp.ActiveDoc;
           SelectionMgr selectionMgr = (SelectionMgr) target.SelectionManager;
           PartDoc partDoc = (PartDoc) target;
-          // -1 asks for every body type; true keeps only visible bodies.
-          object[] bodies = (object[]) partDoc.GetBodies2(-1, true);
+          // true keeps only visible bodies.
+          object[] bodies = (object[]) partDoc.GetBodies2((int) swBodyType_e.swAllBodies, true);
           if (bodies == null)
             return;
           List<GLPoint3> pointsGL = new List<GLPoint3>();
