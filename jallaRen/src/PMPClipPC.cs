@@ -146,8 +146,7 @@ namespace jallaRen
         {
             // Erasing cannot be undone, so it is only offered when something is clipped. The page
             // closes afterwards because Reset has nothing left to restore.
-            var isclipped = mAddin.Render.IsClipped();
-            if(isclipped)
+            if(mAddin.Render.IsClipped())
             {
                 if (MessageBox.Show("Are you sure you want to erase clipped points? Points inside of sphere will remain and Pointcloud cannot be reset after this. Remaining points will be recentered", "Save New PointCloud Volume", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
