@@ -246,8 +246,6 @@ namespace jallaRen
             mAddin.Render.ProjectPointToPlane(unitVector, randomPlaneCenter,
                                             randomSecondPlanePoint, ref projectedPoint2);
 
-            var z = randomPlaneCenter;
-
             glPlane.x0 = projectedPoint1.x;
             glPlane.y0 = projectedPoint1.y;
             glPlane.z0 = projectedPoint1.z;
@@ -256,9 +254,9 @@ namespace jallaRen
             glPlane.y1 = projectedPoint2.y;
             glPlane.z1 = projectedPoint2.z;
 
-            glPlane.x2 = z.x;
-            glPlane.y2 = z.y;
-            glPlane.z2 = z.z;
+            glPlane.x2 = randomPlaneCenter.x;
+            glPlane.y2 = randomPlaneCenter.y;
+            glPlane.z2 = randomPlaneCenter.z;
 
             glPlane.format = PL.PlaneFormat.ThreePoints;
 
