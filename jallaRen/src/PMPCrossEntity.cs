@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using SolidWorks.Interop.sldworks;
 using jallaRen.Properties;
-using Math = System.Math;
 
 namespace jallaRen
 {
