@@ -332,7 +332,7 @@ namespace jallaRen
         }
 
         /// <summary>
-        /// enable=true starts a pick in Padding select mode; false ends it. success only ever sets
+        /// enable=true starts a pick in Point select mode; false ends it. success only ever sets
         /// the label to "Set", so a cancelled pick keeps an earlier "Set".
         /// </summary>
         private void EnableCubeWidthButton(bool enable, bool success)
