@@ -24,7 +24,7 @@ namespace jallaRen
             CenterPoint = 3
         }
         /// <summary>
-        /// None means no capture is running and the renderer's select mode should be kModeNone.
+        /// None means no capture is running and the renderer's select mode should be SelectMode.None.
         /// </summary>
         private PlaneMode mCurrentMode = PlaneMode.None;
 
