@@ -290,8 +290,7 @@ namespace jallaRen
       while (face != null)
       {
         int[] faceFacets = (int[]) tessellation.GetFaceFacets(face);
-        int length1 = faceFacets.Length;
-        for (int index1 = 0; index1 < length1; ++index1)
+        for (int index1 = 0; index1 < faceFacets.Length; ++index1)
         {
           int[] facetFins = (int[]) tessellation.GetFacetFins(faceFacets[index1]);
           // Each facet has three fins, and the first vertex of each fin is one triangle corner.
