@@ -290,16 +290,16 @@ namespace jallaRen
       while (face != null)
       {
         int[] faceFacets = (int[]) tessellation.GetFaceFacets(face);
-        for (int index1 = 0; index1 < faceFacets.Length; ++index1)
+        for (int facet = 0; facet < faceFacets.Length; ++facet)
         {
-          int[] facetFins = (int[]) tessellation.GetFacetFins(faceFacets[index1]);
+          int[] facetFins = (int[]) tessellation.GetFacetFins(faceFacets[facet]);
           // Each facet has three fins, and the first vertex of each fin is one triangle corner.
-          for (int index2 = 0; index2 < 3; ++index2)
+          for (int fin = 0; fin < 3; ++fin)
           {
-            int[] finVertices = (int[]) tessellation.GetFinVertices(facetFins[index2]);
+            int[] finVertices = (int[]) tessellation.GetFinVertices(facetFins[fin]);
             double[] cornerPoint = (double[]) tessellation.GetVertexPoint(finVertices[0]);
             pointsGL.Add(new GLPoint3(cornerPoint[0], cornerPoint[1], cornerPoint[2]));
-            corners[index2] = finVertices[0];
+            corners[fin] = finVertices[0];
           }
           facesTo.Add(new GLFace(corners[0], corners[1], corners[2]));
         }
