@@ -401,7 +401,7 @@ namespace jallaRen
         /// The button toggles. A second click cancels its own pick, and a new pick starts only when
         /// no other pick is pending. Clicking while a different pick is pending does nothing.
         /// </summary>
-        private void btnSetPlane_Click(object sender, EventArgs e)
+        private void btnSetCubeWidth_Click(object sender, EventArgs e)
         {
             if (mCurrentMode == PointMode.CubeWidth)
             {
@@ -413,7 +413,7 @@ namespace jallaRen
             }
         }
         
-        private void btnSetPlaneHeight_Click(object sender, EventArgs e)
+        private void btnSetCubeLength_Click(object sender, EventArgs e)
         {
             if (mCurrentMode == PointMode.CubeLength)
             {
@@ -424,7 +424,7 @@ namespace jallaRen
                 EnableCubeLengthButton(true, false);
             }
         }
-        private void btnSetHeightPoint_Click(object sender, EventArgs e)
+        private void btnSetCubeDepth_Click(object sender, EventArgs e)
         {
             if (mCurrentMode == PointMode.CubeDepth)
             {
@@ -650,7 +650,7 @@ namespace jallaRen
             this.btnSetCubeWidth.TabIndex = 31;
             this.btnSetCubeWidth.Text = "Set Width";
             this.btnSetCubeWidth.UseVisualStyleBackColor = true;
-            this.btnSetCubeWidth.Click += new System.EventHandler(this.btnSetPlane_Click);
+            this.btnSetCubeWidth.Click += new System.EventHandler(this.btnSetCubeWidth_Click);
             // 
             // labelCubeDepth
             // 
@@ -678,7 +678,7 @@ namespace jallaRen
             this.btnSetCubeDepth.TabIndex = 34;
             this.btnSetCubeDepth.Text = "Set Depth(Height)";
             this.btnSetCubeDepth.UseVisualStyleBackColor = true;
-            this.btnSetCubeDepth.Click += new System.EventHandler(this.btnSetHeightPoint_Click);
+            this.btnSetCubeDepth.Click += new System.EventHandler(this.btnSetCubeDepth_Click);
             // 
             // groupBox1
             // 
@@ -951,7 +951,7 @@ namespace jallaRen
             this.btnSetCubeLength.TabIndex = 34;
             this.btnSetCubeLength.Text = "Set Length";
             this.btnSetCubeLength.UseVisualStyleBackColor = true;
-            this.btnSetCubeLength.Click += new System.EventHandler(this.btnSetPlaneHeight_Click);
+            this.btnSetCubeLength.Click += new System.EventHandler(this.btnSetCubeLength_Click);
             // 
             // label2
             // 
