@@ -270,7 +270,7 @@ namespace jallaRen
                 // Only a mesh in the current selection is checked; with no selection or no
                 // document the delete goes ahead without a prompt.
                 PL.PLMesh mesh = SwAddin.I.GetSelectedMesh();
-                if ((object)mesh == null)
+                if (mesh == null)
                     return 0;
                 // A mesh whose document GUID differs from the active document's belongs to another
                 // document, such as a component, and returning -1 cancels the delete command.

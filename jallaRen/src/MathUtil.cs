@@ -70,13 +70,13 @@ namespace jallaRen
         /// </summary>
         public static void MTMultiply(MathTransform transform, GLPoint3 inPoint, SketchPoint outPoint)
         {
-            MathPoint point = MTMultiply(transform, (double)inPoint.x, (double)inPoint.y, (double)inPoint.z);
+            MathPoint point = MTMultiply(transform, inPoint.x, inPoint.y, inPoint.z);
             outPoint.SetCoords(((double[])point.ArrayData)[0], ((double[])point.ArrayData)[1], ((double[])point.ArrayData)[2]);
         }
 
         public static GLPoint3 MTMultiply(MathTransform transform, GLPoint3 inPoint)
         {
-            MathPoint point = MTMultiply(transform, (double)inPoint.x, (double)inPoint.y, (double)inPoint.z);
+            MathPoint point = MTMultiply(transform, inPoint.x, inPoint.y, inPoint.z);
             return new GLPoint3(((double[])point.ArrayData)[0], ((double[])point.ArrayData)[1], ((double[])point.ArrayData)[2]);
         }
 
