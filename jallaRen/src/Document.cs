@@ -726,7 +726,7 @@ namespace jallaRen
             if (!SwAddin.I.FeatureToMesh(Feature, out doc, out mesh))
                 return 0;
             RenderMode renderMode = RenderMode.Normal;
-            // Any state other than suppress, including unsuppress, returns the mesh to DEFAULT
+            // Any state other than suppress, including unsuppress, returns the mesh to Normal
             // rendering.
             if ((swFeatureSuppressionAction_e)NewSuppressionState == swFeatureSuppressionAction_e.swSuppressFeature)
                 renderMode = RenderMode.Hidden;
