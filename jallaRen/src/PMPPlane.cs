@@ -304,7 +304,7 @@ namespace jallaRen
             ((IModelDoc2) mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
 
-        private void checkBoxHideTexture_CheckedChanged(object sender, EventArgs e)
+        private void checkBoxDisableTextureColor_CheckedChanged(object sender, EventArgs e)
         {
             mAddin.Render.DisableTextureColor(((CheckBox)sender).Checked);
             ((IModelDoc2) mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
@@ -477,7 +477,7 @@ namespace jallaRen
             this.checkBoxDisableTextureColor.TabIndex = 34;
             this.checkBoxDisableTextureColor.Text = "Disable Texture Color";
             this.checkBoxDisableTextureColor.UseVisualStyleBackColor = true;
-            this.checkBoxDisableTextureColor.CheckedChanged += new System.EventHandler(this.checkBoxHideTexture_CheckedChanged);
+            this.checkBoxDisableTextureColor.CheckedChanged += new System.EventHandler(this.checkBoxDisableTextureColor_CheckedChanged);
             // 
             // PMPPlane
             // 

@@ -73,8 +73,8 @@ namespace jallaRen
             cbEntityType.SelectedIndex = 0;
             // Remembered so that closing can put the texture state back.
             prevDisableTextureColor = mAddin.Render.IsDisableTextureColor();
-            // Setting Checked fires checkBoxHideTexture_CheckedChanged, which applies the same
-            // state again.
+            // Setting Checked fires checkBoxDisableTextureColor_CheckedChanged, which applies the
+            // same state again.
             if (mAddin.Render.IsDisableTextureColor())
             {
                 checkBoxDisableTextureColor.Checked = true;
@@ -380,7 +380,7 @@ namespace jallaRen
             }
         }
 
-        private void checkBoxHideTexture_CheckedChanged(object sender, EventArgs e) {
+        private void checkBoxDisableTextureColor_CheckedChanged(object sender, EventArgs e) {
             mAddin.Render.DisableTextureColor(((CheckBox)sender).Checked);
             ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
@@ -509,7 +509,7 @@ namespace jallaRen
             this.checkBoxDisableTextureColor.TabIndex = 16;
             this.checkBoxDisableTextureColor.Text = "Disable Texture Color";
             this.checkBoxDisableTextureColor.UseVisualStyleBackColor = true;
-            this.checkBoxDisableTextureColor.CheckedChanged += new System.EventHandler(this.checkBoxHideTexture_CheckedChanged);
+            this.checkBoxDisableTextureColor.CheckedChanged += new System.EventHandler(this.checkBoxDisableTextureColor_CheckedChanged);
             // 
             // PMPPoints
             // 
