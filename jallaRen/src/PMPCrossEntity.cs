@@ -265,7 +265,7 @@ namespace jallaRen
             ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
 
-        private void btnCreateCenterPoints_Click(object sender, EventArgs e)
+        private void btnGenerateCenterPoints_Click(object sender, EventArgs e)
         {
             var swDoc = (ModelDoc2)mAddin.SwApp.ActiveDoc;
             var swSelectionMgr = (SelectionMgr)swDoc.SelectionManager;
@@ -823,7 +823,7 @@ namespace jallaRen
             this.btnGenerateCenterPoints.TabIndex = 45;
             this.btnGenerateCenterPoints.Text = "Create Plane Points";
             this.btnGenerateCenterPoints.UseVisualStyleBackColor = true;
-            this.btnGenerateCenterPoints.Click += new EventHandler(this.btnCreateCenterPoints_Click);
+            this.btnGenerateCenterPoints.Click += new EventHandler(this.btnGenerateCenterPoints_Click);
             // 
             // btnResetEntities
             // 
