@@ -175,12 +175,12 @@ namespace jallaRen
             btnSetCubeDepth.Text = btnDepthLabel;
 
             GLPoint3 p1 = new GLPoint3() , p2 = new GLPoint3();
-            GLPoint3 plane = new GLPoint3();
-            GLPoint3 height = new GLPoint3();
+            GLPoint3 lengthPoint = new GLPoint3();
+            GLPoint3 depthPoint = new GLPoint3();
 
             mAddin.Render.GetClipCubeBaseLine(ref p1, ref p2);
-            mAddin.Render.GetClipCubePlaneHeight(ref plane);
-            mAddin.Render.GetClipCubeCubeHeight(ref height);
+            mAddin.Render.GetClipCubePlaneHeight(ref lengthPoint);
+            mAddin.Render.GetClipCubeCubeHeight(ref depthPoint);
 
             // The renderer keeps the cube between openings, so the labels are rebuilt from its
             // stored points. An all-zero point counts as not set, so width needs both endpoints to
@@ -190,14 +190,14 @@ namespace jallaRen
                 labelCubeWidth.Text = "Set";
             }
 
-            if(!isZero(plane))
+            if(!isZero(lengthPoint))
             {
                 labelCubeLength.Text = "Set";
             }
 
             // Depth is the last pick. Once it exists, the face nudges, clip and erase are usable.
             // Without it they are disabled even if width and length are set.
-            if(!isZero(height))
+            if(!isZero(depthPoint))
             {
                 labelCubeDepth.Text = "Set";
                 EnableCubeOnlyFeatures(true);
