@@ -72,7 +72,6 @@ namespace jallaRen
           this.SetMax(1f);
           this.SetMin(1f);
           ModelDoc2 target = (ModelDoc2) this.mAddin.SwApp.ActiveDoc;
-          SelectionMgr selectionMgr = (SelectionMgr) target.SelectionManager;
           PartDoc partDoc = (PartDoc) target;
           // true keeps only visible bodies.
           object[] bodies = (object[]) partDoc.GetBodies2((int) swBodyType_e.swAllBodies, true);

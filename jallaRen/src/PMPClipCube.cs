@@ -159,8 +159,6 @@ namespace jallaRen
             // renderer state is touched.
             if (mAddin.mUserPage.GetPMP_PartOnlyMesh() == null) { mAddin.mUserPage.Close(false); return; }
 
-            ModelDoc2 activeDoc = (ModelDoc2)mAddin.SwApp.ActiveDoc;
-
             mAddin.Render.SetShowClipCubePreview(true);
 
             // Setting Value fires ValueChanged only when the value differs, and that handler is

@@ -40,8 +40,6 @@ namespace jallaRen
                 return;
             }
             
-            ModelDoc2 CurrentModel = (ModelDoc2)mAddin.SwApp.ActiveDoc;
-
             mAddin.Render.SetClipRadius(1.0f);
             mAddin.Render.SetShowClipPreview(true);
             mAddin.Render.SetSelectMode(PL.SelectMode.Point);
@@ -76,11 +74,6 @@ namespace jallaRen
         /// </summary>
         private void UpdateClipVolume()
         {
-
-            ModelDoc2 CurrentModel = (ModelDoc2)mAddin.SwApp.ActiveDoc;
-
-            SelectionMgr SwSelMgr = (SelectionMgr)CurrentModel.SelectionManager;
-            SketchManager vSketch = CurrentModel.SketchManager;
 
             List<GLPoint3> vPoints = null;
 

@@ -268,7 +268,6 @@ namespace jallaRen
         private void btnGenerateCenterPoints_Click(object sender, EventArgs e)
         {
             var swDoc = (ModelDoc2)mAddin.SwApp.ActiveDoc;
-            var swSelectionMgr = (SelectionMgr)swDoc.SelectionManager;
             var swModelDocSkMgr = swDoc.SketchManager;
 
             // Closed first so the points go into a new 3D sketch, not into whatever sketch was
@@ -306,7 +305,6 @@ namespace jallaRen
             }
 
             var swDoc = (ModelDoc2)mAddin.SwApp.ActiveDoc;
-            var swSelectionMgr = (SelectionMgr)swDoc.SelectionManager;
             var swModelDocSkMgr = swDoc.SketchManager;
 
             // The sketch is closed after the points are made, before they are selected.
