@@ -95,8 +95,7 @@ namespace jallaRen
             mAddin.Render.SetSelectMode(PL.SelectMode.None);
             mAddin.CloseActiveSketch();
             
-            var vRad = (float)upClipRadius.Value;
-            mAddin.Render.ClipVolume(vRad, vPoints[0].x, vPoints[0].y, vPoints[0].z, cbCenterClip.Checked);
+            mAddin.Render.ClipVolume((float)upClipRadius.Value, vPoints[0].x, vPoints[0].y, vPoints[0].z, cbCenterClip.Checked);
             mAddin.Render.ClearSelect();
             mAddin.UpdateVisibleBox();
             ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
