@@ -137,10 +137,9 @@ namespace jallaRen
             {
                 return null;
             }
-            string guid = doc.mDocumentGUID;
             // A mesh whose document GUID differs from the active document belongs to a component
             // shown inside an assembly, so part-only operations refuse it.
-            if (mesh.DocumentGUID() != guid)
+            if (mesh.DocumentGUID() != doc.mDocumentGUID)
             {
                 MessageBox.Show(
                     "Cannot operate this on Assembly components. Please operate on the original file.",
