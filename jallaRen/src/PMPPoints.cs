@@ -328,8 +328,7 @@ namespace jallaRen
                 if (selectMgr.GetSelectedObjectType3(1+i, -1) == (int)swSelectType_e.swSelSKETCHES)
                 {
                     Feature f = (Feature)selectMgr.GetSelectedObject6(1 + i, -1);
-                    skf = f.GetSpecificFeature2();
-                    return skf;
+                    return f.GetSpecificFeature2();
                 }
             }
             return null;
