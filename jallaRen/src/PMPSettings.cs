@@ -160,8 +160,8 @@ namespace jallaRen
             if (modelDoc is PartDoc)
             {
                 PartDoc part = (PartDoc)mAddin.SwApp.ActiveDoc;
-                // Passing -1 asks for bodies of every type, visible ones only.
-                object[] bodies = part.GetBodies2(-1, true);
+                // swAllBodies asks for bodies of every type, visible ones only.
+                object[] bodies = part.GetBodies2((int)swBodyType_e.swAllBodies, true);
 
                 if (bodies != null)
                     body2SCollections.AddRange(bodies);
@@ -178,7 +178,7 @@ namespace jallaRen
                 {
                     foreach (IComponent2 aComponent in components)
                     {
-                        object[] bodies = aComponent.GetBodies2(-1);
+                        object[] bodies = aComponent.GetBodies2((int)swBodyType_e.swAllBodies);
 
                         if (bodies != null)
                         {
