@@ -165,7 +165,6 @@ public partial class PMPSection : System.Windows.Forms.Form, PMPInterface
             System.Collections.Generic.List<PL.GLSegment> aSegs;
 
             aModel = (ModelDoc2)mAddin.SwApp.ActiveDoc;
-            SelectionMgr mySelection = (SelectionMgr)aModel.SelectionManager;
             myManager = aModel.SketchManager;
             mAddin.Render.PlaneFromPreview(ref myPl);
             aPoints = mAddin.Render.SlicePoints(myPl);
