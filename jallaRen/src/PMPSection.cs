@@ -118,9 +118,8 @@ public partial class PMPSection : System.Windows.Forms.Form, PMPInterface
             // never both.
             if (aSegs.Count != 0)
             {
-                foreach(PL.GLSegment mySeg in aSegs)
+                foreach(PL.GLSegment myInsert in aSegs)
                         {
-                            PL.GLSegment myInsert = mySeg;
                             SolidWorks.Interop.sldworks.SketchSegment myPoly = myManager.CreateLine(myInsert.p0.x
                                                                                                    , myInsert.p0.y
                                                                                                    , myInsert.p0.z
@@ -135,9 +134,8 @@ public partial class PMPSection : System.Windows.Forms.Form, PMPInterface
             }
             else if(aPoints.Count != 0)
             {
-                foreach (PL.GLPoint3 myInsert2 in aPoints)
+                foreach (PL.GLPoint3 myPoint in aPoints)
                 {
-                    PL.GLPoint3 myPoint = myInsert2;
                     myManager.CreatePoint(myPoint.x
                                          , myPoint.y
                                          , myPoint.z
