@@ -229,9 +229,9 @@ public partial class PMPSection : System.Windows.Forms.Form, PMPInterface
             }
             else if (aPoints.Count != 0)
             {
-                foreach (PL.GLPoint3 myInsert2 in aPoints)
+                foreach (PL.GLPoint3 mySlicePoint in aPoints)
                 {
-                    PL.GLPoint3 myPoint = myInsert2;
+                    PL.GLPoint3 myPoint = mySlicePoint;
                     MathUtil.MTMultiply(myTranform, ref myPoint.x, ref myPoint.y, ref myPoint.z);
                     myManager.CreatePoint(myPoint.x
                                          , myPoint.y
