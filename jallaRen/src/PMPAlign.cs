@@ -244,12 +244,12 @@ namespace jallaRen
 
 				foreach(IComponent2 swComponent in components)
 				{
-					ModelDoc2 swModelDoc2 = swComponent.GetModelDoc2();
-					if (swModelDoc2 == null || swModelDoc2 is AssemblyDoc)
+					ModelDoc2 swComponentDoc = swComponent.GetModelDoc2();
+					if (swComponentDoc == null || swComponentDoc is AssemblyDoc)
 						continue;
 
-					if(swModelDoc2 is PartDoc)
-						GetPartDocumentVertices((PartDoc)swModelDoc2, ref points, swComponent.Transform2);
+					if(swComponentDoc is PartDoc)
+						GetPartDocumentVertices((PartDoc)swComponentDoc, ref points, swComponent.Transform2);
 				}
 			}
 			else
