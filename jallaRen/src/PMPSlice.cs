@@ -100,20 +100,20 @@ namespace jallaRen
         //Close the plane arrow movement.
         public void HideSliceArrow()
         {
-            DocumentView lDoc = mAddin.DocView;
+            DocumentView docView = mAddin.DocView;
             // Without a document view there is no arrow to hide.
-            if (lDoc == null) return;
-            lDoc.HideSliceArrow();
+            if (docView == null) return;
+            docView.HideSliceArrow();
         }
 
         public void MoveSlicer()
         {
-            DocumentView lDoc = mAddin.DocView;
-            if (lDoc == null) return;
+            DocumentView docView = mAddin.DocView;
+            if (docView == null) return;
 
             // Shows the arrow only when it is hidden and Move is checked. Any other state,
             // including unchecking, hides it.
-            if ((!lDoc.SliceArrowVisible()) && (cbMove.Checked))
+            if ((!docView.SliceArrowVisible()) && (cbMove.Checked))
             {
                 GLPlane plane = new GLPlane();
 
@@ -127,12 +127,12 @@ namespace jallaRen
                 
                 // Recentres the plane so the arrow appears at its middle.
                 mAddin.Render.PlaneToPointNormal(ref plane);
-                lDoc.ShowSliceArrow(plane);
+                docView.ShowSliceArrow(plane);
 
 
             } else
             {
-                lDoc.HideSliceArrow();
+                docView.HideSliceArrow();
             }
 
             ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
