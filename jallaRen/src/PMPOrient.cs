@@ -56,8 +56,7 @@ namespace jallaRen
 			
 			mAddin.UpdateVisibleBox();
 
-			IModelDoc2 model = (IModelDoc2)mAddin.SwApp.ActiveDoc;
-			model.GraphicsRedraw2();
+			((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
 		}
 		public void PMPCloseCancel()
 		{
@@ -67,8 +66,7 @@ namespace jallaRen
 				mMesh.TransformReset();
 			}
 
-			IModelDoc2 model = (IModelDoc2)mAddin.SwApp.ActiveDoc;
-			model.GraphicsRedraw2();
+			((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
 		}
 		public void PMPClose()
 		{
@@ -92,8 +90,7 @@ namespace jallaRen
 					mAddin.Render.SetSelectPlane(plane);
 				}
 
-				IModelDoc2 model = (IModelDoc2)mAddin.SwApp.ActiveDoc;
-				model.GraphicsRedraw2();
+				((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
 			}
 		}
 
@@ -136,8 +133,7 @@ namespace jallaRen
 				SelectModePoints();
 			}
 
-			IModelDoc2 model = (IModelDoc2)mAddin.SwApp.ActiveDoc;
-			model.GraphicsRedraw2();
+			((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
 		}
 
 		private void rbSelectPlane_CheckedChanged( object sender, EventArgs e )
@@ -147,16 +143,14 @@ namespace jallaRen
 				SelectModePlane();
 			}
 
-			IModelDoc2 model = (IModelDoc2)mAddin.SwApp.ActiveDoc;
-			model.GraphicsRedraw2();
+			((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
 		}
 
 		private void ClearPoints_Click( object sender, EventArgs e )
 		{	
 			mAddin.Render.ClearSelect();
 
-			IModelDoc2 model = (IModelDoc2)mAddin.SwApp.ActiveDoc;
-			model.GraphicsRedraw2();
+			((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
 		}
 
 
@@ -198,14 +192,12 @@ namespace jallaRen
 
 			mSelectedSourcePlane = plane;
 			
-			string name = PlaneUtil.GetSelectedPlaneName();
-			labelSelectedSourcePlane.Text = name;
+			labelSelectedSourcePlane.Text = PlaneUtil.GetSelectedPlaneName();
 
 			// Clearing here makes the next assignment start from a fresh selection.
 			mAddin.Render.ClearSelect();
 
-			IModelDoc2 model = (IModelDoc2)mAddin.SwApp.ActiveDoc;
-			model.GraphicsRedraw2();
+			((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
 		}
 
 		private void buttonSetTargetPlane_Click( object sender, EventArgs e )
@@ -219,13 +211,11 @@ namespace jallaRen
 
 			mSelectedTargetPlane = plane;
 			
-			string name = PlaneUtil.GetSelectedPlaneName();
-			labelSelectedTargetPlane.Text = name;
+			labelSelectedTargetPlane.Text = PlaneUtil.GetSelectedPlaneName();
 
 			mAddin.Render.ClearSelect();
 
-			IModelDoc2 model = (IModelDoc2)mAddin.SwApp.ActiveDoc;
-			model.GraphicsRedraw2();
+			((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
 		}
 
 		private void buttonRotateSourceToTarget_Click( object sender, EventArgs e )
@@ -239,8 +229,7 @@ namespace jallaRen
 
 			mMesh.TransformPlane(mSelectedSourcePlane, mSelectedTargetPlane);
 			
-			IModelDoc2 model = (IModelDoc2)mAddin.SwApp.ActiveDoc;
-			model.GraphicsRedraw2();
+			((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
 		}
 
 	}
