@@ -97,8 +97,7 @@ namespace jallaRen
 
             // Redraws so the viewport shows the loaded settings. This needs an open document,
             // because ActiveDoc is used without a null check.
-            IModelDoc2 modelDoc = mAddin.SwApp.ActiveDoc;
-            modelDoc.GraphicsRedraw2();
+            ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
 
         }
 
@@ -273,8 +272,7 @@ namespace jallaRen
 
             mAddin.Render.SetPointRenderSize(aSize);
 
-            IModelDoc2 modelDoc = mAddin.SwApp.ActiveDoc;
-            modelDoc.GraphicsRedraw2();
+            ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
 
         private void upLineWidth_ValueChanged(object sender, EventArgs e)
@@ -284,8 +282,7 @@ namespace jallaRen
             
             mAddin.Render.SetLineWidth(aWidth);
 
-            IModelDoc2 modelDoc = mAddin.SwApp.ActiveDoc;
-            modelDoc.GraphicsRedraw2();
+            ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
 
         private void upSelectedPointSize_ValueChanged(object sender, EventArgs e)
@@ -294,31 +291,27 @@ namespace jallaRen
             mAddin.mSettings.mS.mSelectedPointSize = aSize;
 
             mAddin.Render.SetSelectedPointSize(aSize);
-            IModelDoc2 modelDoc = mAddin.SwApp.ActiveDoc;
-            modelDoc.GraphicsRedraw2();
+            ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
 
         private void checkboxUseMeshTextureColor_CheckedChanged(object sender, EventArgs e)
         {
             // Checked means texture color is used, so the disable flag gets the negation.
             mAddin.Render.DisableTextureColor(!((CheckBox)sender).Checked);
-            IModelDoc2 modelDoc = mAddin.SwApp.ActiveDoc;
-            modelDoc.GraphicsRedraw2();
+            ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
 
         private void chkPointCloudColor_CheckedChanged(object sender, EventArgs e)
         {
             mAddin.Render.SetPointCloudUseMeshColor(this.chkPointCloudColor.Checked);
             mAddin.mSettings.mS.mPointCloudUseMeshColor = chkPointCloudColor.Checked;
-            IModelDoc2 modelDoc = mAddin.SwApp.ActiveDoc;
-            modelDoc.GraphicsRedraw2();
+            ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
 
         private void cbPointAttenuation_CheckedChanged(object sender, EventArgs e)
         {
             mAddin.mSettings.mS.mPointAttenuation = cbPointAttenuation.Checked;
-            IModelDoc2 modelDoc = mAddin.SwApp.ActiveDoc;
-            modelDoc.GraphicsRedraw2();
+            ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
 
         private void bPatchNote_Click(object sender, EventArgs e)
@@ -341,8 +334,7 @@ namespace jallaRen
                 this.mAddin.Render.SetUsePreviousRendering(checkboxUsePreviousRendering.Checked);
                 
 
-                IModelDoc2 modelDoc = mAddin.SwApp.ActiveDoc;
-                modelDoc.GraphicsRedraw2();
+                ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
             }
             
         }
@@ -355,15 +347,13 @@ namespace jallaRen
         private void checkDisableAutoSaveOnRemove_CheckedChanged(object sender, EventArgs e)
         {
             this.mAddin.mSettings.mS.mDisableAutoSaveForRemove = checkDisableAutoSaveOnRemove.Checked;
-            IModelDoc2 modelDoc = mAddin.SwApp.ActiveDoc;
-            modelDoc.GraphicsRedraw2();
+            ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
 
         private void checkDisableImportPrompt_CheckedChanged(object sender, EventArgs e)
         {
             this.mAddin.mSettings.mS.mDefaultImportSettings = this.checkDisableImportPrompt.Checked;
-            IModelDoc2 modelDoc = mAddin.SwApp.ActiveDoc;
-            modelDoc.GraphicsRedraw2();
+            ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
 
         private void buttonOpenPluginManual_Click(object sender, EventArgs e)
@@ -374,8 +364,7 @@ namespace jallaRen
         private void checkBoxFastPointCloudRendering_CheckedChanged(object sender, EventArgs e)
         {
             this.mAddin.mSettings.mS.mFastPointCloudRendering = this.checkBoxFastPointCloudRendering.Checked;
-            IModelDoc2 modelDoc = mAddin.SwApp.ActiveDoc;
-            modelDoc.GraphicsRedraw2();
+            ((IModelDoc2)mAddin.SwApp.ActiveDoc).GraphicsRedraw2();
         }
     }
 }
