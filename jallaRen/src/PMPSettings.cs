@@ -211,7 +211,7 @@ namespace jallaRen
                 mAddin.AddBodyToPointFaces((Body2)body2SCollections[i], ref points, ref faces);
                 // The float cast keeps the ratio from dropping to zero in integer division. With 3
                 // bodies the bar goes 33, 66, 100.
-                mAddin.Render.UpdateProgressBar((int)(((float)(i + 1) / (float)body2SCollections.Count) * 100.0f));
+                mAddin.Render.UpdateProgressBar((int)(((float)(i + 1) / body2SCollections.Count) * 100.0f));
             }
             mAddin.Render.UpdateProgressBar(100);
 
