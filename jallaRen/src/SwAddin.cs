@@ -417,24 +417,24 @@ namespace jallaRen
 					// These indices follow the registration order. For example, 0 is ImportMesh, 8
 					// is CreatePoints and 20 is Settings. Those buttons show text below the icon,
 					// and the rest show it beside the icon.
-					tabTextDisplayStyleBoth[0] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
-					tabTextDisplayStyleBoth[8] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
-					tabTextDisplayStyleBoth[9] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
-					tabTextDisplayStyleBoth[10] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
-					tabTextDisplayStyleBoth[11] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
-					tabTextDisplayStyleBoth[12] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
-					tabTextDisplayStyleBoth[13] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
-					tabTextDisplayStyleBoth[14] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
-					tabTextDisplayStyleBoth[7] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
-					tabTextDisplayStyleBoth[20] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
+					tabTextDisplayStyleBoth[(int)MenuItemIds.ImportMesh] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
+					tabTextDisplayStyleBoth[(int)MenuItemIds.CreatePoints] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
+					tabTextDisplayStyleBoth[(int)MenuItemIds.CreatePlane] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
+					tabTextDisplayStyleBoth[(int)MenuItemIds.CrossSectionEntity] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
+					tabTextDisplayStyleBoth[(int)MenuItemIds.Slice] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
+					tabTextDisplayStyleBoth[(int)MenuItemIds.SnapPoint] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
+					tabTextDisplayStyleBoth[(int)MenuItemIds.FitSketch] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
+					tabTextDisplayStyleBoth[(int)MenuItemIds.ProjectPoint] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
+					tabTextDisplayStyleBoth[(int)MenuItemIds.AlignMesh] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
+					tabTextDisplayStyleBoth[(int)MenuItemIds.Settings] = (int)swCommandTabButtonTextDisplayStyle_e.swCommandTabButton_TextBelow;
 					cmdBox.AddCommands(cmdIDSw, tabTextDisplayStyleBoth);
 
 					//add separator for viewing convenience
-					cmdBox = cmdTab.AddSeparator(cmdBox, cmdIDSw[4]);
-					cmdBox = cmdTab.AddSeparator(cmdBox, cmdIDSw[8]);
-					cmdBox = cmdTab.AddSeparator(cmdBox, cmdIDSw[11]);
-					cmdBox = cmdTab.AddSeparator(cmdBox, cmdIDSw[15]);
-					cmdBox = cmdTab.AddSeparator(cmdBox, cmdIDSw[20]);
+					cmdBox = cmdTab.AddSeparator(cmdBox, cmdIDSw[(int)MenuItemIds.MoveMesh]);
+					cmdBox = cmdTab.AddSeparator(cmdBox, cmdIDSw[(int)MenuItemIds.CreatePoints]);
+					cmdBox = cmdTab.AddSeparator(cmdBox, cmdIDSw[(int)MenuItemIds.Slice]);
+					cmdBox = cmdTab.AddSeparator(cmdBox, cmdIDSw[(int)MenuItemIds.HideAllMeshes]);
+					cmdBox = cmdTab.AddSeparator(cmdBox, cmdIDSw[(int)MenuItemIds.Settings]);
 				}
 			}
 
