@@ -851,7 +851,6 @@ namespace jallaRen
 		public bool CloseActiveSketch()
 		{
 			ModelDoc2 swModel = SwApp.ActiveDoc;
-			SelectionMgr selMgr = swModel.SelectionManager;
 			SketchManager scMgr = swModel.SketchManager;
 			if (scMgr == null)
 			{
