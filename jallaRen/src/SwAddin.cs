@@ -1812,7 +1812,6 @@ namespace jallaRen
 			int numVertices = meshTess.GetVertexCount();
 			int numFacets = meshTess.GetFacetCount();
 
-			int numFacetFace;
 			int[] faceFacets, facetFins, finVertices;
 			double[] coords;
 
@@ -1839,8 +1838,7 @@ namespace jallaRen
 				faceFacets = meshTess.GetFaceFacets(fcFace);
 				if (faceFacets != null)
 				{
-					numFacetFace = faceFacets.Length;
-					for (var j = 0; j < numFacetFace; j++)
+					for (var j = 0; j < faceFacets.Length; j++)
 					{
 						// Each facet has three fins. The first vertex of each fin is taken as one
 						// triangle corner, so the three fins give the three corners in order.
