@@ -88,15 +88,15 @@ namespace jallaRen
             if (sketch == null || sketch.Is3D())
                 return false;
             int returnType = 0;
-            object refPlane = sketch.GetReferenceEntity(ref returnType);
-            if (refPlane == null)
+            object referenceEntity = sketch.GetReferenceEntity(ref returnType);
+            if (referenceEntity == null)
                 return false;
 
             // A sketch may sit on a reference plane or on a face; any other reference type returns
             // false.
             if (returnType == (int)swReferenceEntityType_e.swReferenceEntity_Plane)
             {
-                Feature feature = refPlane as Feature;
+                Feature feature = referenceEntity as Feature;
                 RefPlane plane = feature.GetSpecificFeature2();
                 aGlPlane = new GLPlane();
                 MathUtil.RefPlaneToGlPlane(plane, ref aGlPlane);
@@ -104,7 +104,7 @@ namespace jallaRen
             }
             if (returnType == (int)swReferenceEntityType_e.swReferenceEntity_Face)
             {
-                Face face = refPlane as Face;
+                Face face = referenceEntity as Face;
                 // A face with no tessellation triangles is skipped, since the conversion needs at
                 // least one triangle to work from.
                 if (face.GetTessTriangleCount() >= 1)
