@@ -249,9 +249,9 @@ namespace jallaRen
                     // examined.
                     if (face.GetTessTriangleCount() >= 1)
                     {
-                        GLPlane ppl = new GLPlane();
-                        MathUtil.FaceToGlPlane(face, ref ppl);
-                        return ppl;
+                        GLPlane glPlane = new GLPlane();
+                        MathUtil.FaceToGlPlane(face, ref glPlane);
+                        return glPlane;
                     }
                 }
             }
@@ -263,9 +263,9 @@ namespace jallaRen
             RefPlane plane = GetPlaneByName(aName);
             if (plane != null)
             {
-                GLPlane ppl = new GLPlane();
-                MathUtil.RefPlaneToGlPlane(plane, ref ppl);
-                return ppl;
+                GLPlane glPlane = new GLPlane();
+                MathUtil.RefPlaneToGlPlane(plane, ref glPlane);
+                return glPlane;
             }
             return null;
         }
