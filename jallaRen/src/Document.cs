@@ -301,8 +301,7 @@ namespace jallaRen
             }
 
             //If mLoadFromStorageFinished is false and the Meshes were successfully loaded then attach the meshes and update the visibility of the box.
-            bool meshesLoaded = LoadMeshes();
-            if (!meshesLoaded)
+            if (!LoadMeshes())
                 return 0;
 
             AttachDocumentMeshesToDependentViews(this);
