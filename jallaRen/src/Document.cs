@@ -271,13 +271,13 @@ namespace jallaRen
             //LoadGUID might set the mDocumentGUID from an empty string to a valid GUID
             if (mLoadFromStorageFinished == false && !string.IsNullOrEmpty(mDocumentGUID))
             {
-                //We need to control the load order of the document.  This method, DocumentClose, OnSaveToStorage, and OnLoadFromStorage.
+                //We need to control the load order of the document.  This method, DocumentClosed, OnSaveToStorage, and OnLoadFromStorage.
                 //If any of these functions get called on the load order of a document the GUID will be handled poorly.
                 //This means that if a document (base, assembly, component, etc) gets loaded first then mDocumentGUID == "" during a save event and it will skip saving the GUID.  This causes a mess.
                 //mLoadFromStorageFinished is the protection again the GUID being saved properly.
                 //If that hasn't happened then OnSaveToStorage will call LoadDocumentMeshes.  This function will then load the GUID if it exists, because a document is closing
                 //it will remove it from the list of docs and if it doesn't and was just closed then it is likely that we are opening that same document again so we want to generate another GUID.
-                //Finding a Doc in Doc_List with the same GUID means that we need to generate another one and we are going to assume that the GUID hasn't been initilized yet!
+                //Finding a Doc in mDocs with the same GUID means that we need to generate another one and we are going to assume that the GUID hasn't been initilized yet!
                 foreach (Document existingDoc in SwAddin.mDocumentManager.mDocs.Values.Cast<Document>().ToList())
                 {
                     if (existingDoc != null)
@@ -461,7 +461,7 @@ namespace jallaRen
 
         #region Rendering
         /// <summary>
-        /// Get a sldWorks.bdo.modelDoc2 and this returns its GUID in doc_list.
+        /// Get a sldWorks.bdo.modelDoc2 and this returns its GUID in mDocs.
         /// </summary>
         /// <param name="doc"></param>
         /// <returns></returns>
