@@ -128,17 +128,15 @@ namespace jallaRen
         }
         public override Feature FeatureByName(string featureName)
         {
-            var swAssembly = (AssemblyDoc)mSwModelDoc;
-            return swAssembly.FeatureByName(featureName);
+            return ((AssemblyDoc)mSwModelDoc).FeatureByName(featureName);
         }
 
         public int AssemblyDoc_OnAddNewItem(int entityType, string itemName)
         {
             if (entityType == (int)swNotifyEntityType_e.swNotifyComponent)
             {
-                var swAssembly = (AssemblyDoc)mSwModelDoc;
                 // Adding a single component reloads every component, not only the new one.
-                LoadAllComponents(swAssembly);                
+                LoadAllComponents((AssemblyDoc)mSwModelDoc);                
             }
 
             return 0;
@@ -256,8 +254,7 @@ namespace jallaRen
 
             try
             {
-                var swAssembly = (AssemblyDoc)mSwModelDoc;
-                LoadAllComponents(swAssembly);
+                LoadAllComponents((AssemblyDoc)mSwModelDoc);
             }
             catch (Exception e)
             {
