@@ -292,7 +292,7 @@ namespace jallaRen
             var component = (Component2)swObject;
             var swComponentModel = (ModelDoc2)component.GetModelDoc();
 
-            // The default render mode is used for visible components, and the hidden mode for
+            // The Normal render mode is used for visible components, and the Hidden mode for
             // hidden ones.
             var renderMode = RenderMode.Normal;
             if (component.IsHidden(true))
