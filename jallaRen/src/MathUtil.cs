@@ -52,7 +52,7 @@ namespace jallaRen
         /// </summary>
         public static MathPoint MTMultiply(MathTransform transform, ref float x, ref float y, ref float z)
         {
-            MathPoint point = MTMultiply(transform, (double)x, (double)y, (double)z);
+            MathPoint point = MTMultiply(transform, x, y, z);
             x = (float)((double[])point.ArrayData)[0];
             y = (float)((double[])point.ArrayData)[1];
             z = (float)((double[])point.ArrayData)[2];
