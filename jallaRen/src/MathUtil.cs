@@ -20,9 +20,7 @@ namespace jallaRen
         /// </summary>
         public static MathPoint MTMultiply(MathTransform transform, double x, double y, double z)
         {
-            MathPoint aPoint = MPFromReal(x, y, z);
-            aPoint = aPoint.MultiplyTransform(transform);
-            return aPoint;
+            return MPFromReal(x, y, z).MultiplyTransform(transform);
         }
 
         public static MathPoint MPFromGLPoint(GLPoint3 point3)
