@@ -45,7 +45,7 @@ namespace jallaRen
         public bool mDocumentMeshModified = false;
         /// <summary>
         /// Set in OnDeleteItemPre once one of our features is about to be deleted, so the later
-        /// OnDeleteItem knows the deletion removed a mesh and was not a suppression.
+        /// Doc_OnDeleteItem knows the deletion removed a mesh and was not a suppression.
         /// </summary>
         public bool mXTract3DMeshDeletionChecker = false;
         protected List<PLMesh> mDocumentMeshes;
@@ -97,12 +97,12 @@ namespace jallaRen
         }
 
 
-        #region Construct a new DocumentHandler
+        #region Construct a new Document
         /// <summary>
-        /// Constructs the appropriate type of DocumentHandler to match the SwDocumentTypes_e that
-        /// the modDoc is. The doc type is determined by ModelDoc2->GetType function.
+        /// Constructs the appropriate type of Document to match the swDocumentTypes_e that
+        /// the _doc is. The doc type is determined by ModelDoc2->GetType function.
         /// </summary>
-        /// <param name="_doc">The ModelDoc2 which will be encapsulated by this DocumentHandler object</param>
+        /// <param name="_doc">The ModelDoc2 which will be encapsulated by this Document object</param>
         /// <returns></returns>
         public static Document ConstructDocument(ModelDoc2 _doc)
         {
@@ -293,7 +293,7 @@ namespace jallaRen
                     }
                 }
             }
-            //The documentHandler is instantiated. just attach view and update visibility
+            //The Document is instantiated. just attach view and update visibility
             if (mLoadFromStorageFinished && mDocumentMeshes.Count > 0)
             {
                 AttachDocumentMeshesToDependentViews(this);
