@@ -85,8 +85,8 @@ namespace jallaRen
             AttachEventHandlers();
         }
         /// <summary>
-        /// Compare the current ActiveView to the one in mView.
-        /// If they are different, update all mView components
+        /// Compare the current ActiveView to the one in view.
+        /// If they are different, update all view components
         ///   e.g. mouse event interface.
         /// </summary>
         private void UpdateActiveView()
