@@ -27,14 +27,14 @@ namespace jallaRen
             // CornerPoints is read as four ordered corners; width is the first edge and height is
             // the edge from corner one to corner four. For example, corners (0,0,0), (2,0,0),
             // (2,3,0), (0,3,0) give width 2 and height 3.
-            object[] mp = (object[])refPlane.CornerPoints;
-            MathPoint mp1 = (MathPoint)mp[0];
-            MathPoint mp2 = (MathPoint)mp[1];
-            MathPoint mp3 = (MathPoint)mp[2];
-            MathPoint mp4 = (MathPoint)mp[3];
+            object[] corners = (object[])refPlane.CornerPoints;
+            MathPoint corner1 = (MathPoint)corners[0];
+            MathPoint corner2 = (MathPoint)corners[1];
+            MathPoint corner3 = (MathPoint)corners[2];
+            MathPoint corner4 = (MathPoint)corners[3];
 
-            MathVector widthEdge = (MathVector)mp2.Subtract(mp1);
-            MathVector heightEdge = (MathVector)mp4.Subtract(mp1);
+            MathVector widthEdge = (MathVector)corner2.Subtract(corner1);
+            MathVector heightEdge = (MathVector)corner4.Subtract(corner1);
             
             mWidth = (float)widthEdge.GetLength();
             mHeight = (float)heightEdge.GetLength();
