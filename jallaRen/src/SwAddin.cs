@@ -24,7 +24,7 @@ using System.Runtime.ExceptionServices;
 namespace jallaRen
 {
 	/// <summary>
-	/// Summary description for SolidWorksAddin.
+	/// Summary description for SwAddin.
 	/// </summary>
 	[Guid("bb87b9de-788c-4929-86cb-ea9484ad5e7c"), ComVisible(true)]
 	[SwAddin(
