@@ -467,8 +467,8 @@ namespace jallaRen
         /// <returns></returns>
         public string GetDocumentGUID(ModelDoc2 doc)
         {
-            // The result comes from whatever document the manager
-            // maps to doc, and is empty if none is mapped.
+            // The result comes from whatever document the manager maps to doc, and is empty if
+            // none is mapped.
             string documentGUID = "";
             Document document = (Document)SwAddin.mDocumentManager.mDocs[doc];
             if (document != null)
